@@ -1,0 +1,34 @@
+/// <summary>
+/// 쿠폰 소모 결과
+/// </summary>
+public class ResultCouponConsume {
+	private ResultHeader header;
+
+	public ResultCouponConsume(ResultHeader resultHeader) {
+		this.header = resultHeader;
+	}
+
+	public ResultHeader getResultHeader() {
+		return header;
+	}
+
+	public bool isSucc() {
+		return header.isSucc ();
+	}
+
+	public string getCode() {
+		return header.getCode ();
+	}
+
+	public string getMessage() {
+		return header.getMessage();
+	}
+
+	public string toString() {
+		if (header == null) {
+			return "";
+		} else {
+			return "result=" + header.toString ();
+		}
+	}
+}
