@@ -3,10 +3,7 @@ using UnityEngine.UI;
 
 using System;
 using System.IO;
-using MiniJSON;
 
-using com.ootii.Messages;
-using Common;
 using Sdk;
 
 
@@ -19,7 +16,7 @@ public class ActivityMain : Sdk.Activity
     private static readonly string TAG = AppConfig.APPNAME + ".ActivitiyMain";
 
     public Canvas canvas;
-    public Image intro;
+    public UnityEngine.UI.Image intro;
     public GameObject Topbar;
     public Text TopbarTitle;
     public GameObject BtnBack;
@@ -267,6 +264,6 @@ public class ActivityMain : Sdk.Activity
     private void OnApplicationQuit()
     {
         // Sends an EXIT command on quit and ignores the reply.
-        AppComm.getResponse(new Common.NewRequest(new Common.Transfer.M00Header(Common.Transfer.M00Header.CMD.EXIT)), delegate (Common.Transfer.NewHeader result) { });
+        AppComm.getResponse(new NewRequest(new M00Header(M00Header.CMD.EXIT)), delegate (NewHeader result) { });
     }
 }

@@ -20,8 +20,8 @@ public class ActivityWebview : Sdk.Activity
     public override void onCreate()
     {
         // room to put close button for movie
-        int width = Screen.width;
-        int height = Screen.height;
+        int width = UnityEngine.Screen.width;
+        int height = UnityEngine.Screen.height;
 
         // Only one margin is set, on the axis where the screen is wider than 16:9 relative to the
         // other; an exact 16:9 screen gets both. Example: 2400x1080 gives a side margin of 120 px.
@@ -82,8 +82,8 @@ public class ActivityWebview : Sdk.Activity
         }
         else
         {
-            int width = Screen.width;
-            int height = Screen.height;
+            int width = UnityEngine.Screen.width;
+            int height = UnityEngine.Screen.height;
 
             float ratio = 1.0f * width / height;
             float aspect = 16.0f / 9.0f;

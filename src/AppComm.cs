@@ -1318,7 +1318,7 @@ public class AppComm {
                 string j_i_guid = null;
                 string j_u_guid = null;
                 string fullNotice = null;
-                ArrayList j_channelList = null;
+                string j_channelList = null;
                 ResultMenu up = null;
                 ResultExtra resultExtra = null;
 

@@ -30,13 +30,13 @@ public class AudioRecorder : MonoBehaviour
         private int start_frame, end_frame;
         private float current_frame;
         private float frame_adding;
-        private Image image;
+        private UnityEngine.UI.Image image;
 
         public FrameLoopEffect2 Init(string name, int start_frame, int end_frame, float frame_adding)
         {
             Init(name);
 
-            image = GetComponent<Image>();
+            image = GetComponent<UnityEngine.UI.Image>();
             this.start_frame = start_frame;
             this.end_frame = end_frame;
             this.current_frame = start_frame;

@@ -56,6 +56,7 @@ public enum ResultCode
 {
 	EXISTED,
 	COMPOSED,
+	LOADED,
 	ERROR
 }
 
@@ -75,6 +76,7 @@ public interface ScreenContainer
 	void popScreen();
 	Screen getCurrentScreen();
 	Screen getNextScreen();
+	void DoGame();
 }
 
 public enum SetImageResult

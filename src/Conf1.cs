@@ -39,6 +39,9 @@ public class Conf1 {
     public const string SOUND_INCORRECT = "sys_audios/effect_incorrect.mp3";
     public const string SOUND_CORRECT = "sys_audios/effect_correct.mp3";
     public const string TRANSLATION = "TRANSLATION";
+    public const string PAGEID_NEXT_SYMBOL = TagPage.PAGEID_NEXT_SYMBOL;
+    public const string PAGEID_LAST_SYMBOL = TagPage.PAGEID_LAST_SYMBOL;
+    public const string PAGEID_SKIPTO_SYMBOL = TagPage.PAGEID_SKIPTO_SYMBOL;
     /// <summary>
     /// Pass and count variable names embed the entry index, so the same spelling with different
     /// indices gets separate variables.

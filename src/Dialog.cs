@@ -6,7 +6,7 @@ using UnityEngine.UI;
 public class Dialog : Scenegleton<Dialog>
 {
 	public GameObject Modal;
-	public Image Background;
+	public UnityEngine.UI.Image Background;
 	public Text Content;
 
 	// 예, 확인

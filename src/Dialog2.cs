@@ -23,13 +23,13 @@ public class Dialog2 : Scenegleton<Dialog2> {
     public GameObject NormalObj;
     public VerticalLayoutGroup NormalLayout;
 
-    public Image NormalBG;
+    public UnityEngine.UI.Image NormalBG;
 
     public Sprite[] ButtonSprites;
 
     private bool addLearnerFromAlarm = false;
-    public Image AcceptButton;
-    public Image RejectButton;
+    public UnityEngine.UI.Image AcceptButton;
+    public UnityEngine.UI.Image RejectButton;
     public Text Title, Content;
     private bool check;
 
@@ -437,7 +437,7 @@ public class Dialog2 : Scenegleton<Dialog2> {
         Scenegleton<Dialog2>.Instance.YesNo(typeString[modifyUser.usertype] + " 삭제", modifyUser.nick + typeString[modifyUser.usertype] + "에 관련된 모든 데이터가 지워집니다.\n정말 삭제 하시겠습니까?",
              "삭제", "취소", () =>
              {
-                 AppComm.getResponse(new NewRequest(new A04Header(modifyUser.usertype, A04Header.EDITMODE.DEL, modifyUser.idx)), (res) =>
+                 AppComm.getResponse(new NewRequest(new A04Header(modifyUser.usertype, A04Header.EDITMODE.DEL, modifyUser.idx)), (NewHeader res) =>
                  {
                      // Only an A04Header response counts as success; anything else is ignored.
                      if (res is A04Header)

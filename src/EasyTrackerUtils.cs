@@ -43,7 +43,7 @@ public class EasyTrackerUtils
     /// Category comes from the shared static set by setEventCategory, so it applies to every later
     /// send until changed.
     /// </summary>
-    public static void send(String action, String label, long? value)
+    public static void send(String action, String label, long? value = null)
     {
         String cat = eventCategory;
         if (cat == null) cat = NO_CATEGORY;

@@ -38,7 +38,7 @@ public class EtymologyPartGenerator : DataGenerator
 	/// </summary>
 	private string getPageid(string name)
 	{
-		return "etymology." + Conf.entry2line(this.word.getEntry()) + "." + name;
+		return "etymology." + Conf1.entry2line(this.word.getEntry()) + "." + name;
 	}
 
 	/// <summary>
@@ -83,7 +83,7 @@ public class EtymologyPartGenerator : DataGenerator
 			
 			// Skips straight to the next page once this word's test variable equals "pass", so
 			// passed words are not shown again.
-			page.setAutoPassPage("$PAGEID_NEXT_SYMBOL$", new Condition(Conf.getEntryTestPassVar(this.word.getEntry(), (int)this.word.getEntryidx()), ConditionSign.EQUALS, "pass"));
+			page.setAutoPassPage("$PAGEID_NEXT_SYMBOL$", new Condition(Conf1.getEntryTestPassVar(this.word.getEntry(), (int)this.word.getEntryidx()), ConditionSign.EQUALS, "pass"));
 			page.add(new TagImage("images/learning_bg.png"));
 			page.add(getTabBackground());
 			
@@ -120,7 +120,7 @@ public class EtymologyPartGenerator : DataGenerator
 			{
 				page = new TagPage(getPageid("chinese." + mor_idx));
 	
-				page.setAutoPassPage("$PAGEID_NEXT_SYMBOL$", new Condition(Conf.getEntryTestPassVar(this.word.getEntry(), (int)this.word.getEntryidx()), ConditionSign.EQUALS, "pass"));
+				page.setAutoPassPage("$PAGEID_NEXT_SYMBOL$", new Condition(Conf1.getEntryTestPassVar(this.word.getEntry(), (int)this.word.getEntryidx()), ConditionSign.EQUALS, "pass"));
 				page.add(new TagImage("images/learning_bg.png"));
 				page.add(getTabBackground());
 				
@@ -145,7 +145,7 @@ public class EtymologyPartGenerator : DataGenerator
 			{
 				page = new TagPage(getPageid("image." + mor_idx));
 	
-				page.setAutoPassPage("$PAGEID_NEXT_SYMBOL$", new Condition(Conf.getEntryTestPassVar(this.word.getEntry(), (int)this.word.getEntryidx()), ConditionSign.EQUALS, "pass"));
+				page.setAutoPassPage("$PAGEID_NEXT_SYMBOL$", new Condition(Conf1.getEntryTestPassVar(this.word.getEntry(), (int)this.word.getEntryidx()), ConditionSign.EQUALS, "pass"));
 				page.add(new TagImage("images/learning_bg.png"));
 				page.add(getTabBackground());
 				
@@ -169,7 +169,7 @@ public class EtymologyPartGenerator : DataGenerator
 			{
 				page = new TagPage(getPageid("similar." + mor_idx));
 
-				page.setAutoPassPage("$PAGEID_NEXT_SYMBOL$", new Condition(Conf.getEntryTestPassVar(this.word.getEntry(), (int)this.word.getEntryidx()), ConditionSign.EQUALS, "pass"));
+				page.setAutoPassPage("$PAGEID_NEXT_SYMBOL$", new Condition(Conf1.getEntryTestPassVar(this.word.getEntry(), (int)this.word.getEntryidx()), ConditionSign.EQUALS, "pass"));
 				page.add(new TagImage("images/learning_bg.png"));
 				page.add(getTabBackground());
 
@@ -211,7 +211,7 @@ public class EtymologyPartGenerator : DataGenerator
 					lineN++;
 				}
 				// The next button appears only after the last sibling line has been revealed.
-				page.addAll(Conf.getNextButton(options, "$PAGEID_NEXT_SYMBOL$", lineN * time));
+				page.addAll(Conf1.getNextButton(options, "$PAGEID_NEXT_SYMBOL$", lineN * time));
 				// lineN is always above zero here because the Count check already passed, so this
 				// branch always returns the page.
 				if (lineN > 0)
@@ -231,8 +231,8 @@ public class EtymologyPartGenerator : DataGenerator
 	public static List<string> getMorParts(BasicWord word)
 	{
 		List<string> morparts = new List<string>();
-		morparts.Add(FlashXmlFunc.getLeftMorXml(word.getEntry(), word.etymology.ety_parts[0].getEntry(), word.etymology.ety_parts[1].getEntry()));
-		morparts.Add(FlashXmlFunc.getRightMorXml(word.getEntry(), word.etymology.ety_parts[0].getEntry(), word.etymology.ety_parts[1].getEntry()));
+		morparts.Add(FlashXmlFunc.getLeftMorXml(word.getEntry(), word.etymology.ety_parts[0].getEntry(), word.etymology.ety_parts[1].getEntry(), false));
+		morparts.Add(FlashXmlFunc.getRightMorXml(word.getEntry(), word.etymology.ety_parts[0].getEntry(), word.etymology.ety_parts[1].getEntry(), false));
 		return morparts;
 	}
 }

@@ -45,7 +45,7 @@ public class ExtendScrollRect : ScrollRect
     /// <param name="itemCount">数量</param>
     /// <param name="interval">间隔</param>
     /// <param name="padding">内边距</param>
-    public void Init(int itemCount, float interval = 0, RectOffset padding = null)
+    public void Init(int itemCount = 0, float interval = 0, RectOffset padding = null)
     {
         // Later calls only change the count. Layout, pool size and axis stay as they were first
         // set.

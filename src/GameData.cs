@@ -134,7 +134,7 @@ public class GameData{
 	}
 	
 	/** 전체 공지 텍스트 처리 */
-	public static void setFullNotice( string title, string text1, string text2, bool button ) {
+	public static void setFullNotice( string title, string text1, string text2 = null, bool button = true ) {
 		GameData.fullNoticeTitle = title;
 		if ( text1 != null ) {
 			List<string> splits = StringCutter.cutInHalfIfLong( text1, 20 );

@@ -27,8 +27,8 @@ public class GameMain: Singleton<GameMain>
 
     public static GLogin glogin = new GLogin();
 
-    public Image intro = null;
-    public Image title = null;
+    public UnityEngine.UI.Image intro = null;
+    public UnityEngine.UI.Image title = null;
     public static ResultSaveLogin resultSaveLogin = null;
 
     private uint saveLoginCount = 0; // 에러 발생할 때에는 loop 회수
@@ -53,11 +53,11 @@ public class GameMain: Singleton<GameMain>
 		Singleton<GameMain>.instance = this;
 	}
 
-	public GameMain(Sdk.Activity activity, Canvas canvas, Image intro) : this() {
+	public GameMain(Sdk.Activity activity, Canvas canvas, UnityEngine.UI.Image intro) : this() {
         this.canvas = canvas;
 		this.activity = activity;
         this.intro = intro;
-        this.title = intro.transform.childCount > 0 ? intro.transform.GetChild(0).GetComponent<Image>() : null;
+        this.title = intro.transform.childCount > 0 ? intro.transform.GetChild(0).GetComponent<UnityEngine.UI.Image>() : null;
         glogin.init(this);
 	}
 
@@ -326,7 +326,7 @@ public class GameMain: Singleton<GameMain>
             if (logoutCMD != M00Header.CMD.EXIT)
             {
                 AppComm.getResponse(new NewRequest(new M00Header(logoutCMD)),
-                    result =>
+                    (NewHeader result) =>
                     {
                         if (result is M00Header)
                         {

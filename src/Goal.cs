@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using StudyTogether;
 
 /// <summary>
 /// Connected participant; waitmode starts at WAIT and usertype at NONE until a role is set.

@@ -27,7 +27,7 @@ public class GuessAndCheckBeginGenerator : DataGenerator
 
 		TagImage imageTag = new TagImage("images/learning_bg.png");
 		page.add(imageTag);
-		page.addAll(Conf.getLogoAndBar("Guess&Check Intro"));
+		page.addAll(Conf1.getLogoAndBar("Guess&Check Intro"));
 
 		// The title image appears 300 ms after the page opens, scaled by the speed rate.
 		TagImage titleTag = new TagImage("sys_images/guess_and_check_title.png").withDelay((int)(300 * options.getShortRate()));

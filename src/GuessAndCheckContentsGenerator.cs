@@ -55,8 +55,8 @@ public class GuessAndCheckContentsGenerator : DataGenerator
 
 		TagPage page3 = new TagPage(getPageidHeader());
 		page3.add(new TagImage("images/learning_bg.png"));
-		page3.addAll(Conf.getLogoAndBar("Guess and Check List"));
-		page3.addAll(Conf.getTopBar("Set " + setnum, 1000));
+		page3.addAll(Conf1.getLogoAndBar("Guess and Check List"));
+		page3.addAll(Conf1.getTopBar("Set " + setnum, 1000));
 
 		if (!options.isShort())
 		{
@@ -67,7 +67,7 @@ public class GuessAndCheckContentsGenerator : DataGenerator
 		// study-check mode.
 		if (setnum == 1)
 		{
-			page3.add(new TagSetVar(Conf.getLPointVar(), "0"));
+			page3.add(new TagSetVar(Conf1.getLPointVar(), "0"));
 		}
 		else if (setnum == 2)
 		{
@@ -111,7 +111,7 @@ public class GuessAndCheckContentsGenerator : DataGenerator
 			BasicWord wData = words[i];
 			tagPage = new TagPage(getPageid(i, lastSeq));
 			
-			tagPage.setAutoPassPage(getPageid(i + 1, lastSeq), new Condition(Conf.getEntryTestPassVar(wData.getEntry(), wData.getEntryidx().Value), ConditionSign.EQUALS, "pass"));
+			tagPage.setAutoPassPage(getPageid(i + 1, lastSeq), new Condition(Conf1.getEntryTestPassVar(wData.getEntry(), wData.getEntryidx().Value), ConditionSign.EQUALS, "pass"));
 			tagPage.setAutoPile(true);
 
 			
@@ -142,7 +142,7 @@ public class GuessAndCheckContentsGenerator : DataGenerator
 			}
 			else
 			{
-				tagPage.addAll(Conf.getNextButton(options, getPageid(i + 1, lastSeq), (int)(1000 * options.getShortRate())));
+				tagPage.addAll(Conf1.getNextButton(options, getPageid(i + 1, lastSeq), (int)(1000 * options.getShortRate())));
 			}
 
 			tagDorlebex.add(tagPage);
@@ -187,6 +187,6 @@ public class GuessAndCheckContentsGenerator : DataGenerator
 		}
 		
 		// The next button shows 1000 ms, scaled, after the last card appears.
-		tagPage.addAll(Conf.getNextButton(options, "$PAGEID_NEXT_SYMBOL$", (int)(sumTime + 1000 * options.getShortRate())));
+		tagPage.addAll(Conf1.getNextButton(options, "$PAGEID_NEXT_SYMBOL$", (int)(sumTime + 1000 * options.getShortRate())));
 	}
 }

@@ -36,29 +36,29 @@ public class GuessingQuizGenerator : DataGenerator
 	
 	private string getPageid()
 	{
-		return "quessingquiz." + Conf.entry2line(this.entry);
+		return "quessingquiz." + Conf1.entry2line(this.entry);
 	}
 
 	//	incorrect 같이 seq아이템 선택했을 경우 넘어가는 페이지
 	private string getPageidIncorrect(int nextidx)
 	{
-		return "quessingquiz." + Conf.entry2line(this.entry) + ".incorrect." + nextidx;
+		return "quessingquiz." + Conf1.entry2line(this.entry) + ".incorrect." + nextidx;
 	}
 
 	// incorrect 선택할 경우 1초 멍(incorrect->incorrect2로 넘어가는 구조때문에 생기는 로직)
 	private string getPageidIncorrect2(int nextidx)
 	{
-		return "quessingquiz." + Conf.entry2line(this.entry) + ".incorrect2." + nextidx;
+		return "quessingquiz." + Conf1.entry2line(this.entry) + ".incorrect2." + nextidx;
 	}
 	
 	private string getPageidCorrect()
 	{
-		return "guessingquiz." + Conf.entry2line(this.entry) + ".correct";
+		return "guessingquiz." + Conf1.entry2line(this.entry) + ".correct";
 	}
 
 	private string getPageidMeaning()
 	{
-		return "quessingquiz." + Conf.entry2line(this.entry) + ".meaning";
+		return "quessingquiz." + Conf1.entry2line(this.entry) + ".meaning";
 	}
 
 	private string getClickableVar()
@@ -132,9 +132,9 @@ public class GuessingQuizGenerator : DataGenerator
 	{
 		TagPage tagPage = new TagPage(getPageid());
 		// entryidx must have a value here, or .Value throws.
-		tagPage.setAutoPassPage("$PAGEID_NEXT_SYMBOL$", new Condition(Conf.getEntryTestPassVar(entry, entryidx.Value), ConditionSign.EQUALS, "pass"));
+		tagPage.setAutoPassPage("$PAGEID_NEXT_SYMBOL$", new Condition(Conf1.getEntryTestPassVar(entry, entryidx.Value), ConditionSign.EQUALS, "pass"));
 		
-		tagPage.addAll(Conf.getLogoAndBar("Guessing Quiz"));
+		tagPage.addAll(Conf1.getLogoAndBar("Guessing Quiz"));
 		
 		TagImage bgTag = new TagImage("images/learning_bg.png");
 		tagPage.add(bgTag);
@@ -160,7 +160,7 @@ public class GuessingQuizGenerator : DataGenerator
 		answerTag.addClickSetvar(getClickableVar(), "false");
 		answerTag.addEffect(EffectType.QUIZ_ITEM);
 		answerTag.setLabel(this.answerXY.getLabel());
-		answerTag.setFont(Conf.getSizeOfQuizItem(this.answerXY.getLabel()), "black");
+		answerTag.setFont(Conf1.getSizeOfQuizItem(this.answerXY.getLabel()), "black");
 		answerTag.setPosition(new Position(this.answerXY.getX(), this.answerXY.getY()));
 		answerTag.setClickPage(new NextPage(getPageidCorrect()));
 		
@@ -177,7 +177,7 @@ public class GuessingQuizGenerator : DataGenerator
 			wrongTag.addClickSetvar(getClickableVar(), "false");
 			wrongTag.addEffect(EffectType.QUIZ_ITEM);
 			wrongTag.setLabel(this.wrongXY[index].getLabel());
-			wrongTag.setFont(Conf.getSizeOfQuizItem(this.wrongXY[index].getLabel()), "black");
+			wrongTag.setFont(Conf1.getSizeOfQuizItem(this.wrongXY[index].getLabel()), "black");
 			wrongTag.setPosition(new Position(this.wrongXY[index].getX(), this.wrongXY[index].getY()));
 			wrongTag.setClickPage(new NextPage(getPageidIncorrect(index)));
 			tagPage.add(wrongTag);
@@ -203,18 +203,18 @@ public class GuessingQuizGenerator : DataGenerator
 		page2.setAutoPile(true);
 
 		// A correct answer marks the quiz as passed and adds one point.
-		page2.addSetvar(Conf.getGuessingQuizPassVar(entry, entryidx.Value), "pass");
+		page2.addSetvar(Conf1.getGuessingQuizPassVar(entry, entryidx.Value), "pass");
 
 		TagImage olTag = new TagImage("sys_images/quiz_correct.png");
 		olTag.setClickable(getClickableVar(), ConditionSign.EQUALS, "true");
 		olTag.setLabel(this.answerXY.getLabel());
-		olTag.setFont(Conf.getSizeOfQuizItem(this.answerXY.getLabel()), "white");
+		olTag.setFont(Conf1.getSizeOfQuizItem(this.answerXY.getLabel()), "white");
 		olTag.setPosition(new Position(this.answerXY.getX(), this.answerXY.getY()));
 		
 		page2.addAutoNextPage(getPageidMeaning(), (int)(2000 * options.getShortRate()));
 		page2.add(olTag);
 		
-		page2.add(new TagSetVar(Conf.getLPointVar(), "+1"));
+		page2.add(new TagSetVar(Conf1.getLPointVar(), "+1"));
 
 		return page2;
 	}
@@ -230,12 +230,12 @@ public class GuessingQuizGenerator : DataGenerator
 			// A wrong answer first shows the chosen item as wrong for 500 ms, then moves to a page
 			// that shows the right answer.
 			page.addAutoNextPage(getPageidIncorrect2(index), (int)(500 * options.getShortRate()));
-			page.addSetvar(Conf.getGuessingQuizPassVar(entry, entryidx.Value), "notpass");
+			page.addSetvar(Conf1.getGuessingQuizPassVar(entry, entryidx.Value), "notpass");
 
 			TagImage olTag = new TagImage("sys_images/quiz_incorrect.png");
 			olTag.setClickable(getClickableVar(), ConditionSign.EQUALS, "true");
 			olTag.setLabel(wrongXY[index].getLabel());
-			olTag.setFont(Conf.getSizeOfQuizItem(wrongXY[index].getLabel()), "black");
+			olTag.setFont(Conf1.getSizeOfQuizItem(wrongXY[index].getLabel()), "black");
 			olTag.setPosition(new Position(wrongXY[index].getX(), wrongXY[index].getY()));
 			page.add(olTag);
 
@@ -250,7 +250,7 @@ public class GuessingQuizGenerator : DataGenerator
 			TagImage olTag2 = new TagImage("sys_images/quiz_answer.png");
 			olTag2.setClickable(getClickableVar(), ConditionSign.EQUALS, "true");
 			olTag2.setLabel(answerXY.getLabel());
-			olTag2.setFont(Conf.getSizeOfQuizItem(answerXY.getLabel()), "black");
+			olTag2.setFont(Conf1.getSizeOfQuizItem(answerXY.getLabel()), "black");
 			olTag2.setPosition(new Position(answerXY.getX(), answerXY.getY()));
 			page2.add(olTag2);
 			tagPageList.Add(page2);
@@ -275,7 +275,7 @@ public class GuessingQuizGenerator : DataGenerator
 	private TagPage getMeaning()
 	{
 		TagPage page3 = new TagPage(getPageidMeaning());
-		page3.addAll(Conf.getLogoAndBar("Entry Meaning"));
+		page3.addAll(Conf1.getLogoAndBar("Entry Meaning"));
 		
 		TagImage bgTag = new TagImage("images/learning_bg.png");
 		page3.add(bgTag);
@@ -291,7 +291,7 @@ public class GuessingQuizGenerator : DataGenerator
 		
 		page3.add(new TagText(entry).withPosition(500, 300).withFont(100, "#FFFF00"));
 		page3.add(new TagText(word.getMeaning()).withPosition(500, 500).withFont(75, "#eeeeee"));
-		page3.addAll(Conf.getNextButton(options, "$PAGEID_NEXT_SYMBOL$", (int)(500 * options.getShortRate())));
+		page3.addAll(Conf1.getNextButton(options, "$PAGEID_NEXT_SYMBOL$", (int)(500 * options.getShortRate())));
 
 		return page3;
 	}

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class ImageAnim : MonoBehaviour
 {
     public SpriteRenderer SprRenderer;
-    public Image Spr;
+    public UnityEngine.UI.Image Spr;
 
     /// <summary>
     /// Copies the sprite every frame so a UI Image follows a sprite animated on a SpriteRenderer.

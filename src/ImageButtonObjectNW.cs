@@ -56,7 +56,7 @@ public class ImageButtonObjectNW : ImageButtonObject{
         }
         
         if(sprite != null){
-            setButton(sprite, 2, object_layer, x, y);
+            setButton(sprite, 2, object_layer, x, y, 0);
             return true;
         }
         Log.d(TAG, "sprite is null.");

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Sprite = UnityEngine.Sprite;
 using Libs;
 using System;
 using System.Collections.Generic;
@@ -28,7 +29,7 @@ public class ImageComposeUtils{
 	/// coloured words, or plain lines. Returns textImage's object, or null when the text yields
 	/// nothing to draw. A null background throws.
 	/// </summary>
-	static GameObject composeBitmap2(Image textImage, Sprite bmpBackground, string text, SlideStyles slideStyles)
+	static GameObject composeBitmap2(UnityEngine.UI.Image textImage, Sprite bmpBackground, string text, SlideStyles slideStyles)
 	{
 		if (bmpBackground == null){
 			throw new System.ArgumentException("bmpBackground is null.");
@@ -64,7 +65,7 @@ public class ImageComposeUtils{
 			}
 
 			Text back_text = null;
-			Font font = textImage.gameObject.GetComponentInChildren<Text> ().font;
+			UnityEngine.Font font = textImage.gameObject.GetComponentInChildren<Text> ().font;
 			float x0 = slideStyles.getPaddingLeft ();
 			float y0 = slideStyles.getPaddingTop () + slideStyles.getFontSize ();
 			foreach (var f in fonts) {
@@ -78,7 +79,7 @@ public class ImageComposeUtils{
 				else if("♥".Equals(f.getString())) s = bitmap_heart_1;
 				else if("★".Equals(f.getString())) s = bitmap_heart_2;
 				if (s != null) {
-					Image image = Util.MakeComponent<Image> ("heart", textImage.transform);
+					UnityEngine.UI.Image image = Util.MakeComponent<UnityEngine.UI.Image> ("heart", textImage.transform);
 					image.sprite = s;
 					image.SetNativeSize ();
 					Util.SetLocalPosition (image.transform, x, y);
@@ -140,7 +141,7 @@ public class ImageComposeUtils{
 	/// Wraps composeBitmap2. A null object becomes an ERROR result; otherwise the object is
 	/// activated and returned as COMPOSED.
 	/// </summary>
-	public static ImageComposeResult compose(Image outputDir, int? version, Sprite bmpBackground, string text, SlideStyles slideStyles)
+	public static ImageComposeResult compose(UnityEngine.UI.Image outputDir, int? version, Sprite bmpBackground, string text, SlideStyles slideStyles)
 	{
 		if (version == null) version = 0;
 		GameObject imageTextObj = composeBitmap2 (outputDir, bmpBackground, text, slideStyles);

@@ -18,7 +18,7 @@ public class ImageContentsGenerator : DataGenerator
 	private string getPageid(int seq, int lastSeq)
 	{
 		// The last page id ends in ".LAST".
-		return "image." + Conf.entry2line(this.word.getEntry()) + "." + seq + ((seq == lastSeq) ? ".LAST" : "");
+		return "image." + Conf1.entry2line(this.word.getEntry()) + "." + seq + ((seq == lastSeq) ? ".LAST" : "");
 	}
 	
 	/// <summary>
@@ -29,7 +29,7 @@ public class ImageContentsGenerator : DataGenerator
 		if (seq > lastSeq) seq = 0;
 		if (seq < 0) seq = lastSeq;
 		
-		return "image." + Conf.entry2line(this.word.getEntry()) + "." + seq + ".his" + ((seq == lastSeq) ? ".LAST" : "");
+		return "image." + Conf1.entry2line(this.word.getEntry()) + "." + seq + ".his" + ((seq == lastSeq) ? ".LAST" : "");
 	}
 
 	public override string toGenInternal()
@@ -46,7 +46,7 @@ public class ImageContentsGenerator : DataGenerator
 		for (int i = 0; i < imageCnt; i ++)
 		{
 			TagPage page = new TagPage(getPageid(i, lastSeq));
-			page.setAutoPassPage("$PAGEID_NEXT_SYMBOL$", new Condition(Conf.getEntryTestPassVar(word.getEntry(), (int)word.getEntryidx()), ConditionSign.EQUALS, "pass"));
+			page.setAutoPassPage("$PAGEID_NEXT_SYMBOL$", new Condition(Conf1.getEntryTestPassVar(word.getEntry(), (int)word.getEntryidx()), ConditionSign.EQUALS, "pass"));
 			page.add(new TagImage("images/learning_bg.png"));
 
 			if (word.getPronunciationSize() > 0)
@@ -67,7 +67,7 @@ public class ImageContentsGenerator : DataGenerator
 			
 			if (imageCnt == 1)	// 이미지가 하나일 경우 넘어가기버튼 1초 뒤에 출력
 			{
-				page.addAll(Conf.getNextButton(options, "$PAGEID_NEXT_SYMBOL$", (int)(1000 * options.getShortRate())));
+				page.addAll(Conf1.getNextButton(options, "$PAGEID_NEXT_SYMBOL$", (int)(1000 * options.getShortRate())));
 				dorlebex.add(page);
 			}
 			else
@@ -83,11 +83,11 @@ public class ImageContentsGenerator : DataGenerator
 					{
 						// The last page's left and right buttons open the history pages, starting
 						// at the previous and the first image.
-						page.addAll(Conf.getLeftButton(getPageidHis(i - 1, lastSeq), (int)(1000 * options.getShortRate())));
-						page.addAll(Conf.getRightButton(getPageidHis(0, lastSeq), (int)(1000 * options.getShortRate())));
+						page.addAll(Conf1.getLeftButton(getPageidHis(i - 1, lastSeq), (int)(1000 * options.getShortRate())));
+						page.addAll(Conf1.getRightButton(getPageidHis(0, lastSeq), (int)(1000 * options.getShortRate())));
 					}
 					
-					page.addAll(Conf.getNextButton(options, "$PAGEID_NEXT_SYMBOL$", (int)(1000 * options.getShortRate())));
+					page.addAll(Conf1.getNextButton(options, "$PAGEID_NEXT_SYMBOL$", (int)(1000 * options.getShortRate())));
 				}
 				else
 				{
@@ -95,9 +95,9 @@ public class ImageContentsGenerator : DataGenerator
 				}
 				
 				// Buttons on history pages appear at once unless floating mode is on.
-				his.addAll(Conf.getLeftButton(getPageidHis(i - 1, lastSeq), options.IsFloating() ? (int)(1000 * options.getShortRate()) : 0));
-				his.addAll(Conf.getRightButton(getPageidHis(i + 1, lastSeq), options.IsFloating() ? (int)(1000 * options.getShortRate()) : 0));
-				his.addAll(Conf.getNextButton(options, "$PAGEID_NEXT_SYMBOL$", options.IsFloating() ? (int)(1000 * options.getShortRate()) : 0));
+				his.addAll(Conf1.getLeftButton(getPageidHis(i - 1, lastSeq), options.IsFloating() ? (int)(1000 * options.getShortRate()) : 0));
+				his.addAll(Conf1.getRightButton(getPageidHis(i + 1, lastSeq), options.IsFloating() ? (int)(1000 * options.getShortRate()) : 0));
+				his.addAll(Conf1.getNextButton(options, "$PAGEID_NEXT_SYMBOL$", options.IsFloating() ? (int)(1000 * options.getShortRate()) : 0));
 
 				dorlebex.add(page);
 				

@@ -63,7 +63,7 @@ public abstract class JEffect : MonoBehaviour{
 	/// Also removes and destroys this component through the manager, so nothing should use the
 	/// effect after stop.
 	/// </summary>
-	public bool stop(string command){
+	public bool stop(string command = null){
 		running = false;
 		runningAfterDelay = false;
 		endTime = DateTime.Now;

@@ -9,7 +9,7 @@ public class LearnerList : MonoBehaviour
     public Text Nick;
     public Text State;
     public GameObject Arrow;
-    public Image ModifyButton;
+    public UnityEngine.UI.Image ModifyButton;
     public Sprite Pencil;
     public Sprite Minus;
 

@@ -150,7 +150,7 @@ public class ListMenu : MonoBehaviour, Pagable {
 			// COURSE and later branches are tried.
 			if (type == MenuType.FOLDER || type == MenuType.SLIDESET){
 				Scenegleton<ResManager>.Instance.PlaySound(1);
-				Screenton<ScreenMain>.Instance.goMenu (new AppMenu(MenuType.SLIDESET, item.getMenuItem()));
+				Screenton<ScreenMain>.Instance.goMenu (new AppMenu(MenuType.SLIDESET, item.getMenuItem()), 0);
 				EasyTrackerUtils.send (getTitle (), item.getMenuItem().getTitle());
 			}else if (type == MenuType.URL){
 				Scenegleton<ResManager>.Instance.PlaySound(1);

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class ListMenuItemObject : MonoBehaviour{
-	public Image image;
+	public UnityEngine.UI.Image image;
 	public Text Title;
 	public Text Percent;
 	public GameObject Finished;

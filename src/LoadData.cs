@@ -1,5 +1,6 @@
 using Libs;
 using UnityEngine;
+using Sprite = UnityEngine.Sprite;
 
 /// <summary>
 /// Groups the path parser with the sprites so they are passed together as one constructor-filled

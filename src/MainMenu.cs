@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Libs;
-using Libs.Effect;
-using Pow2Web;
 using System;
 using System.Text;
 
@@ -372,7 +370,7 @@ public class MainMenu : MonoBehaviour, Pagable, JEffectListener {
 		}
 	}
 
-	public int setCurPage(int curPage, float speed) {
+	public int setCurPage(int curPage, float speed = 0) {
 		return pageCtrl.setCurPage(curPage, speed);
 	}
 

@@ -41,7 +41,7 @@ public class MainMenuItemObject : MonoBehaviour
 
     public GameObject Loading = null;
     public GameObject BookInfo = null;
-    public Image Lock = null;
+    public UnityEngine.UI.Image Lock = null;
     public GameObject Youtube = null;
     public GameObject AR = null;
     public Text ARPoint = null;

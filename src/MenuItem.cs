@@ -817,7 +817,7 @@ public class MenuItem {
 	/// <summary>
 	/// A rate of 0 is stored as 0, not null, unlike the ten-argument constructor.
 	/// </summary>
-	public MenuItem(MenuType menuType, MenuKey menuKey, string title, string subtitle, string image, string audio, int rate=0, string grade="", string basicstatus="", string restudy="") 
+	public MenuItem(MenuType menuType, MenuKey menuKey, string title, string subtitle=null, string image=null, string audio=null, int rate=0, string grade="", string basicstatus="", string restudy="") 
 		: this(menuType, menuKey, title, subtitle, image, audio, null, null, null, null) {
 		setRate(rate);
 		this.grade = grade;

@@ -26,10 +26,10 @@ public class MyVocaCheckGenerator : DataGenerator
 		TagPage page3 = new TagPage("basictest.end*");
 		
 		page3.add(new TagImage("images/learning_bg.png"));
-		page3.addAll(Conf.getLogoAndBar("Precheck List"));
+		page3.addAll(Conf1.getLogoAndBar("Precheck List"));
 		
 		// The prompt asks for words to remove in my-wordset mode and for words to add otherwise.
-		page3.addAll(Conf.getTopBar(options.isMyWordset() ? "나만의 스크랩에서 제외시킬 단어를 모두 선택하세요" : "나만의 스크랩에 포함시킬 단어를 모두 선택하세요", 800));
+		page3.addAll(Conf1.getTopBar(options.isMyWordset() ? "나만의 스크랩에서 제외시킬 단어를 모두 선택하세요" : "나만의 스크랩에 포함시킬 단어를 모두 선택하세요", 800));
 		
 		// Layout key by word count: up to 5 gives "1", 6 to 10 gives "2", more than 10 gives "3".
 		string sht = "1";
@@ -41,7 +41,7 @@ public class MyVocaCheckGenerator : DataGenerator
 			BasicWord wData = words[i];
 
 			TagImage tag = new TagImage("sys_images/precheck_card.png|sys_images/precheck_card_selected.png");
-			tag.addClickSetvar(Conf.getEntryTestPassVar(wData.getEntry(), (int)wData.getEntryidx()), "select");
+			tag.addClickSetvar(Conf1.getEntryTestPassVar(wData.getEntry(), (int)wData.getEntryidx()), "select");
 			tag.addClickMedia("sys_audios/effect_typing.mp3");
 			tag.setSelected(false);
 			tag.setLabel(wData.getEntry());
@@ -53,7 +53,7 @@ public class MyVocaCheckGenerator : DataGenerator
 			page3.add(tag);
 		}
 		
-		page3.addAll(Conf.getNextButton(options, "$PAGEID_NEXT_SYMBOL$"));
+		page3.addAll(Conf1.getNextButton(options, "$PAGEID_NEXT_SYMBOL$", 0));
 		
 		return new TagWriter(page3).toGen();
 	}

@@ -1,5 +1,4 @@
 using System;
-using LibNet;
 using UnityEngine;
 
 public class NativePlugin : AppSingleton<NativePlugin>

@@ -1,6 +1,5 @@
 using System;
 
-using N2386;
 /// <summary>
 /// Wraps a NewHeader so that the header does both the serializing and the parsing.
 /// </summary>

@@ -1,4 +1,3 @@
-using N2386;
 public class P01Header : PHeader
 {
 	public string grade;

@@ -4,7 +4,6 @@ using System.Text;
 
 using System.Xml;
 
-using N2386;
 
 public class P01request : Request
 {

@@ -5,7 +5,6 @@ using System.Text;
 using System.Xml;
 using System.Collections.Generic;
 
-using N2386;
 
 public class P02request : Request
 {

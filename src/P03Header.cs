@@ -1,4 +1,3 @@
-using N2386;
 public class P03Header : PHeader
 {
 	public int? pup;

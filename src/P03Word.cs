@@ -1,6 +1,5 @@
 using System;
 
-using N2386;
 
 public class P03Word : Word
 {

@@ -1,6 +1,5 @@
 using System;
 
-using N2386;
 
 public class P04Word : Word
 {

@@ -1,4 +1,3 @@
-using N2386;
 public class P05Header : PHeader
 {
 	/// <summary>

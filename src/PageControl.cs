@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using JPlayerTypes;
 
 /// <summary>
 /// ScrollRect pager whose pages are exactly 1280 units wide; page n sits at content x = -1280 * n.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using JPlayerTypes;
 
 /// <summary>
 /// Same 1280-unit pager as PageControl, on ExtendScrollRect, with Prev/Next buttons and first/last

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Json;
 using Libs;
-using LitJson;
 using UnityEngine;
 
 public class PathParser1 : Libs.PathParser

@@ -13,7 +13,7 @@ public class ProfileDialog : Scenegleton<ProfileDialog>
 
     public InputField NickInput;
     public Text[] Nick;
-    public Image[] Icon;
+    public UnityEngine.UI.Image[] Icon;
     public Sprite DefaultIcon;
 
     public ToggleGroup IconList;
@@ -45,8 +45,8 @@ public class ProfileDialog : Scenegleton<ProfileDialog>
                 icon = Instantiate(Icons[0], IconList.transform);
                 Icons.Add(icon);
             }
-            icon.GetComponent<Image>().sprite = StudentIcons[i];
-            icon.onValueChanged.AddListener((on) => OnToggleIcon(on, icon.GetComponent<Image>()));
+            icon.GetComponent<UnityEngine.UI.Image>().sprite = StudentIcons[i];
+            icon.onValueChanged.AddListener((on) => OnToggleIcon(on, icon.GetComponent<UnityEngine.UI.Image>()));
         }
     }
 
@@ -134,7 +134,7 @@ public class ProfileDialog : Scenegleton<ProfileDialog>
             Icon[i].sprite = ic;
 
         // Matches by sprite name, not by reference.
-        int icon_index = Icons.FindIndex(icon => icon.GetComponent<Image>().sprite.name == ic.name);
+        int icon_index = Icons.FindIndex(icon => icon.GetComponent<UnityEngine.UI.Image>().sprite.name == ic.name);
         // No toggle matches the current icon, so the group may show none selected until the first
         // toggle turns on.
         if (icon_index == -1)
@@ -183,7 +183,7 @@ public class ProfileDialog : Scenegleton<ProfileDialog>
         IconPopup.SetActive(true);
     }
 
-    public void OnToggleIcon(bool on, Image icon)
+    public void OnToggleIcon(bool on, UnityEngine.UI.Image icon)
     {
         if (on)
             IconList.allowSwitchOff = false;
@@ -199,7 +199,7 @@ public class ProfileDialog : Scenegleton<ProfileDialog>
 
         // Sends the new nick with the current icon. The local name changes and panels close only
         // on an M05Header reply; other replies leave the popup open.
-        AppComm.getResponse2(new NewRequest(new M05Header(NickInput.text, MyIcon)), (header) =>
+        AppComm.getResponse2(new NewRequest(new M05Header(NickInput.text, MyIcon)), (NewHeader header) =>
         {
             if (header is M05Header)
             {
@@ -213,7 +213,7 @@ public class ProfileDialog : Scenegleton<ProfileDialog>
     public void OnAcceptIcon()
     {
         // Sends MyNick, which may be shortened or null, with the chosen icon.
-        AppComm.getResponse2(new NewRequest(new M05Header(MyNick, selectIconNumber)), (header) =>
+        AppComm.getResponse2(new NewRequest(new M05Header(MyNick, selectIconNumber)), (NewHeader header) =>
         {
             if (header is M05Header)
             {

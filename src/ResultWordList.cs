@@ -11,7 +11,7 @@ public class ResultWordList {
 	private List<string> wordList;
 	private List<string> videoList;
 
-    public ResultWordList(ResultHeader resultHeader) : this(resultHeader, null, null) {
+    public ResultWordList(ResultHeader resultHeader) : this(resultHeader, (List<string>)null, null) {
 	}
 
 	/// <summary>

@@ -74,7 +74,7 @@ public class ScreenIntro : Screenton<ScreenIntro>, NetworkReconnector, JEffectLi
         try
         {
             AppComm.getResultLogin(AppConfig.APPNAME, AppFunc.getVersionCode(), AppConfig.getDevice(),
-                AppComm.Site.LEEDOOVOCA,
+                AppComm.Site.PELNOTEC,
                 id, password, (resultLoginDorlebex) =>
                 {
                     Debug.Log(resultLoginDorlebex == null);

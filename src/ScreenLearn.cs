@@ -355,7 +355,7 @@ public class ScreenLearn : Screenton<ScreenLearn>
 		return;
 	}
 
-	public void makeTagPlayerFromXml(BasicXml basicXml, TagWriterOptions appOptions, string easyTrackerAction) 
+	public void makeTagPlayerFromXml(BasicXml basicXml, TagWriterOptions appOptions, string easyTrackerAction = null) 
 	{
 		if(GameData.getLearnInformation() == null || GameData.getLearnInformation().getResultCourse() == null) return;
 		// A null action reuses the last one, so a rebuild keeps the earlier tracking label.

@@ -14,21 +14,21 @@ public class ScreenLoginPurchase : Screenton<ScreenLoginPurchase> {
 
 	public static readonly string TAG = AppConfig.APPNAME + ".ScreenLoginPurchase";
 
-	public Image BSprite;
+	public UnityEngine.UI.Image BSprite;
 
-	public Image Spr_logins;
+	public UnityEngine.UI.Image Spr_logins;
 
 	public GameObject Home;
 
 	//로그인 정보
 	public Button Btn_login;
 	public Button Btn_logout;
-	public Image Panel_login;
-	public Image Panel_profile;
+	public UnityEngine.UI.Image Panel_login;
+	public UnityEngine.UI.Image Panel_profile;
 	public Text Profile;
 
 	//버튼 모음
-	public Image Spr_submenu_bg;
+	public UnityEngine.UI.Image Spr_submenu_bg;
 	public GameObject Btn_submenus;	
 	public Button Btn_submenu_01;
 	public Button Btn_submenu_02;
@@ -37,10 +37,10 @@ public class ScreenLoginPurchase : Screenton<ScreenLoginPurchase> {
 	
 	//구매하기
 	public Text Panel_purchase;
-	public Image Panel_purchase_ios;
+	public UnityEngine.UI.Image Panel_purchase_ios;
 	public GameObject Panel_purchase_bottom;
 	public GameObject Panel_purchase_bottom_ios;
-	public Image Spr_purchase;
+	public UnityEngine.UI.Image Spr_purchase;
 	public GridLayoutGroup Btn_purchases;
 	public GameObject Btn_purchase;
 	public Button Btn_purchase_m06;
@@ -49,18 +49,18 @@ public class ScreenLoginPurchase : Screenton<ScreenLoginPurchase> {
 
 	//쿠폰
 
-	public Image Panel_coupon;
+	public UnityEngine.UI.Image Panel_coupon;
 	public InputField Coupon_input;
 
 	//환불!
 	public Text Refund_policy;
-	public Image Refund_policy_ios;
-	public Image Spr_refund;
+	public UnityEngine.UI.Image Refund_policy_ios;
+	public UnityEngine.UI.Image Spr_refund;
 	public Button Btn_refund;
 	
 	//추천 목록!
-	public Image Panel_rcm;
-	public Image Spr_no_rcm_list;
+	public UnityEngine.UI.Image Panel_rcm;
+	public UnityEngine.UI.Image Spr_no_rcm_list;
 
 	//로그인을 하지 않았을 때의 설명
 	public Text Panel_login_notice;
@@ -99,7 +99,7 @@ public class ScreenLoginPurchase : Screenton<ScreenLoginPurchase> {
 		subMenuValue = value;
 	}}
 	public SubMenu StartSubMenu = SubMenu.DEFAULT;
-	public Image Spr_ok;
+	public UnityEngine.UI.Image Spr_ok;
 	public Button Btn_ok;
 	public Button Btn_ok_coupon;
 	public GameObject Btn_back;
@@ -303,7 +303,7 @@ public class ScreenLoginPurchase : Screenton<ScreenLoginPurchase> {
 
 	void PushButton_login_notice(GameObject pushObject) {
 		if (Util.CheckEqualObject(Btn_ok.gameObject, pushObject)) {
-			Log.i(tag, "call sigin()");
+			Log.i(TAG, "call sigin()");
 			// Which provider signs in is decided by ScreenMain's GoogleLogin setting; any other
 			// value does nothing.
 			switch (Screenton<ScreenMain>.Instance.GoogleLogin) {
@@ -442,9 +442,9 @@ public class ScreenLoginPurchase : Screenton<ScreenLoginPurchase> {
 		rt.offsetMin = new Vector2(0, 0);
 		rt.offsetMax = new Vector2(0, 0);
 
-		slideMenu.pageCtrl.viewport.GetComponent<Image>().raycastPadding = new Vector4(0, 0, 0, 0);
+		slideMenu.pageCtrl.viewport.GetComponent<UnityEngine.UI.Image>().raycastPadding = new Vector4(0, 0, 0, 0);
 
-		slideMenu.BackButton.GetComponent<Image>().color = new Color32(243, 152, 0, 255);
+		slideMenu.BackButton.GetComponent<UnityEngine.UI.Image>().color = new Color32(243, 152, 0, 255);
 		slideMenu.BackButton.transform.Find("btn_back").gameObject.SetActive(true);
 		slideMenu.gameObject.SetActive(false);
 	}
@@ -467,8 +467,8 @@ public class ScreenLoginPurchase : Screenton<ScreenLoginPurchase> {
 			rt.offsetMax = new Vector2(-37, 0);	
 			
 			// Extends the viewport's clickable area 100 units downward.
-			slideMenu.pageCtrl.viewport.GetComponent<Image>().raycastPadding = new Vector4(0, 0, 0, 100) ;
-			slideMenu.BackButton.GetComponent<Image>().color = new Color(0, 0, 0, 0);
+			slideMenu.pageCtrl.viewport.GetComponent<UnityEngine.UI.Image>().raycastPadding = new Vector4(0, 0, 0, 100) ;
+			slideMenu.BackButton.GetComponent<UnityEngine.UI.Image>().color = new Color(0, 0, 0, 0);
 
 			slideMenu.BackButton.transform.Find("btn_back").gameObject.SetActive(false);
 			slideMenu.gameObject.SetActive(true);

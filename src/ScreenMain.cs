@@ -1,4 +1,5 @@
 using UnityEngine;
+using Sprite = UnityEngine.Sprite;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System.Collections.Generic;
@@ -8,7 +9,6 @@ using Sdk;
 using System.IO;
 using System;
 using UnityEngine.Networking;
-using EasyMobile;
 
 public class ScreenMain : Screenton<ScreenMain>
 {
@@ -77,12 +77,12 @@ public class ScreenMain : Screenton<ScreenMain>
     public GameObject BtnAppleLogin;
     public GameObject BtnGoogleLogin;
     public GameObject BtnDeviceLogin;
-    public Image AccountIcon;
+    public UnityEngine.UI.Image AccountIcon;
     public Text AccountNick;
     public Text AccountID;
     public Text ChargePeriod;
     public Text ChargeRemain;
-    public Image AccountSite;
+    public UnityEngine.UI.Image AccountSite;
     public Text[] AccountCouponTitles;
     public Text[] DeviceNames;
     public InputField CouponInput;
@@ -103,8 +103,8 @@ public class ScreenMain : Screenton<ScreenMain>
 
     private ResultPartList resultPartList;
     private List<string> resultTitle;
-    private Libs.LoadData loadDataMenu;
-    private Libs.LoadData loadDataFull;
+    private LoadData loadDataMenu;
+    private LoadData loadDataFull;
     private string userNameTail;
     public MenuType selectedMenuType;
     private MainMenuItemObject selectedMenuItemObj;
@@ -211,26 +211,26 @@ public class ScreenMain : Screenton<ScreenMain>
 
     public RectTransform Item_bookno;
     public RectTransform Item_ar;
-    public Image Item_level;
-    public Image Item_series;
-    public Image Item_title;
+    public UnityEngine.UI.Image Item_level;
+    public UnityEngine.UI.Image Item_series;
+    public UnityEngine.UI.Image Item_title;
     public RectTransform Item_wordcnt;
-    public Image Title_title;
-    public Image Title_series;
-    public Image Title_schresult;
+    public UnityEngine.UI.Image Title_title;
+    public UnityEngine.UI.Image Title_series;
+    public UnityEngine.UI.Image Title_schresult;
     public Text SearchKeyword;
-    public Image Title_level;
+    public UnityEngine.UI.Image Title_level;
     public class DynamicSprites
     {
-        public Image title1;
-        public Image title2;
-        public Image item1;
-        public Image item2;
+        public UnityEngine.UI.Image title1;
+        public UnityEngine.UI.Image title2;
+        public UnityEngine.UI.Image item1;
+        public UnityEngine.UI.Image item2;
         public string announce1;
         public string announce2;
         public string location;
 
-        public DynamicSprites(Image title1, Image title2, Image item1, Image item2, string announce1, string announce2)
+        public DynamicSprites(UnityEngine.UI.Image title1, UnityEngine.UI.Image title2, UnityEngine.UI.Image item1, UnityEngine.UI.Image item2, string announce1, string announce2)
         {
             this.title1 = title1;
             this.title2 = title2;
@@ -497,8 +497,8 @@ public class ScreenMain : Screenton<ScreenMain>
         this.ListMenu.Init();
         this.SlideMenu.Init();
         // Both loaders share the same parser and placeholders; only the error image size differs.
-        loadDataMenu = new Libs.LoadData(pathParser, loadingBackground, loadingSprite2, errorImageSprite1, titleBackground);
-        loadDataFull = new Libs.LoadData(pathParser, loadingBackground, loadingSprite2, errorImage1280Sprite1, titleBackground);
+        loadDataMenu = new LoadData(pathParser, loadingBackground, loadingSprite2, errorImageSprite1, titleBackground);
+        loadDataFull = new LoadData(pathParser, loadingBackground, loadingSprite2, errorImage1280Sprite1, titleBackground);
     }
     // 백그라운드 복귀시 호출(시작시도 포함)
     protected override void onAppearInternal()
@@ -680,7 +680,7 @@ public class ScreenMain : Screenton<ScreenMain>
         uint requestID = Scenegleton<CoroutineManager>.Instance.RequestID;
         try
         {
-            AppComm.getResultSearch(AppConfig.APPNAME, AppFunc.getVersionCode(), AppConfig.getDevice(), null, null, GameData.getMember(), searchKwd, searchBySeries ? M02Header.SearchType.SERIES : M02Header.SearchType.COURSE, delegate (ResultMenu resultMenu)
+            AppComm.getResultSearch(AppConfig.APPNAME, AppFunc.getVersionCode(), AppConfig.getDevice(), null, null, GameData.getMember(), searchKwd, searchBySeries ? M02Header.SearchType.Series : M02Header.SearchType.Book, delegate (ResultMenu resultMenu)
             {
                 if (resultMenu != null && resultMenu.isSucc())
                 {
@@ -2236,7 +2236,7 @@ public class ScreenMain : Screenton<ScreenMain>
         if (GameMain.glogin != null && GLogin.isLogined())
         {
             Profile.text = Scenegleton<ProfileDialog>.Instance.MyNickTen;
-            Profile.transform.Find("Icon").GetComponent<Image>().sprite = Scenegleton<ProfileDialog>.Instance.GetStudentIconWithNumber(Scenegleton<ProfileDialog>.Instance.MyIcon);
+            Profile.transform.Find("Icon").GetComponent<UnityEngine.UI.Image>().sprite = Scenegleton<ProfileDialog>.Instance.GetStudentIconWithNumber(Scenegleton<ProfileDialog>.Instance.MyIcon);
             SettingButton(true);
         }
         else
@@ -2360,7 +2360,7 @@ public class ScreenMain : Screenton<ScreenMain>
     /// <summary>
     /// Each sub-mode is a server menu key kept as its title.
     /// </summary>
-    private class ScreenSubMode : Sdk.Enum
+    private class ScreenSubMode : Enum
     {
         public string getIDX()
         {
@@ -2400,7 +2400,7 @@ public class ScreenMain : Screenton<ScreenMain>
     private ScreenSubMode screenSubMode = ScreenSubMode.EXTENSIVE_READING;
     private bool searchBySeries = true;
 
-    private class LineAnnounce : Sdk.Enum
+    private class LineAnnounce : Enum
     {
         private LineAnnounce(string title) : base(title)
         {
@@ -2470,7 +2470,7 @@ public class ScreenMain : Screenton<ScreenMain>
         // A back-only bar hides its own background and every child except back and the subtitle.
         if (onlyBack)
         {
-            BottomBar.GetComponent<Image>().enabled = false;
+            BottomBar.GetComponent<UnityEngine.UI.Image>().enabled = false;
             for (int i = 0, cnt = BottomBar.transform.childCount; i < cnt; ++i)
             {
                 GameObject childObj = BottomBar.transform.GetChild(i).gameObject;
@@ -2489,7 +2489,7 @@ public class ScreenMain : Screenton<ScreenMain>
         }
         else
         {
-            BottomBar.GetComponent<Image>().enabled = true;
+            BottomBar.GetComponent<UnityEngine.UI.Image>().enabled = true;
             for (int i = 0, cnt = BottomBar.transform.childCount; i < cnt; ++i)
             {
                 GameObject childObj = BottomBar.transform.GetChild(i).gameObject;
@@ -3264,7 +3264,7 @@ public class ScreenMain : Screenton<ScreenMain>
 
     public void ToggleFullScreen()
     {
-        Screen.fullScreen = !Screen.fullScreen;
+        UnityEngine.Screen.fullScreen = !UnityEngine.Screen.fullScreen;
     }
 
     public void OnOpenShare()
@@ -3781,7 +3781,7 @@ public class ScreenMain : Screenton<ScreenMain>
     }
 
     public GameObject Main_bg;
-    public Image BoardLine;
+    public UnityEngine.UI.Image BoardLine;
     private const int boardLineNormalHeight = 560;
     private const int boardLineExtendHeight = 610;
     public RectTransform Btn_cancel;

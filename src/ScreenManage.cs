@@ -154,8 +154,8 @@ public class ScreenManage : Screenton<ScreenManage>
     public Text LateRatio;
     public Text UnfinRatio;
     public Sprite[] TabSprites;
-    public Image[] MyRecordByGoalTab;
-    public Image[] EducatorRecordByGoalTab;
+    public UnityEngine.UI.Image[] MyRecordByGoalTab;
+    public UnityEngine.UI.Image[] EducatorRecordByGoalTab;
     #endregion
 
     public PageControl2 MyRecordListByGoal;
@@ -167,7 +167,7 @@ public class ScreenManage : Screenton<ScreenManage>
     // AddGoalStudent
     public GameObject AddGoal;
     public GameObject RankObj;
-    public Image BtnAddStudents, BtnAddBooks;
+    public UnityEngine.UI.Image BtnAddStudents, BtnAddBooks;
     public GameObject BtnAddStudentsGlow, BtnAddBooksGlow; // 글로우
     public GameObject AddStuendtsTooltip, AddBooksTooltip;
     public Button BtnGoalAccept;
@@ -312,7 +312,7 @@ public class ScreenManage : Screenton<ScreenManage>
 
     private void SetProfile() {
         MyNick.transform.parent.parent.gameObject.SetActive(true);
-        MyNick.transform.Find("Icon").GetComponent<Image>().sprite = Scenegleton<ProfileDialog>.Instance.GetStudentIconWithNumber(Scenegleton<ProfileDialog>.Instance.MyIcon);
+        MyNick.transform.Find("Icon").GetComponent<UnityEngine.UI.Image>().sprite = Scenegleton<ProfileDialog>.Instance.GetStudentIconWithNumber(Scenegleton<ProfileDialog>.Instance.MyIcon);
         MyNick.text = "<B>" + Scenegleton<ProfileDialog>.Instance.MyNick + "</B> 님";
     }
     /// <summary>
@@ -397,7 +397,7 @@ public class ScreenManage : Screenton<ScreenManage>
                                             , wordcount == null ? 0 : wordcount.Value
                                             , studywordcnt == null ? 0 : studywordcnt.Value
                                             , studymin == null ? 0 : studymin.Value
-                                            , (Goal.STATUS)Enum.Parse(typeof(Goal.STATUS), h.GetStringValue(goalNode, "gstatus"))));
+                                            , (Goal.STATUS)System.Enum.Parse(typeof(Goal.STATUS), h.GetStringValue(goalNode, "gstatus"))));
                                     }
                                 }
 
@@ -463,8 +463,8 @@ public class ScreenManage : Screenton<ScreenManage>
                                     User.TYPE usertype = User.TYPE.NONE;
                                     User.WAITMODE waitmode = User.WAITMODE.WAIT;
                                     try {
-                                        usertype = (User.TYPE)Enum.Parse(typeof(User.TYPE), h.GetStringValue(userNode, "usertype"));
-                                        waitmode = (User.WAITMODE)Enum.Parse(typeof(User.WAITMODE), h.GetStringValue(userNode, "waitmode"));
+                                        usertype = (User.TYPE)System.Enum.Parse(typeof(User.TYPE), h.GetStringValue(userNode, "usertype"));
+                                        waitmode = (User.WAITMODE)System.Enum.Parse(typeof(User.WAITMODE), h.GetStringValue(userNode, "waitmode"));
                                         useridx = h.GetIntegerValue(userNode, "useridx");
                                     } catch {
                                         useridx = null;
@@ -514,7 +514,7 @@ public class ScreenManage : Screenton<ScreenManage>
                                                 , wordcount == null ? 0 : wordcount.Value
                                                 , studywordcnt == null ? 0 : studywordcnt.Value
                                                 , studymin == null ? 0 : studymin.Value
-                                                , (Goal.STATUS)Enum.Parse(typeof(Goal.STATUS), h.GetStringValue(goalNode, "gstatus"))));
+                                                , (Goal.STATUS)System.Enum.Parse(typeof(Goal.STATUS), h.GetStringValue(goalNode, "gstatus"))));
                                         }
                                     }
 
@@ -876,7 +876,7 @@ public class ScreenManage : Screenton<ScreenManage>
                 // The idx is stored as the object name so click handlers can find the user without
                 // a separate map.
                 childObj.name = user.idx.ToString();
-                childObj.GetComponent<Image>().sprite = Scenegleton<ProfileDialog>.Instance.GetEducatorIconWithIndex(user.idx);
+                childObj.GetComponent<UnityEngine.UI.Image>().sprite = Scenegleton<ProfileDialog>.Instance.GetEducatorIconWithIndex(user.idx);
                 if (user.waitmode == User.WAITMODE.DONE) {
                     // Only linked educators get their nick trimmed to 9 characters; for waiting
                     // ones the text is left as it was on the reused item.
@@ -1232,7 +1232,7 @@ public class ScreenManage : Screenton<ScreenManage>
                 childObj.gameObject.SetActive(true);
                 User user = showUsers[index];
                 childObj.name = user.idx.ToString();
-                childObj.GetComponent<Image>().sprite = Scenegleton<ProfileDialog>.Instance.GetStudentIconWithNumber(user.icon);
+                childObj.GetComponent<UnityEngine.UI.Image>().sprite = Scenegleton<ProfileDialog>.Instance.GetStudentIconWithNumber(user.icon);
                 // Only linked learners can be tapped to open their goals; waiting ones show just
                 // the delete control.
                 childObj.GetComponent<Button>().interactable = user.waitmode == User.WAITMODE.DONE;
@@ -1294,8 +1294,8 @@ public class ScreenManage : Screenton<ScreenManage>
                                     User.TYPE usertype = User.TYPE.NONE;
                                     User.WAITMODE waitmode = User.WAITMODE.WAIT;
                                     try {
-                                        usertype = (User.TYPE)Enum.Parse(typeof(User.TYPE), h.GetStringValue(userNode, "usertype"));
-                                        waitmode = (User.WAITMODE)Enum.Parse(typeof(User.WAITMODE), h.GetStringValue(userNode, "waitmode"));
+                                        usertype = (User.TYPE)System.Enum.Parse(typeof(User.TYPE), h.GetStringValue(userNode, "usertype"));
+                                        waitmode = (User.WAITMODE)System.Enum.Parse(typeof(User.WAITMODE), h.GetStringValue(userNode, "waitmode"));
                                         useridx = h.GetIntegerValue(userNode, "useridx");
                                     } catch {
                                         useridx = null;
@@ -1401,7 +1401,7 @@ public class ScreenManage : Screenton<ScreenManage>
             obj.Find("Remove").gameObject.SetActive(false);
         }
 
-        obj.Find("Progress/Gauge").GetComponent<Image>().fillAmount = goal.rate / 100f;
+        obj.Find("Progress/Gauge").GetComponent<UnityEngine.UI.Image>().fillAmount = goal.rate / 100f;
         obj.Find("Progress/Text").GetComponent<Text>().text = goal.rate.ToString() + "% 달성!";
     }
 
@@ -1554,7 +1554,7 @@ public class ScreenManage : Screenton<ScreenManage>
                         stuidx = goals[theidx].stuidx
                     });
 
-                    AppComm.getResponse(new NewRequest(new L01Header(goalBooks)), res => {
+                    AppComm.getResponse(new NewRequest(new L01Header(goalBooks)), (NewHeader res) => {
                         if (res is L01Header) {
                             for (int i = 0; i < goalBooks.Count; i++) {
                                 try {
@@ -1629,7 +1629,7 @@ public class ScreenManage : Screenton<ScreenManage>
                     }
                 }
 
-                AppComm.getResponse(new NewRequest(new L01Header(goalBooks)), res => {
+                AppComm.getResponse(new NewRequest(new L01Header(goalBooks)), (NewHeader res) => {
                     if (res is L01Header) {
                         for (int i = 0; i < selectedBooks.Count; i++) {
                             for (int j = 0; j < stuidxes.Count; j++) {
@@ -2089,7 +2089,7 @@ public class ScreenManage : Screenton<ScreenManage>
                     var userIndex = users.FindIndex(user => user.idx == showGoals[index].stuidx);
                     nick.GetComponent<Text>().text = StringUtils.Strimit(userIndex == -1 ? "" : users[userIndex].nick, 9, "...");
                     if (userIndex != -1) {
-                        nick.Find("Icon").GetComponent<Image>().sprite = Scenegleton<ProfileDialog>.Instance.GetStudentIconWithNumber(users[userIndex].icon);
+                        nick.Find("Icon").GetComponent<UnityEngine.UI.Image>().sprite = Scenegleton<ProfileDialog>.Instance.GetStudentIconWithNumber(users[userIndex].icon);
                     }
                 }
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [RequireComponent(typeof(CanvasRenderer))]
-public class ScreenManager : Scenegleton<ScreenManager>
+public class ScreenManager : AppSingleton<ScreenManager>
 {
 
     protected override void Init()
@@ -16,7 +16,7 @@ public class ScreenManager : Scenegleton<ScreenManager>
         for (int i = 0; i < transform.childCount; i++)
         {
             var screenContainer = transform.transform.GetChild(i).gameObject.GetComponent<ScreenContainer>();
-            screenContainer.callDoGame();
+            screenContainer.DoGame();
         }
     }
 }

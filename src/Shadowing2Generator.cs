@@ -264,7 +264,7 @@ public class Shadowing2Generator : DataGenerator
 		//sound.
 		
 		Delay delay = null;
-		if(options.getShadowingSound()==MenuTagWriterOptions.ShadowingSound.START_END) {
+		if(options.getShadowingSound()==MenuTagWriterOptions.ShadowingSound.LISTEN) {
 			sound = new TagSound("/sys_audios/effect_durururu.mp3");
 			sound.setID(SID_AUDIO);
 			listenPage.add(sound);

@@ -293,7 +293,7 @@ public class SlideMenu : MonoBehaviour, Pagable, JEffectListener {
     public void onPageChanged(int curPage, float speed) {
 	}
 
-	public int setCurPage(int curPage, float speed) {
+	public int setCurPage(int curPage, float speed = 0) {
         return pageCtrl.setCurPage(curPage, speed);
     }
 

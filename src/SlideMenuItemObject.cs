@@ -1,7 +1,7 @@
 using UnityEngine;
+using Sprite = UnityEngine.Sprite;
 using Libs;
 using System.Collections.Generic;
-using Rawe;
 using UnityEngine.UI;
 
 public class SlideMenuItemObject : MonoBehaviour
@@ -16,7 +16,7 @@ public class SlideMenuItemObject : MonoBehaviour
     private List<string> titleList = null;
 
     [Header("Title")]
-    public Image TitleBG = null;
+    public UnityEngine.UI.Image TitleBG = null;
     public Text Title = null;
 
     private const float title_x0 = 90;
@@ -45,7 +45,7 @@ public class SlideMenuItemObject : MonoBehaviour
     }
 
     [Header("Image Text")]
-    public Image TextImage = null;
+    public UnityEngine.UI.Image TextImage = null;
     private float textImage_xgap_value = 0f;
     private float textImage_ygap_value = 0f;
     private float textImage_xgap

@@ -168,7 +168,7 @@ internal partial class TagCommandObject : TagObject
 			.withMaxConCnt((resultCourse == null) ? 0 : resultCourse.getResultDirectPart().getMaxContCnt())
 			.withFloating(resultCourse != null && resultCourse.getResultDirectPart().IsFloating())
 			.withMyWordset(basicXml.conf.is_my_wordset != false)
-			.WithoutIntro(withoutIntro: true);
+			.WithoutIntro(true);
 		// Removal happens after the options are built, so the rebuilt player sees only the words
 		// not yet passed.
 		foreach (int wordid in list)
@@ -177,6 +177,40 @@ internal partial class TagCommandObject : TagObject
 		}
 		Log.d("main", "P02 After basicXml.words.size()=" + basicXml.words.Count.ToString());
 		Screenton<ScreenLearn>.Instance.makeTagPlayerFromXml(basicXml, options);
+	}
+
+	/// <summary>
+	/// Sends the words picked on the my-voca page as W02. They leave the personal list in
+	/// my-wordset mode and join it otherwise, as that page's prompt says.
+	/// </summary>
+	private void sendMyVoca()
+	{
+		BasicXml basicXml = Screenton<ScreenLearn>.Instance.getBasicXml0();
+		if (basicXml == null)
+		{
+			return;
+		}
+		bool add = basicXml.conf.is_my_wordset == false;
+		Dictionary<int, bool> words = new Dictionary<int, bool>();
+		foreach (BasicWord word in basicXml.words)
+		{
+			string var = TagPlayer.getInstance().getVar(Conf1.getEntryTestPassVar(word.getEntry(), word.getEntryidx().Value));
+			if (var != null && var.Equals("select"))
+			{
+				words[word.getEntryidx().Value] = add;
+			}
+		}
+		try
+		{
+			AppComm.getResponse(new NewRequest(new W02Header(words)), delegate(NewHeader res)
+			{
+			});
+		}
+		catch (Exception ex)
+		{
+			print(ex.StackTrace);
+		}
+		TagPlayer.getInstance().setVar(Conf1.getLPointVar(), 0);
 	}
 
 	/// <summary>

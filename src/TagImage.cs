@@ -169,7 +169,7 @@ public class TagImage : Tag
     /// <summary>
     /// Out-of-range or negative indexes and an unset list all return null rather than throwing.
     /// </summary>
-    public ImagePath getImagePath(int idx)
+    public ImagePath getImagePath(int idx = 0)
     {
         if (image_paths == null || idx < 0 || idx >= image_paths.Count)
         {

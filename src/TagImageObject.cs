@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using Sprite = UnityEngine.Sprite;
 using UnityEngine.UI;
 
 /**
@@ -16,9 +17,9 @@ public class TagImageObject : TagObject, JEffectListener
     string pageName;
     Sprite frame;
 
-    public Image Image;
-    public Image White;
-    public Image Toggled;
+    public UnityEngine.UI.Image Image;
+    public UnityEngine.UI.Image White;
+    public UnityEngine.UI.Image Toggled;
 
     bool loaded;
     string defaultLabel;
@@ -206,7 +207,7 @@ public class TagImageObject : TagObject, JEffectListener
         if (isQuiz)
         {
             Image.sprite = Resources.Load<Sprite>("images/rounded_sqaure1");
-            Image.type = Image.Type.Sliced;
+            Image.type = UnityEngine.UI.Image.Type.Sliced;
             Image.rectTransform.sizeDelta = new Vector2(400, 80);
             // "quiz_item" keeps the Image's existing color. "quiz_incorrect" turns red, and any
             // other quiz kind turns blue.
@@ -608,7 +609,7 @@ public class TagImageObject : TagObject, JEffectListener
                     }
                 }
             }
-            int? angle = tagImage.getAngle();
+            float? angle = tagImage.getAngle();
             if (angle != null)
             {
                 Util.SetAngle(this.transform, angle.Value);
@@ -753,13 +754,13 @@ public class TagImageObject : TagObject, JEffectListener
                 if (sprite.name == "quiz_correct" || sprite.name == "quiz_incorrect")
                 {
                     Toggled.sprite = Resources.Load<Sprite>("images/rounded_sqaure1");
-                    Toggled.type = Image.Type.Sliced;
+                    Toggled.type = UnityEngine.UI.Image.Type.Sliced;
                     Toggled.color = sprite.name == "quiz_correct" ? new Color(0.255f, 0.647f, 0.922f) : new Color(0.996f, 0.4f, 0.4f);
                     Toggled.rectTransform.anchorMin = new Vector2(0.0f, 0.0f);
                     Toggled.rectTransform.anchorMax = new Vector2(1f, 1f);
                     Toggled.rectTransform.offsetMin = new Vector2(0, 0);
                     Toggled.rectTransform.offsetMax = new Vector2(0, 0);
-                    Image img = Util.MakeComponent<Image>(sprite.name, Toggled.transform);
+                    UnityEngine.UI.Image img = Util.MakeComponent<UnityEngine.UI.Image>(sprite.name, Toggled.transform);
                     img.sprite = sprite;
                     img.SetNativeSize();
                     img.rectTransform.transform.localPosition = new Vector3(-160, 0);
@@ -963,7 +964,7 @@ public class TagImageObject : TagObject, JEffectListener
         {
             if ((this.tagImage.getClickable() == null || (!this.tagImage.getClickable().isValid())) || result)
             {
-                TagMessageBox msgbox = this.tagImage.getMsgbox();
+                TextTitle msgbox = this.tagImage.getMsgbox();
                 // A "TRANSLATION" click media needs at least three entries: index 2 is the overlay
                 // text, and index 1 is the audio, as chosen in readyAndPlay. The overlay is built
                 // only once per object.
@@ -1278,7 +1279,7 @@ public class TagImageObject : TagObject, JEffectListener
 
     public void play(AudioSource mplayer, string url)
     {
-        Singleton<EffectManager>.Instance.AddEffect<AudioPlayDelayEffect>(this.gameObject).Init(url, mplayer).withListener(this);
+        Singleton<EffectManager>.Instance.AddEffect<AudioPlayDelayEffect>(this.gameObject).Init(url, mplayer, 0).withListener(this);
     }
 
     enum PlayOrder : int

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Libs;
-using Unity.Jams;
 using UnityEngine;
 
 public class TagPageObject : JEffectListener

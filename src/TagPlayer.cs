@@ -226,7 +226,7 @@ public class TagPlayer : Properties
 		return prop;
 	}
 	
-	public int getVarInt(string varname, int defaultInt)
+	public int getVarInt(string varname, int defaultInt = 0)
 	{
 		return getInt(getVar(varname), defaultInt);
 	}

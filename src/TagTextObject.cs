@@ -1,4 +1,5 @@
 using UnityEngine;
+using Sprite = UnityEngine.Sprite;
 using System;
 using Libs;
 using UnityEngine.UI;
@@ -93,24 +94,24 @@ internal class TagTextObject : TagObject, JEffectListener
                 {
                     if (effect.equals(EffectType.BLINK))
                     {
-                        int blinkRank = Libs.StringUtils.parseInt(effect.getParam(1), 30);
-                        int blinkTimeMax5 = Libs.StringUtils.parseInt(effect.getParam(2), 30);
-                        int startDelay = Libs.StringUtils.parseInt(effect.getParam(3), 30);
+                        int blinkRank = StringUtils.parseInt(effect.getParam(1), 30);
+                        int blinkTimeMax5 = StringUtils.parseInt(effect.getParam(2), 30);
+                        int startDelay = StringUtils.parseInt(effect.getParam(3), 30);
                         Singleton<EffectManager>.Instance.AddEffect<BlinkEffect>(gameObject).Init("blink", blinkRank, blinkTimeMax5, startDelay);
                     } else if (effect.equals(EffectType.SHUTTLE))
                     {
                         isEffectShuttle = true;
                         shuttle_paramx = SignedFloat.parse(effect.getParam(1));
                         shuttle_paramy = SignedFloat.parse(effect.getParam(2));
-                        shuttle_speed = Libs.StringUtils.parseInt(effect.getParam(3), 1);
+                        shuttle_speed = StringUtils.parseInt(effect.getParam(3), 1);
                     } else if (effect.equals(EffectType.MOVE_FROM))
                     {
                         // Move-from puts the text at the offset position now and moves it back to
                         // where it was laid out, so the layout position stays the end point.
                         SignedFloat x = SignedFloat.parse(effect.getParam(1));
                         SignedFloat y = SignedFloat.parse(effect.getParam(2));
-                        int time = Libs.StringUtils.parseInt(effect.getParam(3), 1);
-                        float startDelay = Libs.StringUtils.parseFlo(effect.getParam(4), 0.0f);
+                        int time = StringUtils.parseInt(effect.getParam(3), 1);
+                        float startDelay = StringUtils.parseFlo(effect.getParam(4), 0.0f);
 
                         if (x != null && y != null)
                         {
@@ -138,10 +139,10 @@ internal class TagTextObject : TagObject, JEffectListener
         {
             if (tagText.getFont() != null)
             {
-                var rectBg = Libs.Util.MakeComponent<Image>("text_bg", this.transform);
+                var rectBg = Util.MakeComponent<UnityEngine.UI.Image>("text_bg", this.transform);
                 rectBg.rectTransform.localPosition = Vector3.zero;
                 rectBg.sprite = Resources.Load<Sprite>("images/rounded_square4");
-                rectBg.type = Image.Type.Sliced;
+                rectBg.type = UnityEngine.UI.Image.Type.Sliced;
                 rectBg.color = new Color(252.0f / 255.0f, 203.0f / 255.0f, 35.0f / 255.0f);
                 // The rounded background is 25% wider than the text's preferred width, so a
                 // 200-wide label gets a 250-wide background.
@@ -154,7 +155,7 @@ internal class TagTextObject : TagObject, JEffectListener
         }
         else if (textBG != BG_TYPE.NONE)
         {
-            var rectBg = Libs.Util.MakeComponent<RawImage>("text_bg", this.transform);
+            var rectBg = Util.MakeComponent<RawImage>("text_bg", this.transform);
             rectBg.rectTransform.localPosition = Vector3.zero;
             rectBg.color = textBG == BG_TYPE.RED_BOX ? new Color(65.0f / 255.0f, 35.0f / 255.0f, 36.0f / 255.0f) : new Color(22.0f / 255.0f, 51.0f / 255.0f, 40.0f / 255.0f);
             rectBg.rectTransform.sizeDelta = new Vector2(340, 133);

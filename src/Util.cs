@@ -8,12 +8,12 @@ using Libs;
 /// Positions here are in a top-left origin space on a 1280×720 canvas with y pointing down; local
 /// positions are centre-origin with y up, hence the 640 and 360 offsets.
 /// </summary>
-public class Util
+public static class Util
 {
 	/// <summary>
 	/// RectTransform → Agent → x
 	/// </summary>
-	public static float GetX(Transform transform)
+	public static float GetX(this Transform transform)
 	{
 		// Example: local x of -640 gives 0, the left edge.
 		return transform.localPosition.x + 640;
@@ -22,7 +22,7 @@ public class Util
 	/// <summary>
 	/// RectTransform → Agent → y
 	/// </summary>
-	public static float GetY(Transform transform)
+	public static float GetY(this Transform transform)
 	{
 		// Example: local y of 360 gives 0, the top edge.
 		return -transform.localPosition.y + 360;
@@ -39,7 +39,7 @@ public class Util
 	/// <summary>
 	/// RectTransform → Agent → x
 	/// </summary>
-	public static void SetX(Transform transform, float x)
+	public static void SetX(this Transform transform, float x)
 	{
 		Vector2 pos = transform.localPosition;
 		pos.x = -640 + x;
@@ -48,7 +48,7 @@ public class Util
 	/// <summary>
 	/// RectTransform → Agent → y
 	/// </summary>
-	public static void SetY(Transform transform, float y)
+	public static void SetY(this Transform transform, float y)
 	{
 		Vector2 pos = transform.localPosition;
 		pos.y = 360 - y;
@@ -103,7 +103,7 @@ public class Util
 	/// <summary>
 	/// RectTransform → LocalPosition-Relative x, y
 	/// </summary>
-	public static void SetLocalPosition(Transform transform, float x, float y)
+	public static void SetLocalPosition(this Transform transform, float x, float y)
 	{
 		transform.localPosition = new Vector2(-640 + x, 360 - y);
 	}

@@ -1,4 +1,3 @@
-using Scenegleton;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.Video;

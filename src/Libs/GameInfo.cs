@@ -1,4 +1,3 @@
-using Slider;
 using UnityEngine;
 
 namespace Libs {

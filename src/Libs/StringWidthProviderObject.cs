@@ -3,6 +3,7 @@ using UnityEngine.UI;
 
 namespace Libs
 {
+    using Font = UnityEngine.Font;
     
     public class WidthBox
     {

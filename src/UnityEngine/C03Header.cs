@@ -2,7 +2,6 @@ namespace UnityEngine
 {
 using System.Xml;
 
-using N2386;
 /// <summary>
 /// Parses the C03 reply. Both fields stay null when the reply has no body, and the coupon list also
 /// stays null when there is no coupon_list element.

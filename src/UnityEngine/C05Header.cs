@@ -1,6 +1,5 @@
 namespace UnityEngine
 {
-using N2386;
 public class C05Header : NewHeader
 {
 	/// <summary>

@@ -1,6 +1,5 @@
 namespace UnityEngine
 {
-using N2386;
 public class C06Header : NewHeader
 {
 	private string name;

@@ -3,7 +3,6 @@ namespace UnityEngine
 using System.Collections.Generic;
 using System.Xml;
 
-using N2386;
 public class W01Header : NewHeader
 {
 	private int idx;

@@ -2,7 +2,6 @@ namespace UnityEngine
 {
 using System.Collections.Generic;
 
-using N2386;
 public class W02Header : NewHeader
 {
 	private Dictionary<int, bool> words;

@@ -10,7 +10,7 @@ namespace UnityPlugin
     /// to a Billing component. Every store call falls back to an immediate failure or no-op
     /// callback until billing is initialized.
     /// </summary>
-    public class BillingManager : AppSingleton<BillingManager>
+    public partial class BillingManager : AppSingleton<BillingManager>
     {
         #region GooglePlayBilling
 
@@ -185,6 +185,7 @@ namespace UnityPlugin
             {
                 GameObject go = new GameObject();
                 go.transform.SetParent(transform);
+                billing = go.AddComponent<StoreBilling>();
             }
 
             // 빌링 초기화

@@ -1,0 +1,30 @@
+// Stand-in for the engine's attributes: SerializeField, SerializeReference, Header, RequireComponent.
+using System;
+
+namespace UnityEngine {
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute {
+	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeReference : Attribute {
+	}
+
+	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+	public class HeaderAttribute : Attribute {
+		public readonly string header;
+
+		public HeaderAttribute(string header) {
+			this.header = header;
+		}
+	}
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute {
+		public Type m_Type0;
+
+		public RequireComponent(Type requiredComponent) {
+			m_Type0 = requiredComponent;
+		}
+	}
+}
