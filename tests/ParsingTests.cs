@@ -25,3 +25,31 @@ public class ParsingTests
 		Assert.Null(p.getProperty("MISSING"));
 	}
 }
+
+public class ValueRulesTests
+{
+	[Fact]
+	public void StringUtilsReadsAValueFromALineAndFallsBack()
+	{
+		string line = "smsx=3;x=10; epoint=G2;rate=1.5;";
+		Assert.Equal(10, StringUtils.getIntegerValueFromLine(line, "x", "=", ";"));
+		Assert.Equal("G2", StringUtils.getStrValueFromLine(line, "epoint", "=", ";"));
+		Assert.Equal(1.5f, StringUtils.getFloatValueFromLine(line, "rate", "=", ";"));
+		Assert.Null(StringUtils.getIntegerValueFromLine(line, "epoint", "=", ";"));
+		Assert.Equal(0, StringUtils.getIntValueFromLine(line, "missing", "=", ";"));
+		Assert.Null(StringUtils.getStrValueFromLine(null, "x", "=", ";"));
+		Assert.Equal(-1, StringUtils.parseInt("x7", -1));
+		Assert.Equal(12, StringUtils.parseInt("12", -1));
+		Assert.Null(StringUtils.parseInteger("", null));
+	}
+
+	[Fact]
+	public void EnumClassesFallBackToTheirDefault()
+	{
+		Assert.Same(Epoint.GUESS_AND_CHECK3, Epoint.getOrDefault("G3"));
+		Assert.Same(Epoint.DEFAULT, Epoint.getOrDefault("unknown"));
+		Assert.Same(Epoint.DEFAULT, Epoint.getOrDefault(null));
+		Assert.Same(FlashGrade.HIGH, FlashGrade.getOrDefault("H"));
+		Assert.Same(FlashGrade.DEFAULT, FlashGrade.getOrDefault("Z"));
+	}
+}
