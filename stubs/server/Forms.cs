@@ -42,7 +42,7 @@ public static class Forms
 		Series series = db.getSeries(book.series);
 		StringBuilder b = new StringBuilder(Server.cd("title", book.title) + Server.cd("series", series == null ? "" : series.name) + Server.cd("seriesidx", book.series)
 			+ Server.cd("partcnt", book.parts.Count) + Server.cd("wordcnt", db.wordCount(book)) + Server.cd("arlevel", book.arlevel) + Server.cd("lexile", book.lexile)
-			+ Server.cd("rate", 0));
+			+ Server.cd("rate", 0) + Server.cd("canbookmark", "false"));
 		foreach (Part part in book.parts)
 			b.Append("<part>" + Server.cd("index", part.idx) + Server.cd("seq", part.seq) + Server.cd("name", part.name) + Server.cd("status", "N")
 				+ Server.cd("basicTimes", 0) + Server.cd("basicstatus", part.status ?? "P") + Server.cd("wordlist", string.Join(",", part.words.Select(w => w.text)))

@@ -325,7 +325,7 @@ public static class Packets
 				goal.tchidx = user.idx;
 			goal.enddate = DateTime.Today.AddDays(duration).ToString("yyyy-MM-dd");
 		}
-		return ok("", "학습목표가 설정되었습니다.");
+		return ok("", maps.TrueForAll(m => (Server.toInt(m["duration"]) ?? 0) < 0) ? "책을 넣어두었습니다." : "학습목표가 설정되었습니다.");
 	}
 
 	// The learners an educator sees: the linked ones who accepted.
@@ -502,13 +502,13 @@ public static class Packets
 	{
 		string name = Server.tag(body, "month_name") ?? "";
 		StringBuilder b = new StringBuilder("<month_list>");
-		List<User> students = learners(user);
+		List<Link> links = db.linksOfTeacher(user.idx).Where(l => !l.wait && db.getUser(l.stu) != null).OrderBy(l => l.stunick ?? db.getUser(l.stu).name).ToList();
 		if (Server.tag(body, "sortorder") == "DESC")
-			students.Reverse();
-		foreach (User stu in students)
+			links.Reverse();
+		foreach (Link link in links)
 		{
+			User stu = db.getUser(link.stu);
 			List<Record> records = stu.records.FindAll(r => month(r.date) == name);
-			Link link = db.people.links.Find(l => l.tch == user.idx && l.stu == stu.idx);
 			if (records.Count > 0)
 				b.Append("<month>" + Server.el("stuname", link.stunick ?? stu.name) + Server.el("stuidx", stu.idx)
 					+ Server.el("book_cnt", records.Select(r => r.bookidx).Distinct().Count()) + Server.el("word_cnt", records.Sum(r => r.words))

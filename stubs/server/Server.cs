@@ -21,6 +21,7 @@
 //   SERVER_DEVICE_LOGIN=USERID   M01 answers the device auto-login as the data user with that id.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -51,8 +52,15 @@ public static class Server
 			}
 			catch (Exception e)
 			{
+				// A reply that failed half way, or that the listener already gave, is dropped.
 				Console.Error.WriteLine("ERROR " + ctx.Request.Url.AbsolutePath + ": " + e);
-				reply(ctx, 500, "text/plain", utf8.GetBytes(e.Message));
+				try
+				{
+					reply(ctx, 500, "text/plain", utf8.GetBytes(e.Message));
+				}
+				catch (Exception)
+				{
+				}
 			}
 		}
 	}
@@ -201,14 +209,14 @@ public static class Server
 	// <name>value</name> with the value escaped.
 	public static string el(string name, object value)
 	{
-		return "<" + name + ">" + esc(value == null ? "" : value.ToString()) + "</" + name + ">";
+		return "<" + name + ">" + esc(Convert.ToString(value, CultureInfo.InvariantCulture) ?? "") + "</" + name + ">";
 	}
 
 	// <name>value</name> for bodies read by substring search (M02, form posts): text that needs
 	// escaping goes in CDATA, since those readers do not decode entities.
 	public static string cd(string name, object value)
 	{
-		string s = value == null ? "" : value.ToString();
+		string s = Convert.ToString(value, CultureInfo.InvariantCulture) ?? "";
 		if (s.IndexOfAny(new char[] { '<', '>', '&' }) >= 0)
 			s = "<![CDATA[" + s + "]]>";
 		return "<" + name + ">" + s + "</" + name + ">";
