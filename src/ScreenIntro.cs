@@ -156,6 +156,7 @@ public class ScreenIntro : Screenton<ScreenIntro>, NetworkReconnector, JEffectLi
         }
         else if ((DateTime.Now - timeAppear).TotalMilliseconds > SHOW_START_TIME)
         {
+            buttonNext.setVisible(true);
             buttonNext.drawSprite();
         }
     }

@@ -44,7 +44,8 @@ namespace UnityEngine {
 			return null;
 		}
 
-		// One asset of the type per file directly in the folder, sorted by file name.
+		// One asset of the type per file directly in the folder, sorted by file name; a path naming a
+		// file gives that file's asset.
 		public static T[] LoadAll<T>(string path) where T : Object {
 			List<T> list = new List<T>();
 			string dir = FindFolder(path);
@@ -54,6 +55,11 @@ namespace UnityEngine {
 					if ((object)asset != null) {
 						list.Add(asset);
 					}
+				}
+			} else {
+				T asset = Load<T>(path);
+				if ((object)asset != null) {
+					list.Add(asset);
 				}
 			}
 			return list.ToArray();

@@ -2,8 +2,9 @@
 // added, each serialized field (public or [SerializeField]/[SerializeReference], declared on a project type)
 // of an engine Object type that is still null gets a blank object named after the field: a GameObject or
 // Transform is a new child, a component type is a new child with that component, an asset type is a blank
-// asset. Objects made so, blank prefabs from Resources and copies of them are "scene content": there
-// Transform.Find makes a missing child and GetComponent adds a missing concrete component.
+// asset; a null RectOffset gets a new one. Objects made so, blank prefabs from Resources and copies of them
+// are "scene content": there Transform.Find makes a missing child and GetComponent adds a missing concrete
+// component.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -46,10 +47,17 @@ namespace UnityEngine {
 			try {
 				for (Type t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType) {
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-						if (f.IsInitOnly || f.IsNotSerialized || !typeof(Object).IsAssignableFrom(f.FieldType) || f.GetValue(c) != null) {
+						if (f.IsInitOnly || f.IsNotSerialized || f.GetValue(c) != null) {
 							continue;
 						}
 						if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false) && !f.IsDefined(typeof(SerializeReference), false)) {
+							continue;
+						}
+						// The engine never leaves a serialized RectOffset null.
+						if (f.FieldType == typeof(RectOffset)) {
+							f.SetValue(c, new RectOffset());
+						}
+						if (!typeof(Object).IsAssignableFrom(f.FieldType)) {
 							continue;
 						}
 						Object blank = Make(c, f.Name, f.FieldType);

@@ -18,8 +18,19 @@ namespace UnityEngine.UI {
 		}
 
 		Vector3 prevPosition;
+		RectTransform m_Content;
 
-		public RectTransform content { get; set; }
+		// The scene has it set before any Awake runs, so on scene content it is found at its first use.
+		public RectTransform content {
+			get {
+				if (m_Content == null && viewport == null) {
+					viewport = transform.Find("Viewport") as RectTransform;
+					m_Content = viewport == null ? null : viewport.Find("Content") as RectTransform;
+				}
+				return m_Content;
+			}
+			set { m_Content = value; }
+		}
 		public RectTransform viewport { get; set; }
 		public bool horizontal { get; set; } = true;
 		public bool vertical { get; set; } = true;
@@ -29,14 +40,6 @@ namespace UnityEngine.UI {
 
 		// The viewport, or the scroll rect itself when it has none.
 		protected RectTransform viewRect { get { return viewport != null ? viewport : (RectTransform)transform; } }
-
-		protected override void Awake() {
-			base.Awake();
-			if (viewport == null && content == null) {
-				viewport = transform.Find("Viewport") as RectTransform;
-				content = viewport == null ? null : viewport.Find("Content") as RectTransform;
-			}
-		}
 
 		protected override void OnEnable() {
 			base.OnEnable();
