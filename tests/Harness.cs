@@ -16,45 +16,113 @@ using Xunit;
 /// </summary>
 public sealed class App : IDisposable
 {
-	static readonly string BinDir = Path.GetDirectoryName(typeof(App).Assembly.Location);
+	static readonly string BinDir = Path.GetDirectoryName(new Uri(typeof(App).Assembly.CodeBase).LocalPath);
 
 	Process server;
 	public readonly string Base;
 	public readonly string DataDir = Path.Combine(Path.GetTempPath(), "app-test-" + Guid.NewGuid().ToString("N"));
 	public readonly Dictionary<string, string> Env = new Dictionary<string, string>();
 
+	readonly int port = FreePort();
+	readonly string[] serverEnv;
+
 	/// <summary>Starts the replacement server; serverEnv are its settings (e.g. SERVER_DEVICE_LOGIN).</summary>
 	public App(params string[] serverEnv)
 	{
-		int port = FreePort();
+		this.serverEnv = serverEnv;
+		Base = "http://127.0.0.1:" + port;
+		Directory.CreateDirectory(DataDir);
+		StartServer();
+	}
+
+	/// <summary>Starts the server (again) on the same port.</summary>
+	public void StartServer()
+	{
 		var info = Mono(Path.Combine(BinDir, "Server.exe"), port.ToString());
 		for (int i = 0; i + 1 < serverEnv.Length; i += 2) info.EnvironmentVariables[serverEnv[i]] = serverEnv[i + 1];
 		server = Process.Start(info);
 		string line;
 		while ((line = server.StandardOutput.ReadLine()) != null && !line.StartsWith("SERVER READY")) { }
-		Assert.NotNull(line);
-		new Thread(() => server.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
-		new Thread(() => server.StandardError.ReadToEnd()) { IsBackground = true }.Start();
-		Base = "http://127.0.0.1:" + port;
-		Directory.CreateDirectory(DataDir);
+		if (line == null) throw new Xunit.Sdk.XunitException("the server did not start: " + server.StandardError.ReadToEnd());
+		var started = server;
+		new Thread(() => started.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
+		new Thread(() => started.StandardError.ReadToEnd()) { IsBackground = true }.Start();
 	}
 
-	/// <summary>Runs the player with these commands (one a line) and returns what it printed.</summary>
+	/// <summary>Runs the player with these commands (one a line), then quit; returns what it printed.</summary>
 	public string Play(string commands, int timeoutSeconds = 120)
+	{
+		using (var player = Open())
+		{
+			player.Send(commands + "\nquit");
+			return player.Close(timeoutSeconds);
+		}
+	}
+
+	/// <summary>Starts the player and leaves it running for commands sent one by one.</summary>
+	public Session Open()
 	{
 		var info = Mono(Path.Combine(BinDir, "Player.exe"));
 		info.EnvironmentVariables["UNITY_HTTP_BASE"] = Base;
 		info.EnvironmentVariables["UNITY_PERSISTENT_DATA_PATH"] = DataDir;
 		info.EnvironmentVariables["UNITY_VIDEO_SECONDS"] = "0.5";
 		foreach (var e in Env) info.EnvironmentVariables[e.Key] = e.Value;
-		using (var player = Process.Start(info))
+		return new Session(Process.Start(info));
+	}
+
+	public sealed class Session : IDisposable
+	{
+		readonly Process process;
+		readonly System.Text.StringBuilder output = new System.Text.StringBuilder();
+		int mark;
+
+		public Session(Process process)
 		{
-			var error = player.StandardError.ReadToEndAsync();
-			var output = player.StandardOutput.ReadToEndAsync();
-			player.StandardInput.Write(commands.Replace("\r", "") + "\nquit\n");
-			player.StandardInput.Close();
-			if (!player.WaitForExit(timeoutSeconds * 1000)) { player.Kill(); }
-			return output.Result + error.Result;
+			this.process = process;
+			new Thread(() => Collect(process.StandardOutput)) { IsBackground = true }.Start();
+			new Thread(() => Collect(process.StandardError)) { IsBackground = true }.Start();
+		}
+
+		void Collect(StreamReader reader)
+		{
+			string line;
+			while ((line = reader.ReadLine()) != null) { lock (output) output.AppendLine(line); }
+		}
+
+		public void Send(string commands)
+		{
+			process.StandardInput.Write(commands.Replace("\r", "") + "\n");
+			process.StandardInput.Flush();
+		}
+
+		/// <summary>Waits until the output printed since the last wait holds the text; returns that output.</summary>
+		public string WaitFor(string text, int timeoutSeconds = 30)
+		{
+			var clock = Stopwatch.StartNew();
+			while (true)
+			{
+				string since;
+				lock (output) since = output.ToString().Substring(mark);
+				int at = since.IndexOf(text, StringComparison.Ordinal);
+				if (at >= 0) { mark += at + text.Length; return since; }
+				if (clock.Elapsed.TotalSeconds > timeoutSeconds) throw new Xunit.Sdk.XunitException("no \"" + text + "\" in:\n" + since);
+				Thread.Sleep(50);
+			}
+		}
+
+		/// <summary>Ends the input and waits for the program to end; returns everything it printed.</summary>
+		public string Close(int timeoutSeconds = 60)
+		{
+			try { process.StandardInput.Close(); } catch (IOException) { }
+			if (!process.WaitForExit(timeoutSeconds * 1000)) process.Kill();
+			process.WaitForExit();
+			lock (output) return output.ToString();
+		}
+
+		public void Dispose()
+		{
+			if (!process.HasExited) { Close(); }
+			process.Dispose();
 		}
 	}
 
