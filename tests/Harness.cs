@@ -18,6 +18,14 @@ public sealed class App : IDisposable
 {
 	static readonly string BinDir = Path.GetDirectoryName(new Uri(typeof(App).Assembly.CodeBase).LocalPath);
 
+	/// <summary>The repository's Resources folder, wherever the build put the test binaries.</summary>
+	public static readonly string ResourcesDir = Path.GetFullPath(Path.Combine(SourceDir(), "..", "Resources"));
+
+	static string SourceDir([System.Runtime.CompilerServices.CallerFilePath] string file = "")
+	{
+		return Path.GetDirectoryName(file);
+	}
+
 	Process server;
 	public readonly string Base;
 	public readonly string DataDir = Path.Combine(Path.GetTempPath(), "app-test-" + Guid.NewGuid().ToString("N"));
@@ -64,6 +72,7 @@ public sealed class App : IDisposable
 	{
 		var info = Mono(Path.Combine(BinDir, "Player.exe"));
 		info.EnvironmentVariables["UNITY_HTTP_BASE"] = Base;
+		info.EnvironmentVariables["UNITY_RESOURCES"] = ResourcesDir;
 		info.EnvironmentVariables["UNITY_PERSISTENT_DATA_PATH"] = DataDir;
 		info.EnvironmentVariables["UNITY_VIDEO_SECONDS"] = "0.5";
 		foreach (var e in Env) info.EnvironmentVariables[e.Key] = e.Value;

@@ -14,6 +14,7 @@ public class StartTests : IDisposable
 	{
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", data);
 		Environment.SetEnvironmentVariable("UNITY_HTTP_BASE", "http://127.0.0.1:9");
+		Environment.SetEnvironmentVariable("UNITY_RESOURCES", App.ResourcesDir);
 		EngineLoop.Reset();
 	}
 
