@@ -9,6 +9,7 @@
 //   quit                  OnApplicationQuit, then the end
 // PATH is a hierarchy path with '/', from a root object ("/Canvas/ScreenMain") or relative ("ScreenMain/Logo"),
 // or the name of one active object; where it names several, [N] takes the N-th ("list/Row(Clone)[2]").
+// A name that holds '/' (the app names some objects after a file path) is taken whole when no path matches.
 // Problems are reported on a line starting with "ERROR:".
 using System;
 using System.Collections.Generic;
@@ -113,6 +114,9 @@ public static class PlayerCommands {
 			if (Matches(go, parts, fromRoot)) {
 				found.Add(go);
 			}
+		}
+		if (found.Count == 0) {
+			found = ActiveObjects().FindAll(go => go.name == text);
 		}
 		if (pick >= 0) {
 			if (pick < found.Count) {

@@ -36,6 +36,10 @@ public static class PlayerScene {
 		BuildDialog(Make<Dialog>(top));
 		BuildDialog2(Make<Dialog2>(top));
 		BuildProfileDialog(Make<ProfileDialog>(top));
+		// The wait overlay shows its message on its background, hidden at first.
+		Networking networking = Make<Networking>(top);
+		Into(networking.BG, networking.Message);
+		Hide(networking.BG);
 
 		GameObject main = new GameObject("ActivityMain");
 		main.SetActive(false);
@@ -65,36 +69,104 @@ public static class PlayerScene {
 		// Row templates the code copies are prefabs, not objects of the screen (which hides its own).
 		screen.ListMenuItemObj = Replace(screen.ListMenuItemObj, Resources.Load<ListMenuItemObject>("prefabs/Scene/ListMenuItemObj"));
 		screen.SlideMenuItem = Replace(screen.SlideMenuItem, Resources.Load<SlideMenuItemObject>("prefabs/Scene/SlideMenuItem"));
+		// The slide menu serves both ScreenMain (slides) and ScreenLoginPurchase (the recommend list), so it
+		// stands beside the screens, hidden until shown.
+		screen.SlideMenu.transform.SetParent(screen.transform.parent, false);
+		Hide(screen.SlideMenu.gameObject);
+		// A slide's text image writes its lines into the Text it holds.
+		Child(screen.SlideMenuItem.TextImage.transform, "Text").AddComponent<Text>();
 		// The home row holds five books a page, the library popup two rows of five.
 		MenuPages(screen.BatangMainMenu, 5);
 		MenuPages(screen.PopupMainMenu, 10);
 		// Shown and hidden through their parents.
 		Nest(screen.Profile, "ProfileBadge");
 		Nest(screen.PartProgress, "PartProgressBar");
+		// The logo is the home button on the background of a book's page (Sub_bg shows and hides "home").
+		screen.Logo = Replace(screen.Logo, screen.Sub_bg.transform.Find("home").gameObject);
+		// The group login form holds its ID and password fields.
+		Into(screen.GroupLoginObj, screen.GroupID, screen.GroupPW);
+		// The site icon stands in the profile badge; the popups and the account panel hold their parts.
+		Into(screen.Profile.transform.parent.gameObject, screen.AccountSite);
+		Into(screen.ProfilePopupObj, screen.ProfilePopupLogout);
+		Into(screen.AccountObj, screen.AccountIcon, screen.AccountNick, screen.AccountID, screen.ChargePeriod, screen.AccountVersion,
+			screen.BtnGoogleLogin.transform, screen.BtnDeviceLogin.transform);
+		Into(screen.AccountObj.transform.Find("Coupon").gameObject, screen.CouponInput);
+		// Home holds its book row and its library and search buttons; the library popup its book rows and the
+		// no-book notice; the bottom bar its back button, title, announce line, characters and search icon.
+		Into(screen.Batang, screen.BatangMainMenu.transform, screen.Btn_menu, screen.Btn_search);
+		Into(screen.Popup, screen.PopupMainMenu.transform, screen.NoVoca.transform);
+		// Both book menus are hidden until their first list is shown, so their page controls start then.
+		Hide(screen.BatangMainMenu.gameObject, screen.PopupMainMenu.gameObject, screen.NoVoca);
+		Into(screen.BottomBar, screen.Btn_Back.transform, screen.SubTitle, screen.Announce, screen.BottomBoy.transform,
+			screen.BottomGirl.transform, screen.SearchIcon.transform);
+		// The search page holds its board, keyword field and magnifier button.
+		Into(screen.Bg_search, screen.BoardLine, screen.searchKwd, screen.Btn_magnify.transform);
+		// A book's header (Sub_menu) holds its cover, progress bar and buttons.
+		Into(screen.Sub_menu, screen.Sub_book, screen.PartProgress.transform.parent, screen.Btn_choice2, screen.Btn_cancel, screen.Btn_goal,
+			screen.Btn_cancel2, screen.Btn_series, screen.Btn_buybook, screen.Btn_buy, screen.Btn_dochi);
+		CategoryPages(screen);
 	}
 
-	// A page of screen width with its book tiles, the first under the page control's content (the page
-	// control copies it for the pages it needs, and tells a page's place from its left edge); the code
-	// counts the tiles a page from it. The tiles stand where MainMenu places them: five columns, filled
-	// column by column when there are two rows.
-	static void MenuPages(MainMenu menu, int tiles) {
-		RectTransform content = menu.pageCtrl.content;
-		menu.pageCtrl.viewport.sizeDelta = new Vector2(1280, 720);
-		RectTransform page = menu.pageCtrl.ContentItem;
+	// The library's category pages on the second course panel (hidden until shown): two pages as in MenuPages,
+	// each with a header image and a button to copy, their holders at the page's centre, from where the code
+	// places the server's images. The sub-box buttons are copies of LittleBoxD.
+	static void CategoryPages(ScreenMain screen) {
+		PageControl2 pages = screen.CoursePage;
+		Into(screen.Course_select[1], pages.transform);
+		Hide(screen.Course_select);
+		RectTransform content = pages.content;
+		pages.viewport.sizeDelta = new Vector2(1280, 720);
+		for (int n = 0; n < 2; n++) {
+			RectTransform page = Page(content, n == 0 ? pages.ContentItem : null, n);
+			foreach (string holder in new string[] { "Subtitles", "Menus" }) {
+				Transform box = Child(page, holder).transform;
+				box.localPosition = new Vector3(640, -360, 0);
+				Child(Child(box, holder.TrimEnd('s')).AddComponent<RawebImage>().transform, "Text").AddComponent<Text>();
+			}
+		}
+		Child(screen.LittleBoxD.AddComponent<RawebImage>().transform, "Text").AddComponent<Text>();
+	}
+
+	// Page n of a page control's content (the given object, or a new one), of screen width, n screens right.
+	static RectTransform Page(RectTransform content, RectTransform page, int n) {
+		if (page == null) {
+			page = (RectTransform)Child(content, "ContentItem" + n).transform;
+		}
 		page.sizeDelta = new Vector2(1280, 720);
 		page.pivot = new Vector2(0, 1);
 		page.SetParent(content, false);
+		page.localPosition = new Vector3(1280 * n, 0, 0);
+		return page;
+	}
+
+	// Two pages of screen width with their book tiles under the page control's content, side by side as the
+	// scene's layout left them (the page control reuses them in turn, and tells a page's place from its left
+	// edge); the code counts the tiles a page from the first. The tiles stand where MainMenu places them: five
+	// columns, filled column by column when there are two rows; they are numbered on from page to page.
+	static void MenuPages(MainMenu menu, int tiles) {
+		RectTransform content = menu.pageCtrl.content;
+		menu.pageCtrl.viewport.sizeDelta = new Vector2(1280, 720);
 		int rows = tiles / 5;
-		for (int i = 0; i < tiles; i++) {
-			MainMenuItemObject tile = Child(page, "Book" + i).AddComponent<MainMenuItemObject>();
-			tile.transform.localPosition = new Vector3(224 + 208 * (i / rows), i % rows == 0 ? -366 : -504, 0);
-			Nest(tile.Progress, "ProgressBar");
+		for (int n = 0; n < 2; n++) {
+			RectTransform page = Page(content, n == 0 ? menu.pageCtrl.ContentItem : null, n);
+			for (int i = 0; i < tiles; i++) {
+				MainMenuItemObject tile = Child(page, "Book" + (n * tiles + i)).AddComponent<MainMenuItemObject>();
+				tile.transform.localPosition = new Vector3(224 + 208 * (i / rows), i % rows == 0 ? -366 : -504, 0);
+				Nest(tile.Progress, "ProgressBar");
+			}
 		}
+		// The menu's arrows turn its pages.
+		menu.ButtonLeft.AddComponent<Button>().onClick.AddListener(menu.pageCtrl.OnLeft);
+		menu.ButtonRight.AddComponent<Button>().onClick.AddListener(menu.pageCtrl.OnRight);
 	}
 
 	// The first product button is the one the others are copied from.
 	static void BuildScreenLoginPurchase(ScreenLoginPurchase screen) {
 		Into(screen.Btn_purchases.gameObject, screen.Btn_purchase.transform);
+		// The submenu buttons stand in their holder, the login state's text on the profile panel.
+		Into(screen.Btn_submenus, screen.Btn_submenu_01.transform, screen.Btn_submenu_02.transform, screen.Btn_submenu_03.transform,
+			screen.Btn_submenu_04.transform);
+		Into(screen.Panel_profile.gameObject, screen.Profile);
 	}
 
 	static void BuildScreenManage(ScreenManage screen) {
@@ -113,6 +185,182 @@ public static class PlayerScene {
 		Nest(screen.MyNick, "ProfileArea", "Badge");
 		Nest(screen.InputIDNotice, "InputIDNoticeBox");
 		Nest(screen.InputNickNotice, "InputNickNoticeBox");
+		// The title stands on the top background, which every state shows.
+		Into(screen.MainBG, screen.Title);
+
+		// My study: the stats and goal ratios over the record tabs. The by-goal tab holds its sub tabs
+		// (finished, in progress, not started), the sort tabs (MyRecordByGoal), the summary and the goal pages;
+		// the by-day and by-month tabs their figures and lists.
+		Into(screen.MyStudy, screen.MyFinishRatio, screen.MyLateRatio, screen.MyUnfinRatio);
+		GameObject myByGoal = Child(screen.MyStudy.transform, "ByGoalPanel");
+		Transform myTabs = TabRow(screen.MyStudy, "RecordTabs");
+		Tab(myTabs, screen.ToggleMyRecordByGoal, null, on => { myByGoal.SetActive(on); screen.OnMyRecordByGoal(on); }, true);
+		Tab(myTabs, null, "ToggleMyRecordByDay", screen.OnMyRecordByDay);
+		Tab(myTabs, null, "ToggleMyRecordByMonth", screen.OnMyRecordByMonth);
+		Transform myGoalTabs = TabRow(myByGoal, "GoalTabs");
+		Tab(myGoalTabs, null, "ToggleMyRecordByGoalByFinish", screen.OnMyRecordByGoalByFinish);
+		Tab(myGoalTabs, null, "ToggleMyRecordByGoalByLate", screen.OnMyRecordByGoalByLate, true);
+		Tab(myGoalTabs, null, "ToggleMyRecordByGoalByUnfinish", screen.OnMyRecordByGoalByUnfinish);
+		Into(myByGoal, screen.MyRecordByGoal.transform, screen.MyRecordBtnSet.transform, screen.MyRecordInfo, screen.MyRecordListByGoal);
+		Pages(screen.MyRecordListByGoal, 6);
+		Into(screen.MyRecordByDay, screen.MyRecByDayPeriod, screen.MyRecByDayBookCount, screen.MyRecByDayWordCount, screen.MyRecByDayLearnTime, screen.MyRecordListByDay);
+		Rows(screen.MyRecordListByDay, 0);
+		Into(screen.MyRecordByMonth, screen.MyRecByMonPeriod, screen.MyRecByMonBookCount, screen.MyRecByMonWordCount, screen.MyRecByMonLearnTime, screen.MyRecordListByMonth);
+		Rows(screen.MyRecordListByMonth, 0);
+		Into(screen.MyStudy, screen.MyRecordByDay.transform, screen.MyRecordByMonth.transform);
+		Hide(screen.MyRecordByGoal, screen.MyRecordBtnSet, screen.MyRecordByDay, screen.MyRecordByMonth);
+
+		// Parents/teachers: the notice, the ID and nick fields with their notices and the add button, and the
+		// educator rows (three a row; a tap on one opens its modify panel).
+		Into(screen.Adducator, screen.AdducatorRect);
+		Into(screen.AdducatorRect.gameObject, screen.AdducatorNotice, screen.AdducatorInput, screen.EducatorList);
+		Into(screen.AdducatorInput.gameObject, screen.InputID, screen.InputNick, screen.InputIDNotice.transform.parent,
+			screen.InputNickNotice.transform.parent, screen.BtnAddEducatorFull.transform);
+		screen.BtnAddEducatorFull.AddComponent<Button>().onClick.AddListener(screen.OnAddEducator);
+		Hide(screen.InputIDNotice.transform.parent.gameObject, screen.InputNickNotice.transform.parent.gameObject);
+		foreach (Transform item in Rows(screen.EducatorList, 3)) {
+			Call(item.gameObject, screen, "ModifyEducator");
+		}
+
+		// Educator study: the learner and waiting tabs (the waiting count on its tab), the learner rows (four a
+		// row; a tap opens the learner's goals, the pencil or minus their modify panel), the records and
+		// learner-goal buttons and the tooltips.
+		Transform learnerTabs = TabRow(screen.EducatorStudy, "LearnerTabs");
+		Tab(learnerTabs, screen.ToggleLearnerList, null, screen.OnLearnerList);
+		Tab(learnerTabs, screen.ToggleWaitingList, null, screen.OnWaitList);
+		Into(screen.ToggleWaitingList.gameObject, screen.WaitingCount);
+		Into(screen.EducatorStudy, screen.LearnerList, screen.BtnStudyRecord, screen.BtnLearnerGoal, screen.WaitLearnerTooltip.transform,
+			screen.AddLearnerTooltip.transform);
+		screen.BtnStudyRecord.onClick.AddListener(screen.OnEducatorRecord);
+		screen.BtnLearnerGoal.onClick.AddListener(screen.OnAddGoal);
+		foreach (Transform item in Rows(screen.LearnerList, 4)) {
+			Call(item.gameObject, screen, "OnLearnerGoalList");
+			GameObject nick = Child(item, "Nick");
+			Call(Child(nick.transform, "Modify"), screen, "OnModifyUser", item.gameObject);
+			Call(Child(nick.transform, "Delete"), screen, "OnModifyUser", item.gameObject);
+		}
+		// A learner's goals: the learner and the goal pages, each goal with its put-away button.
+		Into(screen.LearnerGoalList.transform.parent.gameObject, screen.DetailLearner);
+		foreach (Transform tile in Pages(screen.LearnerGoalList, 6)) {
+			Call(Child(tile, "Remove"), screen, "OnGoalModify", tile.gameObject);
+		}
+		// The learners to check for a goal, four a row.
+		Into(screen.CheckedStudents.transform.parent.gameObject, screen.LearnerCheckList);
+		foreach (Transform item in Rows(screen.LearnerCheckList, 4)) {
+			item.gameObject.AddComponent<Toggle>();
+			Call(item.gameObject, screen, "OnCheckStudent");
+		}
+
+		// Adding goals: the learners (for an educator) and the books chosen, the goal date with its calendar
+		// buttons, and the accept button. A book page holds six books, each with its remove button.
+		Into(screen.AddGoal, screen.AddedStudents, screen.BtnModifyStudents.transform, screen.BtnAddStudents, screen.BtnAddStudentsGlow.transform,
+			screen.AddStuendtsTooltip.transform, screen.BtnAddBooks, screen.BtnAddBooksGlow.transform, screen.AddBooksTooltip.transform, screen.BookList,
+			screen.BtnOpenCalendar.transform, screen.GoalDateText, screen.BtnModifyDate.transform, screen.BtnGoalAccept);
+		screen.BtnAddStudents.gameObject.AddComponent<Button>().onClick.AddListener(screen.OnAddLearner);
+		screen.BtnModifyStudents.AddComponent<Button>().onClick.AddListener(screen.OnAddLearner);
+		screen.BtnOpenCalendar.AddComponent<Button>().onClick.AddListener(screen.OnDDay);
+		screen.BtnModifyDate.AddComponent<Button>().onClick.AddListener(screen.OnDDay);
+		screen.BtnGoalAccept.onClick.AddListener(screen.OnSetupGoal);
+		foreach (Transform tile in Pages(screen.BookList, 6)) {
+			Call(Child(tile, "Remove"), screen, "OnRemoveGoalBook", tile.gameObject);
+		}
+
+		// Educator records: the tabs by goal (the goal ratios, sub tabs, sort tabs, summary and goal pages), by
+		// day and by month (the month rows with their detail buttons, and the detail of a month), and the
+		// learner filter (a tap on the filtered nick opens the rows of learners).
+		GameObject eduByGoal = Child(screen.EducatorRecord.transform, "ByGoalPanel");
+		Transform eduTabs = TabRow(screen.EducatorRecord, "RecordTabs");
+		Tab(eduTabs, screen.ToggleEducatorRecordByGoal, null, on => { eduByGoal.SetActive(on); if (on) screen.OnEducatorByGoal(); }, true);
+		Tab(eduTabs, screen.ToggleEducatorRecordByDay, null, screen.OnEducatorByDay);
+		Tab(eduTabs, null, "ToggleEducatorRecordByMonth", screen.OnEducatorByMonth);
+		Transform eduGoalTabs = TabRow(eduByGoal, "GoalTabs");
+		Tab(eduGoalTabs, screen.ToggleEducatorRecordByGoalByFinish, null, screen.OnEducatorRecordByGoalByFinish);
+		Tab(eduGoalTabs, screen.ToggleEducatorRecordByGoalByLate, null, screen.OnEducatorRecordByGoalByLate, true);
+		Tab(eduGoalTabs, screen.ToggleEducatorRecordByGoalByUnfinish, null, screen.OnEducatorRecordByGoalByUnfinish);
+		Into(eduByGoal, screen.FinishRatio, screen.LateRatio, screen.UnfinRatio, screen.EducatorRecordByGoal.transform, screen.EducatorRecordInfo,
+			screen.EducatorRecordListByGoal);
+		Pages(screen.EducatorRecordListByGoal, 6);
+		Into(screen.EducatorRecordByDay, screen.EduRecByDayPeriod, screen.EduRecByDayStuCount, screen.EduRecByDayBookCount, screen.EduRecByDayWordCount,
+			screen.EduRecByDayLearnTime, screen.RecordListByDay);
+		Rows(screen.RecordListByDay, 0);
+		Into(screen.EducatorRecordByMonth, screen.EduRecByMonPeriod, screen.EduRecByMonStuCount, screen.EduRecByMonBookCount, screen.EduRecByMonWordCount,
+			screen.EduRecByMonLearnTime, screen.RecordListByMonth, screen.DetailRecordListByMonth);
+		Rows(screen.RecordListByMonth, 0);
+		Into(screen.DetailRecordListByMonth.gameObject, screen.MonthDetailTop);
+		Rows(screen.DetailRecordListByMonth, 0);
+		Into(screen.EducatorRecord, screen.EducatorRecordByDay.transform, screen.EducatorRecordByMonth.transform, screen.FilteredNick, screen.StudentFilterList);
+		screen.FilteredNick.gameObject.AddComponent<Button>().onClick.AddListener(screen.OnStudentFilter);
+		foreach (Transform row in Rows(screen.StudentFilterList, 0)) {
+			Call(row.gameObject, screen, "OnSelectFilter");
+		}
+		Hide(screen.EducatorRecordByGoal, screen.EducatorRecordByDay, screen.EducatorRecordByMonth, screen.DetailRecordListByMonth.gameObject);
+	}
+
+	// A row of tabs: a holder with a ToggleGroup, so that one tab is on at a time.
+	static Transform TabRow(GameObject panel, string name) {
+		GameObject row = Child(panel.transform, name);
+		row.AddComponent<ToggleGroup>();
+		return row.transform;
+	}
+
+	// A tab of the row: the screen's toggle, or a new one of that name where the screen has no field for it. It
+	// starts on or off and calls its handler when it changes.
+	static void Tab(Transform row, Toggle toggle, string name, UnityEngine.Events.UnityAction<bool> handler, bool on = false) {
+		if (toggle == null) {
+			toggle = Child(row, name).AddComponent<Toggle>();
+		}
+		toggle.transform.SetParent(row, false);
+		toggle.isOn = on;
+		toggle.group = row.GetComponent<ToggleGroup>();
+		toggle.onValueChanged.AddListener(handler);
+	}
+
+	// A list's row template under its content, a row of the viewport's width (the code copies it for the
+	// rows it shows). Returns the row's items (that many new children), or the row itself with none.
+	static List<Transform> Rows(VerticalScrollRect list, int items) {
+		RectTransform content = list.content;
+		list.viewport.sizeDelta = new Vector2(1000, 500);
+		RectTransform row = list.ContentItem;
+		row.sizeDelta = new Vector2(1000, 100);
+		row.SetParent(content, false);
+		List<Transform> parts = new List<Transform>();
+		for (int i = 0; i < items; i++) {
+			parts.Add(Child(row, "Item" + i).transform);
+		}
+		return items == 0 ? new List<Transform> { row } : parts;
+	}
+
+	// A page control's two pages of screen width side by side under its content, each with that many tiles in
+	// a row (the page control reuses them in turn, and tells a page's place from its tiles). Returns the tiles.
+	static List<Transform> Pages(PageControl2 pages, int tiles) {
+		RectTransform content = pages.content;
+		pages.viewport.sizeDelta = new Vector2(1280, 720);
+		List<Transform> parts = new List<Transform>();
+		for (int n = 0; n < 2; n++) {
+			RectTransform page = n == 0 ? pages.ContentItem : (RectTransform)Child(content, "ContentItem" + n).transform;
+			page.sizeDelta = new Vector2(1280, 720);
+			page.pivot = new Vector2(0, 1);
+			page.SetParent(content, false);
+			page.localPosition = new Vector3(1280 * n, 0, 0);
+			for (int i = 0; i < tiles; i++) {
+				Transform tile = Child(page, "Tile" + i).transform;
+				tile.localPosition = new Vector3(140 + 200 * i, -360, 0);
+				parts.Add(tile);
+			}
+		}
+		return parts;
+	}
+
+	// Wires the object's click (a new Button, or its Toggle's change) to the screen's handler, as the scene's
+	// row templates do.
+	static void Call(GameObject go, MonoBehaviour target, string method, GameObject argument = null) {
+		if (go.GetComponents<Toggle>().Length == 0) {
+			go.AddComponent<Button>();
+		}
+		SceneCall call = go.AddComponent<SceneCall>();
+		call.target = target;
+		call.method = method;
+		call.argument = Replace(call.argument, argument ?? go);
 	}
 
 	// One blank prefab of each concrete TagObject type, which TagObject.MakeTagObject copies.
@@ -218,5 +466,30 @@ public static class PlayerScene {
 		foreach (GameObject panel in panels) {
 			panel.SetActive(false);
 		}
+	}
+}
+
+// A click that the missing scene wires on a row template: the Button on this object (or its Toggle's change)
+// calls the target's handler with an object of the row (this one by default) as a GameObject, or its Transform
+// or Toggle. A copy of the row calls it with its own object, as the copies of the scene's prefabs do.
+public class SceneCall : MonoBehaviour {
+	public MonoBehaviour target;
+	public string method;
+	public GameObject argument;
+
+	void Awake() {
+		foreach (Selectable s in GetComponents<Selectable>()) {
+			if (s is Button) {
+				((Button)s).onClick.AddListener(Call);
+			} else if (s is Toggle) {
+				((Toggle)s).onValueChanged.AddListener(on => Call());
+			}
+		}
+	}
+
+	void Call() {
+		System.Reflection.MethodInfo m = Array.Find(target.GetType().GetMethods(), x => x.Name == method && x.GetParameters().Length == 1);
+		Type type = m.GetParameters()[0].ParameterType;
+		m.Invoke(target, new object[] { type == typeof(GameObject) ? (object)argument : argument.GetComponent(type) });
 	}
 }

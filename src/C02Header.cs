@@ -25,6 +25,7 @@ public class C02Header : NewHeader
     {
         this.cpnno = cpnno;
         this.email = email;
-        this.name = name;
+        // A group login with no nick yet has no name; it goes empty, as in M03.
+        this.name = name ?? "";
     }
 }

@@ -76,9 +76,8 @@ public class DorlebexReader
             if (line.StartsWith(PAGE_START) && line.EndsWith(PAGE_END)) // Begin Tag
             {
                 this.endPage();
-                // Length - 1 skips only the opening bracket, so the page name still ends with the
-                // closing bracket.
-                string pagename = line.Substring(1, line.Length - 1);
+                // The page name is what lies between the square brackets.
+                string pagename = line.Substring(1, line.Length - 2);
                 lastTagPage = new TagPage(pagename);
                 tagDorlebex.add(lastTagPage);
                 return true;
@@ -139,6 +138,8 @@ public class DorlebexReader
         {
             tagRead();
         }
+        // The finished tag stays with its page; the next page starts with no pending tag.
+        lastTagReader = null;
     }
 
     /// <summary>

@@ -70,9 +70,7 @@ public class ScreenLearn : Screenton<ScreenLearn>
 		String fileName = null;
 		try {
 			if( key.StartsWith("http://") || key.StartsWith("https://")){
-				// The callback may run after readIni has returned, so the player made at the end
-				// of this method does not see the downloaded lesson; the callback only fills its
-				// own captured tagDorlebex.
+				// The lesson arrives after readIni has returned, so the callback makes the player.
 				HttpComm.sendGet(key, (string str) => {
 					if(str != null) tagDorlebex = new DorlebexReader().load(str);
 					// A null or unparsable response still yields a one-page lesson that shows a
@@ -81,6 +79,7 @@ public class ScreenLearn : Screenton<ScreenLearn>
 						tagDorlebex = new TagDorlebex ("tagleedo1");
 						tagDorlebex.add(TagPlayer.getPageError ("_SYSTEM_ERROR_", "400", "URL Not Found (\"" + key + "\")"));
 					}
+					appTagPlayer = TagPlayer.makeInstance("코스학습(ini)", fileName, tagDorlebex);
 				});
 			} else {
 				fileName = key + ".ini";
@@ -99,7 +98,7 @@ public class ScreenLearn : Screenton<ScreenLearn>
 		}
 		string easyTrackerAction = null;
 		easyTrackerAction = "코스학습(ini)";
-		// For a URL key tagDorlebex is usually still null here, so no player is built at this point.
+		// For a URL key tagDorlebex is still null here: its player is made in the callback above.
 		if (tagDorlebex != null) {
 			appTagPlayer = TagPlayer.makeInstance(easyTrackerAction, fileName, tagDorlebex);
 		}
@@ -153,8 +152,9 @@ public class ScreenLearn : Screenton<ScreenLearn>
 	}
 
 	/// <summary>
-	/// Only logs the key; no lesson or player is built, so DoGame keeps drawing the background for
-	/// NORMAL_DEMO.
+	/// Reads the lesson XML that the key names in Resources (the key is its path there, without the
+	/// extension) and plays it as a P01 reply is played. A missing file is logged and leaves no
+	/// player, so DoGame keeps drawing the background.
 	/// </summary>
 	private void readBasicXmlFromFile(String keyidx){
 		UnityEngine.Debug.Log ("readBasicXmlFromFile"+keyidx);
@@ -162,6 +162,7 @@ public class ScreenLearn : Screenton<ScreenLearn>
 		Log.d ("main", GetType().Name + ".readBasicXmlFromFile(menuname=" + keyidx + ") # start");
 		try {
 			string fileName = keyidx + ".xml";
+			playBasicXml(new BasicXml(Resources.Load<TextAsset>(keyidx).text), GameData.getLearnInformation().getResultCourse());
 		} catch (Exception e) {
 			Log.e ("main", e.Message);
 		}
@@ -314,26 +315,7 @@ public class ScreenLearn : Screenton<ScreenLearn>
 						int member = 999;
 						if(isDemo) member = (int)GameData.getMember();
 						AppComm.getBasicXml(AppConfig.APPNAME, AppFunc.getVersionCode(), AppConfig.getDevice(), member, resultCourse,
-							(BasicXml result) => {
-								basicXml = result;
-								// basicXml0 keeps a clone of the fetched XML, apart from basicXml.
-								basicXml0 = basicXml != null ? basicXml.clone() : null;
-								if(basicXml != null) {
-									bool is_my_wordset = true;
-									// A null is_my_wordset in the lesson config counts as true.
-									if(basicXml.conf.is_my_wordset != null) is_my_wordset = (bool)basicXml.conf.is_my_wordset;
-
-									appOptions = TagWriterOptions.makeInstance(FlashGrade.getOrDefault(resultCourse.getGrade()), resultCourse.getResultDirectPart().getStatus())
-										.withShortRate(resultCourse.getResultDirectPart().getShortRate())
-										.withMaxConCnt(resultCourse.getResultDirectPart().getMaxContCnt())
-										.withMyWordset(is_my_wordset);
-									
-									string easyTrackerAction = null;
-									easyTrackerAction = "코스학습";
-									PreLoad = false;
-									makeTagPlayerFromXml(basicXml, appOptions, easyTrackerAction);
-								}
-							});
+							(BasicXml result) => playBasicXml(result, resultCourse));
 					} else {
 						// Test courses load their lesson data from the server by the wpart index
 						// instead of basic XML.
@@ -353,6 +335,32 @@ public class ScreenLearn : Screenton<ScreenLearn>
 		}
 
 		return;
+	}
+
+	/// <summary>
+	/// Plays a lesson XML (the P01 reply, or a demo lesson from Resources) from the starting point
+	/// of the course's status.
+	/// </summary>
+	private void playBasicXml(BasicXml result, ResultCourse resultCourse)
+	{
+		basicXml = result;
+		// basicXml0 keeps a clone of the fetched XML, apart from basicXml.
+		basicXml0 = basicXml != null ? basicXml.clone() : null;
+		if(basicXml != null) {
+			bool is_my_wordset = true;
+			// A null is_my_wordset in the lesson config counts as true.
+			if(basicXml.conf.is_my_wordset != null) is_my_wordset = (bool)basicXml.conf.is_my_wordset;
+
+			appOptions = TagWriterOptions.makeInstance(FlashGrade.getOrDefault(resultCourse.getGrade()), resultCourse.getResultDirectPart().getStatus())
+				.withShortRate(resultCourse.getResultDirectPart().getShortRate())
+				.withMaxConCnt(resultCourse.getResultDirectPart().getMaxContCnt())
+				.withMyWordset(is_my_wordset);
+			
+			string easyTrackerAction = null;
+			easyTrackerAction = "코스학습";
+			PreLoad = false;
+			makeTagPlayerFromXml(basicXml, appOptions, easyTrackerAction);
+		}
 	}
 
 	public void makeTagPlayerFromXml(BasicXml basicXml, TagWriterOptions appOptions, string easyTrackerAction = null) 

@@ -2994,7 +2994,7 @@ public class ScreenMain : Screenton<ScreenMain>
         {
             ResultPart part = resultPartList.getPart(0);
             string title = resultPartList.getResultHeader().getTitle();
-            MenuItem wordpartItem = new MenuItem(MenuType.WORDPART, new MenuKey(part.getIndex()), title, null, "", "");
+            MenuItem wordpartItem = new MenuItem(MenuType.WORDPART, new MenuKey(part.getIndex()), title, null, "", "", part.getRate(), part.getGrade(), part.getBasicStatus(), part.getRestudy());
             if (gotoWordpart(wordpartItem))
             {
                 EasyTrackerUtils.send(title, "코스학습");
@@ -3045,9 +3045,11 @@ public class ScreenMain : Screenton<ScreenMain>
     }
     public bool gotoDemo(MenuItem menuItem)
     {
-        if (menuItem != null && menuItem.getObject() != null && menuItem.getObject() is ResultCourse)
+        if (menuItem != null)
         {
-            ResultCourse course = (ResultCourse)menuItem.getObject();
+            // A server menu item carries no course object; its course is made as
+            // makeMenuListFromFile makes one for a menu file's items.
+            ResultCourse course = menuItem.getObject() as ResultCourse ?? new ResultCourse(StringUtils.parseInt(menuItem.getMenuKey(), 0), menuItem.getTitle(), menuItem.getEpoint() != null ? menuItem.getEpoint().getValue() : Epoint.DEFAULT.getValue(), 1f, false, menuItem.getGrade(), menuItem.getRestudy());
             GameData.setLearnInformation(new LearnInformation(menuItem, CourseType.NORMAL_DEMO, course, null, this));
             screenContainer.changeScreen(Screenton<ScreenLearnLoading>.Instance, "pushButton()");
             return true;

@@ -1385,7 +1385,7 @@ public class ScreenManage : Screenton<ScreenManage>
         obj.name = goal.bookidx.ToString();
 
         obj.Find("Date").GetComponent<Text>().text = goal.enddate.ToString(
-            string.Format("yy. MM. dd (ddd)", System.Globalization.CultureInfo.CreateSpecificCulture("ko-KR")));
+            "yy. MM. dd (ddd)", System.Globalization.CultureInfo.CreateSpecificCulture("ko-KR"));
         obj.Find("Book").GetComponent<Text>().text = goal.bookname;
         // A goal with no teacher (0) or set by the signed-in member is shown as "나" and can be
         // removed only before any progress (rate 0).
@@ -2258,7 +2258,7 @@ public class ScreenManage : Screenton<ScreenManage>
         GoalDateText.gameObject.SetActive(true);
         goalDate = selectDate;
         GoalDateText.text = goalDate.ToString(
-            string.Format("yy. MM. dd (ddd)", System.Globalization.CultureInfo.CreateSpecificCulture("ko-KR"))
+            "yy. MM. dd (ddd)", System.Globalization.CultureInfo.CreateSpecificCulture("ko-KR")
             ) + " 까지";
         BtnModifyDate.SetActive(true);
     }

@@ -82,10 +82,15 @@ public class SpriteManager : Singleton<SpriteManager>
 	/// <summary>
 	/// The frame is kept as given, and GetFrame returns it. The sprite shown is that frame of the
 	/// current motion; past the last frame, loop wraps around to the start, otherwise the last
-	/// frame is shown.
+	/// frame is shown. An effect added through EffectManager.AddEffect starts before its Init gives
+	/// it the Image, so a null Image is passed over.
 	/// </summary>
 	public void SetFrame(UnityEngine.UI.Image image, float frame, bool loop)
 	{
+		if (image == null)
+		{
+			return;
+		}
 		Frames frames = getFrames(image);
 		frames.frame = frame;
 		show(image, frames, loop);

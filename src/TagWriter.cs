@@ -155,7 +155,7 @@ public class TagWriter {
             if ( pos == 0 )
                 buf.Append( tagImage.getImagePaths()[ pos ].toGen() );
             else
-                buf.Append( SUBDEL ).Append( tagImage.getImagePaths()[ pos ] );
+                buf.Append( SUBDEL ).Append( tagImage.getImagePaths()[ pos ].toGen() );
         }
         buf.Append( NEWLINE );
 

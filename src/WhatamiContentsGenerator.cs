@@ -177,7 +177,6 @@ public class WhatamiContentsGenerator : DataGenerator
             if (word.whoami.sentences.Count == 1)
             {
                 page1.addAll(Conf1.getAnswerButton("$PAGEID_NEXT_SYMBOL$", (int)(1000 * options.getShortRate())));
-                dorlebex.add(page1);
             }
             else
             {

@@ -1,4 +1,4 @@
-// Stand-in for the engine's device information: Screen and Display (a 1280x720 screen), SystemInfo (the
+// Stand-in for the engine's device information: Screen and Display (a 1280x720 full screen), SystemInfo (the
 // device id comes from UNITY_DEVICE_ID, else from a file kept under Application.persistentDataPath).
 using System;
 using System.IO;
@@ -7,7 +7,16 @@ namespace UnityEngine {
 	public sealed class Screen {
 		public static int width { get { return 1280; } }
 		public static int height { get { return 720; } }
-		public static bool fullScreen { get; set; } = true;
+		static bool full = true;
+
+		// No window here: a change is printed (FULL SCREEN on / off).
+		public static bool fullScreen {
+			get { return full; }
+			set {
+				full = value;
+				Console.WriteLine("FULL SCREEN " + (value ? "on" : "off"));
+			}
+		}
 	}
 
 	public class Display {

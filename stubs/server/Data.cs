@@ -19,12 +19,21 @@ public class Library
 	public string title, comment, header;
 }
 
-// type "mainmenu" lists the series in it; "mainmenus" is a box of the categories whose parent it is.
+// type "mainmenu" lists the series in it, then its items; "mainmenus" is a box of the categories whose
+// parent it is.
 public class Category
 {
 	public string key, type, title, image, parent;
 	public int x, y, page;
 	public List<int> series = new List<int>();
+	public List<CategoryItem> items = new List<CategoryItem>();
+}
+
+// A lesson item of a category: type course, ini (key: the script's address) or demo (key: the lesson
+// file in the app's Resources).
+public class CategoryItem
+{
+	public string type, key, title, image;
 }
 
 public class Series
@@ -106,9 +115,10 @@ public class Content
 	public List<ContentItem> items = new List<ContentItem>();
 }
 
+// A slide with a url is a web item (type webapp or url) that opens that address.
 public class ContentItem
 {
-	public string title, image, audio, name, text, subtype;
+	public string title, image, audio, name, text, subtype, type, url;
 }
 
 public class People

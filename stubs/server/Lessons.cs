@@ -1,6 +1,6 @@
 // Stand-in for the app's content server: the lesson calls. P01 builds the lesson content of a part
 // from its words; P02, P03 and P04 report what the learner did and are kept as progress, points and
-// study records; a test-course part is played from its script in data/scripts.
+// study records; a test-course part and an INI lesson are played from their scripts in data/scripts.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -187,6 +187,14 @@ public static class Lessons
 			progress.start = DateTime.Now;
 		}
 		return response("0", "OK", info);
+	}
+
+	// An INI lesson script (an INI menu item's address ends in its file name), or null when there is
+	// none.
+	public static string ini(string name)
+	{
+		string file = Path.Combine(Path.Combine(db.dir, "scripts"), name);
+		return File.Exists(file) ? File.ReadAllText(file) : null;
 	}
 
 	// The script of a test-course part, or null when the index names none.

@@ -38,6 +38,7 @@ public static class Packets
 		{
 			case "M04": return ok(coupons(user));
 			case "M05": return m05(user, body);
+			case "C01": return c01(body);
 			case "L01": return l01(user, body);
 			case "L02": return l02(user, body);
 			case "L03": return l03(user);
@@ -128,8 +129,9 @@ public static class Packets
 	}
 
 	// M02: menus. "1" is the library, "3" the home list for a guest; other keys name a category,
-	// a series, a book or a content. A search lists the series (scope 2), the books (scope 1) or
-	// both (scope 0) whose name holds the word.
+	// a series, a book or a content; a category with no series or items yet has no menu (851). A
+	// search lists the series (scope 2), the books (scope 1) or both (scope 0) whose name holds the
+	// word.
 	private static string m02(User user, string body)
 	{
 		string search = Server.tag(body, "search");
@@ -143,10 +145,13 @@ public static class Packets
 			return ok(Server.cd("title", "추천 도서") + string.Concat(db.catalog.books.Where(bk => bk.home).Select(bk => bookItem(user, bk, "partlist"))));
 
 		Category category = db.catalog.categories.Find(c => c.key == menu);
+		if (category != null && category.type == "mainmenu" && category.series.Count == 0 && category.items.Count == 0)
+			return fail("851", "메뉴가 없습니다 (" + menu + ").");
 		if (category != null && category.type == "mainmenus")
 			return ok(boxes(category));
 		if (category != null)
-			return ok(Server.cd("title", category.title) + string.Concat(category.series.Select(idx => seriesItem(db.getSeries(idx)))));
+			return ok(Server.cd("title", category.title) + string.Concat(category.series.Select(idx => seriesItem(db.getSeries(idx))))
+				+ string.Concat(category.items.Select(it => "<menuitem>" + Server.cd("type", it.type) + Server.cd("key", it.key) + Server.cd("title", it.title) + Server.cd("image", it.image) + "</menuitem>")));
 
 		int key = Server.toInt(menu) ?? 0;
 		Series series = db.getSeries(key);
@@ -223,7 +228,8 @@ public static class Packets
 		return b + "</menuitem>";
 	}
 
-	// A content as a menu: its background, then one item per slide, sentence or line of talk.
+	// A content as a menu: its background, then one item per slide, sentence or line of talk; a
+	// web slide has its address for key.
 	private static string contentMenu(Content content)
 	{
 		StringBuilder b = new StringBuilder(Server.cd("title", content.title));
@@ -232,7 +238,7 @@ public static class Packets
 		for (int i = 0; i < content.items.Count; i++)
 		{
 			ContentItem item = content.items[i];
-			b.Append("<menuitem>" + Server.cd("type", "noaction") + Server.cd("key", content.conidx * 100 + i + 1));
+			b.Append("<menuitem>" + Server.cd("type", item.type ?? "noaction") + Server.cd("key", item.url ?? (content.conidx * 100 + i + 1).ToString()));
 			if (item.title != null) b.Append(Server.cd("title", item.title));
 			if (item.image != null) b.Append(Server.cd("image", item.image));
 			if (item.audio != null) b.Append(Server.cd("audio", item.audio));
@@ -277,9 +283,18 @@ public static class Packets
 		return ok("", "변경되었습니다.");
 	}
 
+	// C00: the products on sale; none while the setting SERVER_NO_PRODUCTS is set.
 	private static string c00()
 	{
-		return ok("<prd_list>" + string.Concat(db.people.products.Select(p => "<prd>" + Server.el("prdcode", p.code) + Server.el("prdname", p.name) + Server.el("prdurl", p.url) + "</prd>")) + "</prd_list>");
+		bool none = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("SERVER_NO_PRODUCTS"));
+		return ok("<prd_list>" + string.Concat(db.people.products.Where(p => !none).Select(p => "<prd>" + Server.el("prdcode", p.code) + Server.el("prdname", p.name) + Server.el("prdurl", p.url) + "</prd>")) + "</prd_list>");
+	}
+
+	// C01: an in-app purchase to record. No store is here to confirm it, so none is recorded and
+	// nothing is granted.
+	private static string c01(string body)
+	{
+		return fail("520", "구매 내역을 확인할 수 없습니다 (" + Server.tag(body, "sku") + ", " + Server.tag(body, "orderid") + ").");
 	}
 
 	// No coupon is ever accepted.
@@ -440,7 +455,8 @@ public static class Packets
 		return ok(b + "</tch_list>");
 	}
 
-	// L05: a book's parts, videos and contents, with the user's progress in each part.
+	// L05: a book's parts, videos and contents, with the user's progress in each part; canbookmark
+	// tells that the book is one of the user's goals, which the app may then put away (L01 -1).
 	private static string l05(User user, string body)
 	{
 		Book book = db.getBook(Server.toInt(Server.tag(body, "bookidx")) ?? 0);
@@ -451,7 +467,7 @@ public static class Packets
 		StringBuilder b = new StringBuilder("<book_info>" + Server.el("bookname", book.title) + Server.el("seriesname", series == null ? "" : series.name)
 			+ Server.el("seriesidx", book.series) + Server.el("partcnt", book.parts.Count) + Server.el("wordcnt", db.wordCount(book))
 			+ Server.el("arlevel", book.arlevel) + Server.el("lexile", book.lexile) + Server.el("rate", db.bookRate(uid, book))
-			+ Server.el("canbookmark", user != null && !user.goals.Exists(g => g.bookidx == book.idx) ? "true" : "false") + "</book_info>");
+			+ Server.el("canbookmark", user != null && user.goals.Exists(g => g.bookidx == book.idx) ? "true" : "false") + "</book_info>");
 		b.Append("<part_list>");
 		foreach (Part part in book.parts)
 		{

@@ -10,6 +10,7 @@
 //   .../packet2_mc.jsp        packet2 XML, dispatched by the packet id in its head (Packets.cs)
 //   .../p01.jsp .. p04.jsp, p08.jsp   lesson packets (Lessons.cs)
 //   .../testing/IDX.dat       the script of a test-course part (Lessons.cs)
+//   .../NAME.ini              an INI lesson script from data/scripts (Lessons.cs)
 //   .../recommend_list.php, part_list4.jsp, course_remove.jsp, login.dorlebex, mlogin, login1.xml
 //                             form posts (Forms.cs)
 //   /CONTENTS/...             blank PNG, MP3 or MP4 content by the file's extension (Media.cs)
@@ -19,6 +20,7 @@
 //   SERVER_MIN_APPVER=N          M01 answers the forced-upgrade notice when the app's <appver> is
 //                                below N (e.g. 99999 forces it).
 //   SERVER_DEVICE_LOGIN=USERID   M01 answers the device auto-login as the data user with that id.
+//   SERVER_NO_PRODUCTS=1         C00 lists no products (nothing is on sale).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -83,9 +85,9 @@ public static class Server
 				reply(ctx, 200, Media.contentType(name), media);
 			return;
 		}
-		if (name.EndsWith(".dat"))
+		if (name.EndsWith(".dat") || name.EndsWith(".ini"))
 		{
-			string script = Lessons.script(name.Substring(0, name.Length - ".dat".Length));
+			string script = name.EndsWith(".ini") ? Lessons.ini(name) : Lessons.script(name.Substring(0, name.Length - ".dat".Length));
 			if (script == null)
 				reply(ctx, 404, "text/plain", utf8.GetBytes("Not found"));
 			else

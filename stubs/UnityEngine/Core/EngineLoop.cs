@@ -66,9 +66,15 @@ namespace UnityEngine {
 		}
 
 		// OnApplicationQuit, then the whole scene is destroyed (OnDisable, OnDestroy), as when the player ends.
+		// Web requests already sent (OnApplicationQuit's too) get up to two seconds to reach the server, as the
+		// engine's network thread outlives the last frame.
 		public static void SendApplicationQuit() {
 			SendToAll("OnApplicationQuit", Type.EmptyTypes, null);
 			Scene.DestroyAll();
+			Stopwatch clock = Stopwatch.StartNew();
+			while (Networking.UnityWebRequest.inFlight > 0 && clock.Elapsed.TotalSeconds < 2) {
+				Thread.Sleep(10);
+			}
 		}
 
 		static void SendToAll(string message, Type[] argTypes, object[] args) {

@@ -151,16 +151,17 @@ namespace UnityEngine {
 			return all.Length > 0 ? all[0] : default(T);
 		}
 
+		// As the engine documents it: the object it is called on is always searched, and includeInactive decides
+		// which children are; a child set inactive is left out with what is under it. The app relies on it to
+		// fill pages and slides while their menu is hidden.
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
 			List<T> list = new List<T>();
-			if (includeInactive || ActiveUpwards()) {
-				Collect(this, includeInactive, list);
-			}
+			Collect(this, includeInactive, list, true);
 			return list.ToArray();
 		}
 
-		static void Collect<T>(GameObject go, bool includeInactive, List<T> list) {
-			if (!includeInactive && !go.m_Active) {
+		static void Collect<T>(GameObject go, bool includeInactive, List<T> list, bool root = false) {
+			if (!includeInactive && !root && !go.m_Active) {
 				return;
 			}
 			foreach (Component c in go.components) {

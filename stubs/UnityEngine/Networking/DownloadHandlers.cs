@@ -82,7 +82,8 @@ namespace UnityEngine.Networking {
 			if (!string.IsNullOrEmpty(dir)) {
 				Directory.CreateDirectory(dir);
 			}
-			file = new FileStream(path, append ? FileMode.Append : FileMode.Create, FileAccess.Write);
+			// Shared as on the phone's file system: two downloads of the same file do not lock each other out.
+			file = new FileStream(path, append ? FileMode.Append : FileMode.Create, FileAccess.Write, FileShare.ReadWrite | FileShare.Delete);
 		}
 	}
 

@@ -21,6 +21,9 @@ namespace UnityEngine.Networking {
 		public const string kHttpVerbGET = "GET";
 		public const string kHttpVerbPOST = "POST";
 
+		// Requests sent and not yet answered; the end of the player waits a moment for them.
+		internal static int inFlight;
+
 		readonly Dictionary<string, string> headers = new Dictionary<string, string>();
 		UnityWebRequestAsyncOperation operation;
 		volatile bool done;
@@ -127,7 +130,10 @@ namespace UnityEngine.Networking {
 			string target = Target(url);
 			byte[] body = uploadHandler == null ? null : uploadHandler.data;
 			string contentType = uploadHandler == null ? null : uploadHandler.contentType;
-			ThreadPool.QueueUserWorkItem(_ => Run(target, body, contentType));
+			Interlocked.Increment(ref inFlight);
+			// A thread of its own: many blocking requests at once on pool threads starve the pool that
+			// HttpWebRequest itself needs, and they stall until the end.
+			new Thread(() => Run(target, body, contentType)) { IsBackground = true }.Start();
 			return operation;
 		}
 
@@ -164,6 +170,7 @@ namespace UnityEngine.Networking {
 			result = outcome;
 			done = true;
 			operation.m_IsDone = true;
+			Interlocked.Decrement(ref inFlight);
 		}
 
 		// file:///abs/path and file:////abs/path both name /abs/path.

@@ -1,0 +1,228 @@
+using System;
+using Xunit;
+
+// The study-management jobs (issue 10) against the replacement server, logged in with the group login form:
+// my study with its goals, the alarms on opening the profile, my records, the educator's learners, goals and
+// records, and my parents/teachers. Each test gets a fresh server, so the data starts as people.json has it.
+public class ManageJobTests
+{
+	// Dumps until the screen shows the text (the server answers in its own time); returns that dump.
+	static string Shows(App.Session player, string text)
+	{
+		for (int i = 0; ; i++)
+		{
+			player.Send("wait 0.2\ndump");
+			string dump = player.WaitFor("nextbutton\n");
+			if (dump.Contains(text) || i == 40) return dump;
+		}
+	}
+
+	// From the start to home, logged in with the group login form.
+	static App.Session LogIn(App app, string id, string password, string nick)
+	{
+		var player = app.Open();
+		player.Send("wait 0.6\ntap buttonNext\nwait 0.5\npress ScreenMain.OnOpenProfile\npress ScreenMain.OnGroupLogin\ntype GroupID " + id
+			+ "\ntype GroupPW " + password + "\npress ScreenMain.OnGroupLoginput");
+		Assert.Contains("Profile \"" + nick + "\"", Shows(player, "Profile \"" + nick + "\""));
+		return player;
+	}
+
+	// The search for a book in ScreenMain pushed in manage mode; a tap on the book found hands it to ScreenManage
+	// and pops ScreenMain.
+	static void PickBookFromSearch(App.Session player, string word, string title)
+	{
+		player.Send("press ScreenManage.OnAddBookSearch\nwait 0.3\npress ScreenMain.OnSearchBook true\ntype searchKwd " + word + "\npress ScreenMain.OnSearchInput");
+		Shows(player, "Title \"" + title + "\"");
+		player.Send("press ScreenMain.PushButton PopupMainMenu/pageCtrl/Viewport/Content/ContentItem/Book0");
+		Assert.Contains("Name \"" + title + "\"", Shows(player, "BookList\n"));
+	}
+
+	[Fact]
+	public void MyStudyShowsStatsAndGoalsAndSetsAGoal()
+	{
+		using (var app = new App())
+		using (var player = LogIn(app, "student1", "pass1234", "민수"))
+		{
+			player.Send("press ScreenMain.OnManageStudy");
+			string study = Shows(player, "MyRecordInfo");
+			Assert.Contains("Title \"나의 학습관리\"", study);
+			Assert.Contains("Stat3 \"9 단어\"", study);
+			Assert.Contains("MyUnfinRatio \"100%\"", study);
+
+			// A book picked, taken out again and picked again; the date from the calendar; then the goal set (L01).
+			player.Send("press ScreenManage.OnAddGoal");
+			PickBookFromSearch(player, "Fruit", "Fruit Market");
+			player.Send("tap 5002/Remove");
+			Assert.DoesNotContain("Fruit Market", Shows(player, "AddBooksTooltip"));
+			PickBookFromSearch(player, "Fruit", "Fruit Market");
+			DateTime month = DateTime.Today.AddDays(14);
+			DateTime day = new DateTime(month.Year, month.Month, DateTime.DaysInMonth(month.Year, month.Month));
+			player.Send("tap BtnModifyDate\npress Calendar.PickDay " + day.Day + "\ntap BtnGoalAccept");
+			string set = Shows(player, "학습목표가 설정되었습니다.");
+			Assert.Contains("GoalDateText \"" + day.ToString("yy. MM. dd (ddd)", new System.Globalization.CultureInfo("ko-KR")) + " 까지\"", set);
+
+			player.Send("tap AcceptButton\nwait 0.5\ntap ToggleMyRecordByGoalByUnfinish");
+			Assert.Contains("Name \"Fruit Market\"", Shows(player, "Name \"Fruit Market\""));
+			player.Send("key back");
+			string home = Shows(player, "Title \"Fruit Market\"");
+			Assert.Contains("BatangMainMenu", home);
+			Assert.DoesNotContain("ScreenManage", home);
+		}
+	}
+
+	[Fact]
+	public void AlarmsAreAnsweredWhenTheProfileOpens()
+	{
+		using (var app = new App())
+		{
+			using (var player = LogIn(app, "student1", "pass1234", "민수"))
+			{
+				player.Send("press ScreenMain.OnOpenProfile");
+				Assert.Contains("Content \"새 책이 추가되었습니다.\\n라이브러리에서 확인해 보세요.\"", Shows(player, "AcceptButton"));
+				player.Send("tap AcceptButton\nwait 0.5\npress ScreenMain.OnCloseProfile\npress ScreenMain.OnOpenProfile\nwait 1");
+				Assert.DoesNotContain("AcceptButton", Shows(player, "ProfilePopupObj"));
+			}
+			using (var player = LogIn(app, "teacher1", "teach1234", "김선생"))
+			{
+				player.Send("press ScreenMain.OnOpenProfile");
+				Assert.Contains("RejectButton <거절>", Shows(player, "RejectButton"));
+				player.Send("tap AcceptButton\ntype InputLearnerID 서연학생\nkey enter");
+				Assert.Contains("YesNoContent \"서연 수강생 이 추가 되었습니다.\"", Shows(player, "YesNoContent"));
+				player.Send("tap BtnYes\npress ScreenMain.OnEducatorManage");
+				Assert.Contains("Nick \"서연학생\"", Shows(player, "Nick \"서연학생\""));
+			}
+		}
+	}
+
+	[Fact]
+	public void MyRecordsByGoalByDayAndByMonth()
+	{
+		using (var app = new App())
+		using (var player = LogIn(app, "student1", "pass1234", "민수"))
+		{
+			player.Send("press ScreenMain.OnManageStudy");
+			Shows(player, "MyRecordInfo");
+			player.Send("tap ToggleMyRecordByDay");
+			string byDay = Shows(player, "MyRecByDayWordCount");
+			Assert.Contains("MyRecByDayWordCount \"9단어\"", byDay);
+			Assert.Contains("BookTitle\n                  Content \"Animal Friends\"", byDay.Replace("\r", ""));
+			Assert.DoesNotContain("MyRecordInfo", byDay);
+
+			player.Send("tap ToggleMyRecordByMonth");
+			string byMonth = Shows(player, "MyRecByMonPeriod");
+			Assert.Contains("Content \"2024년 5월\"", byMonth);
+			Assert.Contains("Content \"2024년 4월\"", byMonth);
+			Assert.DoesNotContain("MyRecByDayWordCount", byMonth);
+		}
+	}
+
+	[Fact]
+	public void EducatorAddsModifiesAndRemovesLearners()
+	{
+		using (var app = new App())
+		using (var player = LogIn(app, "teacher1", "teach1234", "김선생"))
+		{
+			player.Send("press ScreenMain.OnEducatorManage");
+			Assert.Contains("WaitingCount \"1\"", Shows(player, "Nick \"민수\""));
+
+			// Add a learner: the ID is looked up (A03), then the nick sent (A04 NEW); the learner waits.
+			player.Send("press ScreenManage.OnPopupAddLearner\ntype InputLearnerID device01\nkey enter");
+			Shows(player, "InputLabel \"닉네임 :\"");
+			player.Send("type InputLearnerID 태블릿\nkey enter");
+			Assert.Contains("태블릿님이 학습자로 추가 되었습니다.", Shows(player, "YesNoContent"));
+			player.Send("tap BtnYes\ntap ToggleWaitingList");
+			string waiting = Shows(player, "Nick \"태블릿\"");
+			Assert.Contains("WaitingCount \"2\"", waiting);
+			Assert.Contains("Nick \"서연\"", waiting);
+
+			// Remove the waiting one (A04 DEL) and rename the linked one (A04 MOD).
+			player.Send("tap 1003/Nick/Delete\npress Dialog2.OnRemove\ntap AcceptButton");
+			Assert.DoesNotContain("Nick \"서연\"", Shows(player, "WaitingCount \"1\""));
+			player.Send("tap ToggleLearnerList\ntap 1001/Nick/Modify\npress Dialog2.OnModifyNick\ntype InputLearnerID 민수군\nkey enter");
+			Shows(player, "Nick \"민수군\"");
+
+			player.Send("tap 1001");
+			Assert.Contains("Title \"민수군의 꺼내놓은 책\"", Shows(player, "LearnerGoalPopup"));
+		}
+	}
+
+	[Fact]
+	public void EducatorSetsLearnerGoalsAndSeesTheirRecords()
+	{
+		using (var app = new App())
+		using (var player = LogIn(app, "teacher1", "teach1234", "김선생"))
+		{
+			// A goal for a checked learner (L01 for each learner and book), then seen in the learner's goals.
+			player.Send("press ScreenMain.OnEducatorManage");
+			Shows(player, "Nick \"민수\"");
+			player.Send("tap BtnLearnerGoal\ntap BtnAddStudents\ntap LearnerCheckList/Viewport/Content/ContentItem/0\npress ScreenManage.OnAddStudentsAccept");
+			Assert.Contains("AddedStudents \"민수\"", Shows(player, "AddedStudents \"민수\""));
+			PickBookFromSearch(player, "Colors", "Colors");
+			player.Send("tap BtnGoalAccept");
+			Shows(player, "학습목표가 설정되었습니다.");
+			player.Send("tap AcceptButton\nwait 0.3\ntap 1001");
+			string goals = Shows(player, "LearnerGoalPopup");
+			Assert.Contains("Name \"Animal Friends\"", goals);
+			Assert.Contains("Name \"Colors\"", goals);
+
+			// A goal put away (L01 with duration -1).
+			player.Send("tap 5001/Remove\ntap AcceptButton");
+			Assert.DoesNotContain("Animal Friends", Shows(player, "Name \"Colors\""));
+
+			// Records (L06 TCH) by month, a month's detail (L07) and the filter.
+			player.Send("key back\ntap BtnStudyRecord\nwait 0.5\ntap ToggleEducatorRecordByMonth");
+			Assert.Contains("EduRecByMonWordCount \"9단어\"", Shows(player, "ByMonth \"2024년 4월\""));
+			player.Send("tap Content/1/LearnTime/BtnDetail");
+			Assert.Contains("Content \"민수\"", Shows(player, "MonthDetailTop"));
+			player.Send("tap FilteredNick\ntap StudentFilterList/Viewport/Content/1001");
+			Assert.Contains("FilteredNick \"민수\"", Shows(player, "FilteredNick \"민수\""));
+		}
+	}
+
+	[Fact]
+	public void MyParentsAndTeachersAreListedAddedAndRenamed()
+	{
+		using (var app = new App())
+		using (var player = LogIn(app, "student1", "pass1234", "민수"))
+		{
+			player.Send("press ScreenMain.OnManageStudy");
+			Shows(player, "MyRecordInfo");
+			player.Send("press ScreenManage.OnEducatorList");
+			Assert.Contains("Nick \"김선생님\"", Shows(player, "Title \"선생님/부모님\""));
+
+			// A focused field raises the panel for half a second, and the fields are read-only meanwhile.
+			player.Send("type InputID student2\nwait 0.6\ntype InputNick 서연언니\nwait 0.6\ntap BtnAddEducatorFull");
+			Assert.Contains("Content \"서연언니님이 선생님/부모님으로 추가 되었습니다.\"", Shows(player, "서연언니님이"));
+			player.Send("tap AcceptButton");
+			Shows(player, "Nick \"서연언니\"");
+
+			player.Send("tap 1003\npress Dialog2.OnModifyNick\ntype InputLearnerID 서연쌤\nkey enter");
+			Assert.Contains("Nick \"서연쌤\"", Shows(player, "Nick \"서연쌤\""));
+		}
+	}
+
+	// The error paths adding an educator rests on: empty fields, one's own ID and an unknown ID are refused with
+	// their notices (the last two by the server, A03), and nothing is linked.
+	[Fact]
+	public void AddingAnEducatorRefusesEmptyOwnAndUnknownIds()
+	{
+		using (var app = new App())
+		using (var player = LogIn(app, "student1", "pass1234", "민수"))
+		{
+			player.Send("press ScreenMain.OnManageStudy");
+			Shows(player, "MyRecordInfo");
+			player.Send("press ScreenManage.OnEducatorList\nwait 0.2\ntap BtnAddEducatorFull");
+			string empty = Shows(player, "InputNickNotice");
+			Assert.Contains("InputIDNotice \"아이디를 입력해 주세요\"", empty);
+			Assert.Contains("InputNickNotice \"닉네임을 입력해 주세요\"", empty);
+
+			player.Send("type InputID student1\nwait 0.6\ntype InputNick 나\nwait 0.6\ntap BtnAddEducatorFull");
+			Assert.Contains("InputIDNotice \"본인의 ID는 추가할 수 없습니다.\"", Shows(player, "본인의"));
+
+			player.Send("type InputID nobody\nwait 0.6\ntap BtnAddEducatorFull");
+			string unknown = Shows(player, "InputIDNotice \"입력");
+			Assert.Contains("InputIDNotice \"입력하신 ID를 찾을 수 없습니다.\"", unknown);
+			Assert.DoesNotContain("서연", unknown);
+		}
+	}
+}

@@ -1,0 +1,271 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Threading;
+using Xunit;
+
+// Navigation, notices, settings, exit and the web view (issue 11), through the player as a user drives it. The
+// player is asked for a dump until it shows what a step waits for, so a slow machine only makes it slower.
+public class NavigationJobTests
+{
+	// Dumps until one shows what is looked for; returns that dump.
+	static string Until(App.Session player, Func<string, bool> shows, string what)
+	{
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		while (true)
+		{
+			player.Send("wait 0.1\ndump");
+			string dump = player.WaitFor("nextbutton\n");
+			if (shows(dump)) return dump;
+			if (clock.Elapsed.TotalSeconds > 30) throw new Xunit.Sdk.XunitException("no dump " + what + ":\n" + dump);
+		}
+	}
+
+	static string Shows(App.Session player, string text)
+	{
+		return Until(player, d => d.Contains(text), "with " + text);
+	}
+
+	static string Hides(App.Session player, string text)
+	{
+		return Until(player, d => !d.Contains(text), "without " + text);
+	}
+
+	// Past the intro to the logged-out home with the data's books.
+	static App.Session Home(App app)
+	{
+		App.Session player = app.Open();
+		Shows(player, "buttonNext [Button]");
+		player.Send("tap buttonNext");
+		Shows(player, "Title \"Fruit Market\"");
+		return player;
+	}
+
+	[Fact]
+	public void AFailedPacketShowsItsMessageFullScreenAndBackClearsIt()
+	{
+		using (var app = new App())
+		using (var player = Home(app))
+		{
+			player.Send("press ScreenMain.OnOpenProfile\npress ScreenMain.OnGroupLogin\ntype GroupID student1\ntype GroupPW wrong\n"
+				+ "press ScreenMain.OnGroupLoginput");
+			string notice = Shows(player, "Trans_bg75");
+			Assert.Contains("Notice1 \"아이디 또는\"\n      Notice2 \"비밀번호가 맞지 않습니다.\"", notice);
+			// The waiting message went with the answer.
+			Assert.DoesNotContain("로그인 중...", notice);
+			player.Send("key back");
+			Assert.Contains("GroupLoginObj", Hides(player, "Trans_bg75"));
+		}
+	}
+
+	[Fact]
+	public void RetryResendsTheStartRequestUntilTheServerAnswers()
+	{
+		using (var app = new App())
+		{
+			app.StopServer();
+			using (var player = app.Open())
+			{
+				Shows(player, "YesButtonText \"재시도\"");
+				player.Send("tap BtnYes");
+				player.WaitFor("failed: ");
+				Shows(player, "YesButtonText \"재시도\"");
+				app.StartServer();
+				player.Send("tap BtnYes");
+				Shows(player, "buttonNext [Button]");
+				player.Send("tap buttonNext");
+				Assert.DoesNotContain("재시도", Shows(player, "Title \"Fruit Market\""));
+			}
+		}
+	}
+
+	[Fact]
+	public void SettingsPanelOpensTogglesFullScreenAndBackClosesIt()
+	{
+		using (var app = new App())
+		using (var player = Home(app))
+		{
+			player.Send("press ScreenMain.OnSetting");
+			Shows(player, "    SettingObj\n");
+			player.Send("press ScreenMain.ToggleFullScreen");
+			player.WaitFor("FULL SCREEN off");
+			player.Send("key back");
+			Assert.Contains("Title \"Fruit Market\"", Hides(player, "SettingObj"));
+		}
+	}
+
+	[Fact]
+	public void BackClosesPopupsInOrderGoesUpTheMenusAndOnHomeAsksToQuit()
+	{
+		using (var app = new App())
+		using (var player = Home(app))
+		{
+			player.Send("press ScreenMain.PushButton Book0");
+			Shows(player, "Title \"Day 1 - 6 words\"");
+			player.Send("press ScreenMain.OnOpenProfile\npress ScreenMain.OnSetting\nkey back");
+			Assert.Contains("LoginPopupObj", Hides(player, "SettingObj"));
+			player.Send("key back");
+			Assert.Contains("Title \"Day 1 - 6 words\"", Hides(player, "LoginPopupObj"));
+			player.Send("key back");
+			Assert.DoesNotContain("YesNoObj", Hides(player, "ListMenuItemObj"));
+			player.Send("key back");
+			Shows(player, "YesNoTitle \"앱 종료하기\"");
+			player.Send("tap NoObj");
+			Assert.Contains("Title \"Fruit Market\"", Hides(player, "YesNoObj"));
+		}
+	}
+
+	[Fact]
+	public void LogoAndHomeButtonGoHome()
+	{
+		using (var app = new App())
+		using (var player = Home(app))
+		{
+			player.Send("press ScreenMain.PushButton Book1");
+			Shows(player, "Title \"Day 1 - 3 words\"");
+			player.Send("press ScreenMain.PushButton home");
+			Assert.Contains("Title \"Animal\\nFriends\"", Hides(player, "ListMenuItemObj"));
+			player.Send("press ScreenMain.OnSharedList");
+			Shows(player, "Panel_rcm");
+			player.Send("press ActivityMain.OnHomeButton");
+			Assert.Contains("Title \"Animal\\nFriends\"", Hides(player, "ScreenLoginPurchase"));
+		}
+	}
+
+	[Fact]
+	public void QuitFromHomeEndsTheAppAndSendsExit()
+	{
+		using (var app = new App())
+		using (var recorder = new Recorder(app.Base))
+		{
+			app.Env["UNITY_HTTP_BASE"] = recorder.Base;
+			string output;
+			using (var player = Home(app))
+			{
+				player.Send("key back");
+				Shows(player, "YesNoTitle \"앱 종료하기\"");
+				player.Send("tap BtnYes\nwait 0.3\ndump");
+				output = player.Close(20);
+			}
+			// Nothing ran after the quit: the last dump is the one with the question.
+			Assert.True(output.LastIndexOf("앱 종료하기") > output.LastIndexOf("\nCanvas\n"));
+			Assert.Contains(recorder.Packets, p => p.Contains(">M00</packet>") && p.Contains("<concmd>EXIT</concmd>"));
+		}
+	}
+
+	[Fact]
+	public void AWebItemOpensInTheBrowserAndBackStillReachesTheScreen()
+	{
+		using (var app = new App())
+		using (var player = Home(app))
+		{
+			player.Send("press ScreenMain.PushButton Book0");
+			Shows(player, "Title \"Animal Song\"");
+			player.Send("tap ListMenuItemObj(Clone)[0]");
+			player.WaitFor("OPEN URL https://www.youtube.com/watch?v=aaaaaaaaaaa");
+			player.Send("key back");
+			Hides(player, "ListMenuItemObj");
+			Assert.DoesNotContain("WEBVIEW", player.Close());
+		}
+	}
+
+	// Rules the jobs rest on.
+
+	[Fact]
+	public void BackOnTheIntroQuitsBeforeHomeLoads()
+	{
+		using (var app = new App())
+		using (var recorder = new Recorder(app.Base))
+		{
+			app.Env["UNITY_HTTP_BASE"] = recorder.Base;
+			using (var player = app.Open())
+			{
+				Shows(player, "buttonNext [Button]");
+				player.Send("key back");
+				player.Close(20);
+			}
+			Assert.Contains(recorder.Packets, p => p.Contains("<concmd>EXIT</concmd>"));
+			Assert.DoesNotContain(recorder.Packets, p => p.Contains(">M02</packet>"));
+		}
+	}
+
+	[Fact]
+	public void BackOnTheRecommendListReturnsToHome()
+	{
+		using (var app = new App())
+		using (var player = Home(app))
+		{
+			player.Send("press ScreenMain.OnSharedList");
+			Shows(player, "Panel_rcm");
+			player.Send("key back");
+			Assert.Contains("Title \"Fruit Market\"", Hides(player, "ScreenLoginPurchase"));
+		}
+	}
+
+	// Passes the player's requests on to the server and keeps the bodies they carry.
+	sealed class Recorder : IDisposable
+	{
+		readonly HttpListener listener = new HttpListener();
+		readonly List<string> bodies = new List<string>();
+		public readonly string Base;
+
+		public Recorder(string target)
+		{
+			var socket = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+			socket.Start();
+			Base = "http://127.0.0.1:" + ((IPEndPoint)socket.LocalEndpoint).Port;
+			socket.Stop();
+			listener.Prefixes.Add(Base + "/");
+			listener.Start();
+			new Thread(() => Serve(target)) { IsBackground = true }.Start();
+		}
+
+		public List<string> Packets
+		{
+			get { lock (bodies) return new List<string>(bodies); }
+		}
+
+		void Serve(string target)
+		{
+			while (listener.IsListening)
+			{
+				HttpListenerContext ctx;
+				try { ctx = listener.GetContext(); } catch (Exception) { return; }
+				ThreadPool.QueueUserWorkItem(_ => Forward(ctx, target));
+			}
+		}
+
+		void Forward(HttpListenerContext ctx, string target)
+		{
+			string body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
+			lock (bodies) bodies.Add(body);
+			var request = (HttpWebRequest)WebRequest.Create(target + ctx.Request.Url.PathAndQuery);
+			request.Method = ctx.Request.HttpMethod;
+			try
+			{
+				if (request.Method == "POST")
+				{
+					request.ContentType = ctx.Request.ContentType;
+					byte[] data = System.Text.Encoding.UTF8.GetBytes(body);
+					using (Stream stream = request.GetRequestStream()) stream.Write(data, 0, data.Length);
+				}
+				using (var response = (HttpWebResponse)request.GetResponse())
+				{
+					ctx.Response.ContentType = response.ContentType;
+					response.GetResponseStream().CopyTo(ctx.Response.OutputStream);
+				}
+			}
+			catch (WebException)
+			{
+				ctx.Response.StatusCode = 502;
+			}
+			ctx.Response.Close();
+		}
+
+		public void Dispose()
+		{
+			listener.Close();
+		}
+	}
+}
