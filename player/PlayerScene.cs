@@ -95,12 +95,13 @@ public static class PlayerScene {
 		// no-book notice; the bottom bar its back button, title, announce line, characters and search icon.
 		Into(screen.Batang, screen.BatangMainMenu.transform, screen.Btn_menu, screen.Btn_search);
 		Into(screen.Popup, screen.PopupMainMenu.transform, screen.NoVoca.transform);
-		// Both book menus are hidden until their first list is shown, so their page controls start then.
-		Hide(screen.BatangMainMenu.gameObject, screen.PopupMainMenu.gameObject, screen.NoVoca);
+		Hide(screen.NoVoca);
 		Into(screen.BottomBar, screen.Btn_Back.transform, screen.SubTitle, screen.Announce, screen.BottomBoy.transform,
 			screen.BottomGirl.transform, screen.SearchIcon.transform);
 		// The search page holds its board, keyword field and magnifier button.
 		Into(screen.Bg_search, screen.BoardLine, screen.searchKwd, screen.Btn_magnify.transform);
+		// The manage-mode header (a book chosen for a goal) holds its title and back button.
+		Into(screen.ManageBookBG, screen.ManageTitle, screen.ManageBackBtn.transform);
 		// A book's header (Sub_menu) holds its cover, progress bar and buttons.
 		Into(screen.Sub_menu, screen.Sub_book, screen.PartProgress.transform.parent, screen.Btn_choice2, screen.Btn_cancel, screen.Btn_goal,
 			screen.Btn_cancel2, screen.Btn_series, screen.Btn_buybook, screen.Btn_buy, screen.Btn_dochi);
@@ -203,9 +204,11 @@ public static class PlayerScene {
 		Tab(myGoalTabs, null, "ToggleMyRecordByGoalByUnfinish", screen.OnMyRecordByGoalByUnfinish);
 		Into(myByGoal, screen.MyRecordByGoal.transform, screen.MyRecordBtnSet.transform, screen.MyRecordInfo, screen.MyRecordListByGoal);
 		Pages(screen.MyRecordListByGoal, 6);
-		Into(screen.MyRecordByDay, screen.MyRecByDayPeriod, screen.MyRecByDayBookCount, screen.MyRecByDayWordCount, screen.MyRecByDayLearnTime, screen.MyRecordListByDay);
+		Into(screen.MyRecordByDay, screen.MyRecByDayPeriod, screen.MyRecByDayBookCount, screen.MyRecByDayWordCount, screen.MyRecByDayLearnTime,
+			screen.MyRecordListByDay);
 		Rows(screen.MyRecordListByDay, 0);
-		Into(screen.MyRecordByMonth, screen.MyRecByMonPeriod, screen.MyRecByMonBookCount, screen.MyRecByMonWordCount, screen.MyRecByMonLearnTime, screen.MyRecordListByMonth);
+		Into(screen.MyRecordByMonth, screen.MyRecByMonPeriod, screen.MyRecByMonBookCount, screen.MyRecByMonWordCount, screen.MyRecByMonLearnTime,
+			screen.MyRecordListByMonth);
 		Rows(screen.MyRecordListByMonth, 0);
 		Into(screen.MyStudy, screen.MyRecordByDay.transform, screen.MyRecordByMonth.transform);
 		Hide(screen.MyRecordByGoal, screen.MyRecordBtnSet, screen.MyRecordByDay, screen.MyRecordByMonth);
@@ -254,8 +257,8 @@ public static class PlayerScene {
 		// Adding goals: the learners (for an educator) and the books chosen, the goal date with its calendar
 		// buttons, and the accept button. A book page holds six books, each with its remove button.
 		Into(screen.AddGoal, screen.AddedStudents, screen.BtnModifyStudents.transform, screen.BtnAddStudents, screen.BtnAddStudentsGlow.transform,
-			screen.AddStuendtsTooltip.transform, screen.BtnAddBooks, screen.BtnAddBooksGlow.transform, screen.AddBooksTooltip.transform, screen.BookList,
-			screen.BtnOpenCalendar.transform, screen.GoalDateText, screen.BtnModifyDate.transform, screen.BtnGoalAccept);
+			screen.AddStuendtsTooltip.transform, screen.BtnAddBooks, screen.BtnAddBooksGlow.transform, screen.AddBooksTooltip.transform,
+			screen.BookList, screen.BtnOpenCalendar.transform, screen.GoalDateText, screen.BtnModifyDate.transform, screen.BtnGoalAccept);
 		screen.BtnAddStudents.gameObject.AddComponent<Button>().onClick.AddListener(screen.OnAddLearner);
 		screen.BtnModifyStudents.AddComponent<Button>().onClick.AddListener(screen.OnAddLearner);
 		screen.BtnOpenCalendar.AddComponent<Button>().onClick.AddListener(screen.OnDDay);
@@ -270,30 +273,37 @@ public static class PlayerScene {
 		// learner filter (a tap on the filtered nick opens the rows of learners).
 		GameObject eduByGoal = Child(screen.EducatorRecord.transform, "ByGoalPanel");
 		Transform eduTabs = TabRow(screen.EducatorRecord, "RecordTabs");
-		Tab(eduTabs, screen.ToggleEducatorRecordByGoal, null, on => { eduByGoal.SetActive(on); if (on) screen.OnEducatorByGoal(); }, true);
+		Tab(eduTabs, screen.ToggleEducatorRecordByGoal, null, on => {
+			eduByGoal.SetActive(on);
+			if (on) {
+				screen.OnEducatorByGoal();
+			}
+		}, true);
 		Tab(eduTabs, screen.ToggleEducatorRecordByDay, null, screen.OnEducatorByDay);
 		Tab(eduTabs, null, "ToggleEducatorRecordByMonth", screen.OnEducatorByMonth);
 		Transform eduGoalTabs = TabRow(eduByGoal, "GoalTabs");
 		Tab(eduGoalTabs, screen.ToggleEducatorRecordByGoalByFinish, null, screen.OnEducatorRecordByGoalByFinish);
 		Tab(eduGoalTabs, screen.ToggleEducatorRecordByGoalByLate, null, screen.OnEducatorRecordByGoalByLate, true);
 		Tab(eduGoalTabs, screen.ToggleEducatorRecordByGoalByUnfinish, null, screen.OnEducatorRecordByGoalByUnfinish);
-		Into(eduByGoal, screen.FinishRatio, screen.LateRatio, screen.UnfinRatio, screen.EducatorRecordByGoal.transform, screen.EducatorRecordInfo,
-			screen.EducatorRecordListByGoal);
+		Into(eduByGoal, screen.FinishRatio, screen.LateRatio, screen.UnfinRatio, screen.EducatorRecordByGoal.transform,
+			screen.EducatorRecordInfo, screen.EducatorRecordListByGoal);
 		Pages(screen.EducatorRecordListByGoal, 6);
-		Into(screen.EducatorRecordByDay, screen.EduRecByDayPeriod, screen.EduRecByDayStuCount, screen.EduRecByDayBookCount, screen.EduRecByDayWordCount,
-			screen.EduRecByDayLearnTime, screen.RecordListByDay);
+		Into(screen.EducatorRecordByDay, screen.EduRecByDayPeriod, screen.EduRecByDayStuCount, screen.EduRecByDayBookCount,
+			screen.EduRecByDayWordCount, screen.EduRecByDayLearnTime, screen.RecordListByDay);
 		Rows(screen.RecordListByDay, 0);
-		Into(screen.EducatorRecordByMonth, screen.EduRecByMonPeriod, screen.EduRecByMonStuCount, screen.EduRecByMonBookCount, screen.EduRecByMonWordCount,
-			screen.EduRecByMonLearnTime, screen.RecordListByMonth, screen.DetailRecordListByMonth);
+		Into(screen.EducatorRecordByMonth, screen.EduRecByMonPeriod, screen.EduRecByMonStuCount, screen.EduRecByMonBookCount,
+			screen.EduRecByMonWordCount, screen.EduRecByMonLearnTime, screen.RecordListByMonth, screen.DetailRecordListByMonth);
 		Rows(screen.RecordListByMonth, 0);
 		Into(screen.DetailRecordListByMonth.gameObject, screen.MonthDetailTop);
 		Rows(screen.DetailRecordListByMonth, 0);
-		Into(screen.EducatorRecord, screen.EducatorRecordByDay.transform, screen.EducatorRecordByMonth.transform, screen.FilteredNick, screen.StudentFilterList);
+		Into(screen.EducatorRecord, screen.EducatorRecordByDay.transform, screen.EducatorRecordByMonth.transform, screen.FilteredNick,
+			screen.StudentFilterList);
 		screen.FilteredNick.gameObject.AddComponent<Button>().onClick.AddListener(screen.OnStudentFilter);
 		foreach (Transform row in Rows(screen.StudentFilterList, 0)) {
 			Call(row.gameObject, screen, "OnSelectFilter");
 		}
-		Hide(screen.EducatorRecordByGoal, screen.EducatorRecordByDay, screen.EducatorRecordByMonth, screen.DetailRecordListByMonth.gameObject);
+		Hide(screen.EducatorRecordByGoal, screen.EducatorRecordByDay, screen.EducatorRecordByMonth,
+			screen.DetailRecordListByMonth.gameObject);
 	}
 
 	// A row of tabs: a holder with a ToggleGroup, so that one tab is on at a time.
@@ -488,7 +498,8 @@ public class SceneCall : MonoBehaviour {
 	}
 
 	void Call() {
-		System.Reflection.MethodInfo m = Array.Find(target.GetType().GetMethods(), x => x.Name == method && x.GetParameters().Length == 1);
+		System.Reflection.MethodInfo m = Array.Find(target.GetType().GetMethods(),
+			x => x.Name == method && x.GetParameters().Length == 1);
 		Type type = m.GetParameters()[0].ParameterType;
 		m.Invoke(target, new object[] { type == typeof(GameObject) ? (object)argument : argument.GetComponent(type) });
 	}

@@ -181,7 +181,8 @@ internal partial class TagCommandObject : TagObject
 
 	/// <summary>
 	/// Sends the words picked on the my-voca page as W02. They leave the personal list in
-	/// my-wordset mode and join it otherwise, as that page's prompt says.
+	/// my-wordset mode and join it otherwise, as that page's prompt says. The lesson points are
+	/// kept for the basic test's P04, which the end page after this one sends.
 	/// </summary>
 	private void sendMyVoca()
 	{
@@ -210,7 +211,6 @@ internal partial class TagCommandObject : TagObject
 		{
 			print(ex.StackTrace);
 		}
-		TagPlayer.getInstance().setVar(Conf1.getLPointVar(), 0);
 	}
 
 	/// <summary>

@@ -147,10 +147,9 @@ public class LessonKindsJobTests
 			OpenRow(player, "Book0", "Shadowing: Animals");
 			// The buttons of the recorder (the frames of tongtrans/recording4: motion 0 listen, 4 shadowing, 1
 			// record, 2 play; frame 0 enabled, 1-2 busy, 3 disabled): only listen is open at first.
-			string first = Shows(player, "<recording4_0_0>");
-			Assert.Contains("Label \"The cat sleeps on the sofa.\"", first);
+			string first = Until(player, d => d.Contains("<recording4_1_3>") && d.Contains("Label \"The cat sleeps on the sofa.\""), "with the recorder");
+			Assert.Contains("<recording4_0_0>", first);
 			Assert.Contains("<recording4_4_3>", first);
-			Assert.Contains("<recording4_1_3>", first);
 			player.Send("tap TagImageObject(Clone)[" + Nth(first, "TagImageObject(Clone)", "recording4_0_") + "]");
 			// Once the model sentence has played, shadowing opens.
 			string listened = Shows(player, "<recording4_4_0>");
@@ -178,21 +177,21 @@ public class LessonKindsJobTests
 		{
 			OpenRow(player, "Book0", "Talk: At the Zoo");
 			Assert.Contains("Image <8004_title>", Shows(player, "tongtrans/arrows_right.png [Button]"));
-			player.Send("tap tongtrans/arrows_right.png");
+			player.Send("wait 0.6\ntap tongtrans/arrows_right.png");
 			Shows(player, "Label \"At the Zoo\"");
-			player.Send("tap tongtrans/arrows_right.png");
+			player.Send("wait 0.6\ntap tongtrans/arrows_right.png");
 			string first = Until(player, d => d.Contains("Label \"Look at the lion!\"") && d.Contains("arrows_right.png [Button]"), "with the first line");
 			Assert.Contains("Image <talk12L>", first);
-			player.Send("tap tongtrans/arrows_right.png");
+			player.Send("wait 0.6\ntap tongtrans/arrows_right.png");
 			string second = Until(player, d => d.Contains("Label \"Wow, it is so big.\"") && d.Contains("arrows_right.png [Button]"), "with the second line");
 			Assert.Contains("Image <talk12R>", second);
-			player.Send("tap tongtrans/arrows_right.png");
+			player.Send("wait 0.6\ntap tongtrans/arrows_right.png");
 			// The third speaker's bubble is the second left one.
 			string last = Shows(player, "tongtrans/finishbutton.png [Button]");
 			Assert.Contains("Label \"Let's see the monkeys next.\"", last);
 			Assert.Contains("Image <talk13L2>", last);
 			Assert.Contains("tongtrans/retrybutton.png [Button]", last);
-			player.Send("tap tongtrans/finishbutton.png");
+			player.Send("wait 0.6\ntap tongtrans/finishbutton.png");
 			Shows(player, "Label \"대화학습법2\"");
 			player.Send("tap TagImageObject(Clone)");
 			Assert.DoesNotContain("ScreenLearn", Shows(player, "Title \"Talk: At the Zoo\""));
@@ -297,14 +296,14 @@ public class LessonKindsJobTests
 		// take every length of one line, and two and three lines.
 		string talk = new MenuTagWriter(Menu(Item("Chapter", "/CONTENTS/image/t.png", "titlebar"),
 			Item("Hi.", "/CONTENTS/image/1.png", "speaking"), Item("Hello there, Sam.", "/CONTENTS/image/2.png", "listening"),
-			Item("How are you doing this fine day?", "/CONTENTS/image/3.png", "speaking"),
+			Item("How are you doing today?", "/CONTENTS/image/3.png", "speaking"),
 			Item("I am doing very well, thank you so much for asking.", "/CONTENTS/image/4.png", "listening"),
 			Item("That is good to hear, because today we are going to the zoo to see the lions and the tigers and the bears.", "/CONTENTS/image/1.png", "speaking"),
-			Item("Great!", "/CONTENTS/image/2.png", "listening"), Item("Let us go.", "/CONTENTS/image/3.png", "speaking"), Item("Yes.", "/CONTENTS/image/4.png", "listening")), true)
+			Item("Great, I really love the big cats there!", "/CONTENTS/image/2.png", "listening"), Item("Let us go.", "/CONTENTS/image/3.png", "speaking"), Item("Yes.", "/CONTENTS/image/4.png", "listening")), true)
 			.toGen(MenuTagWriterOptions.TALKSET2);
 		var art = (shadowing + talk).Split('\n').Where(line => line.StartsWith("IMAGE=") && !line.StartsWith("IMAGE=/CONTENTS"))
-			.Select(line => line.Substring("IMAGE=".Length).TrimStart('/')).Distinct().ToList();
-		foreach (string bubble in new[] { "talk11L", "talk12R", "talk13L2", "talk14R2", "talk24L", "talk34R" })
+			.Select(line => line.Substring("IMAGE=".Length).Trim().TrimStart('/')).Distinct().ToList();
+		foreach (string bubble in new[] { "talk11L", "talk12R", "talk13L2", "talk14R", "talk24R2", "talk34L", "talk11R2" })
 			Assert.Contains(art, path => path.Contains(bubble));
 		foreach (string path in art)
 		{

@@ -49,12 +49,20 @@ public class ManageJobTests
 			Assert.Contains("Stat3 \"9 단어\"", study);
 			Assert.Contains("MyUnfinRatio \"100%\"", study);
 
-			// A book picked, taken out again and picked again; the date from the calendar; then the goal set (L01).
+			// A book picked from the search and taken out again, then picked from the library (a category, a series,
+			// the book); the date from the calendar; then the goal set (L01).
 			player.Send("press ScreenManage.OnAddGoal");
 			PickBookFromSearch(player, "Fruit", "Fruit Market");
 			player.Send("tap 5002/Remove");
 			Assert.DoesNotContain("Fruit Market", Shows(player, "AddBooksTooltip"));
-			PickBookFromSearch(player, "Fruit", "Fruit Market");
+			player.Send("press ScreenManage.OnAddBookLibrary");
+			Shows(player, "602168 <readers>");
+			player.Send("press ScreenMain.OnDynamicMenu 602168");
+			Shows(player, "Title \"Starter\\nReaders\"");
+			player.Send("press ScreenMain.PushButton PopupMainMenu/pageCtrl/Viewport/Content/ContentItem/Book0");
+			Shows(player, "Title \"Fruit Market\"");
+			player.Send("press ScreenMain.PushButton PopupMainMenu/pageCtrl/Viewport/Content/ContentItem/Book1");
+			Assert.Contains("Name \"Fruit Market\"", Shows(player, "BookList\n"));
 			DateTime month = DateTime.Today.AddDays(14);
 			DateTime day = new DateTime(month.Year, month.Month, DateTime.DaysInMonth(month.Year, month.Month));
 			player.Send("tap BtnModifyDate\npress Calendar.PickDay " + day.Day + "\ntap BtnGoalAccept");
@@ -223,6 +231,43 @@ public class ManageJobTests
 			string unknown = Shows(player, "InputIDNotice \"입력");
 			Assert.Contains("InputIDNotice \"입력하신 ID를 찾을 수 없습니다.\"", unknown);
 			Assert.DoesNotContain("서연", unknown);
+		}
+	}
+
+	// The licence check the goal setting rests on: in manage mode a paid book is handed over without the price
+	// gate, and the server refuses it (L01); the refusal is the full notice on home, and no goal is set.
+	[Fact]
+	public void AGoalForAPaidBookIsRefused()
+	{
+		using (var app = new App())
+		using (var player = LogIn(app, "student1", "pass1234", "민수"))
+		{
+			player.Send("press ScreenMain.OnManageStudy");
+			Shows(player, "MyRecordInfo");
+			player.Send("press ScreenManage.OnAddGoal");
+			PickBookFromSearch(player, "Master", "Word Master 1");
+			player.Send("tap BtnGoalAccept\nwait 1\nkey back\nkey back");
+			string home = Shows(player, "Notice1");
+			Assert.Contains("Notice1 \"유료 사용자만 수강가능합니다.\"", home);
+			Assert.DoesNotContain("학습목표가 설정되었습니다.", home);
+			Assert.DoesNotContain("Word Master", home);
+		}
+	}
+
+	// Refusing a learner's request (the second button of a two-button alarm, A02) drops the waiting link.
+	[Fact]
+	public void ARefusedRequestDropsTheWaitingLearner()
+	{
+		using (var app = new App())
+		using (var player = LogIn(app, "teacher1", "teach1234", "김선생"))
+		{
+			player.Send("press ScreenMain.OnOpenProfile");
+			Shows(player, "RejectButton");
+			player.Send("tap RejectButton");
+			Assert.Contains("Content \"서연님의\\n수강생 추가 신청을 거절하셨습니다.\"", Shows(player, "거절하셨습니다"));
+			player.Send("tap AcceptButton\npress ScreenMain.OnEducatorManage");
+			string learners = Shows(player, "Nick \"민수\"");
+			Assert.Contains("WaitingCount \"0\"", learners);
 		}
 	}
 }

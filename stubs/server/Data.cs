@@ -141,6 +141,7 @@ public class User
 	public List<Recommend> recommends = new List<Recommend>();
 	[JsonIgnore] public string ssid;
 	[JsonIgnore] public int points;
+	[JsonIgnore] public HashSet<int> voca = new HashSet<int>();
 }
 
 public class Coupon

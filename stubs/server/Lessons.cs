@@ -92,7 +92,7 @@ public static class Lessons
 		{
 			b.Append("<collocations>");
 			for (int i = 0; i < w.collocations.Count; i++)
-				b.Append(sentence("collocation", w.idx * 100 + 50 + i, w.collocations[i], id + "_col" + (i + 1)));
+				b.Append(sentence("collocation", w.idx * 100 + 50 + i, w.collocations[i], id + "_col" + (i + 1), 2));
 			b.Append("</collocations>");
 		}
 		return b + "</word>";
@@ -108,10 +108,15 @@ public static class Lessons
 		return "/CONTENTS/image/" + name + ".png";
 	}
 
-	private static string sentence(string tag, int idx, Sentence s, string media)
+	// A collocation has two sounds: the app plays the first on its page and moves on when the
+	// second, played over the shown words, ends.
+	private static string sentence(string tag, int idx, Sentence s, string media, int sounds = 1)
 	{
+		StringBuilder b = new StringBuilder();
+		for (int n = 1; n <= sounds; n++)
+			b.Append("<SNT_sound>" + Server.el("SNT_sound_idx", n) + Server.el("SNT_sound_url", sound(n == 1 ? media : media + "_" + n)) + "</SNT_sound>");
 		return "<" + tag + " SNT_type=\"1\">" + Server.el("SNT_idx", idx) + Server.el("SNT_text", s.text) + Server.el("SNT_meaning", s.meaning)
-			+ "<SNT_sounds><SNT_sound>" + Server.el("SNT_sound_idx", 1) + Server.el("SNT_sound_url", sound(media)) + "</SNT_sound></SNT_sounds>"
+			+ "<SNT_sounds>" + b + "</SNT_sounds>"
 			+ "<SNT_IMGs><SNT_IMG>" + Server.el("SNT_IMG_idx", 1) + Server.el("SNT_IMG_url", image(media)) + "</SNT_IMG></SNT_IMGs></" + tag + ">";
 	}
 

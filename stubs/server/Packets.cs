@@ -49,6 +49,7 @@ public static class Packets
 			case "A03": return a03(user, body);
 			case "A04": return a04(user, body);
 			case "A05": return a05(user, body);
+			case "W02": return w02(user, body);
 		}
 		return fail("999", "지원하지 않는 요청입니다 (" + packet + ").");
 	}
@@ -302,6 +303,25 @@ public static class Packets
 	{
 		string cpnno = (Server.tag(body, "cpnno") ?? "").Trim();
 		return fail("510", cpnno.Length == 0 ? "쿠폰번호를 입력해 주세요." : "쿠폰번호 [" + cpnno + "]는 사용할 수 없는 쿠폰입니다.");
+	}
+
+	// W02: words join (mapmode 1) or leave (-1) the user's my-voca list.
+	private static string w02(User user, string body)
+	{
+		List<Dictionary<string, string>> maps = Server.elements(body, "word_map");
+		HashSet<int> known = new HashSet<int>(db.catalog.books.SelectMany(b => b.parts).SelectMany(p => p.words).Select(w => w.idx));
+		foreach (Dictionary<string, string> map in maps)
+			if (!known.Contains(Server.toInt(map["wordidx"]) ?? 0))
+				return fail("404", "단어 정보를 찾을 수 없습니다.");
+		foreach (Dictionary<string, string> map in maps)
+		{
+			int word = Server.toInt(map["wordidx"]).Value;
+			if (map["mapmode"] == "1")
+				user.voca.Add(word);
+			else
+				user.voca.Remove(word);
+		}
+		return ok("");
 	}
 
 	// L01: sets (duration in days) or removes (duration -1) goals, for the user or a learner of

@@ -1,7 +1,7 @@
 // Stand-in for the app's content server. It answers what the app sends, with each answer computed
 // from the request and the data in data/ (books, parts and words, contents, users, products), and
 // keeps what the requests change (goals, names and icons, links between learners and educators,
-// alarms, logins, lesson progress) in memory for the run.
+// alarms, logins, lesson progress, my-voca lists) in memory for the run.
 //
 // Start:  mono Server.exe PORT      (listens on http://127.0.0.1:PORT/, prints "SERVER READY PORT",
 //                                    runs until it is killed)
