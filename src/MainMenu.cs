@@ -245,7 +245,7 @@ public class MainMenu : MonoBehaviour, Pagable, JEffectListener {
 		if(list.Count != pageCtrl.content.childCount) {
 			list.Clear();
 			for(int i=0; i<pageCtrl.content.childCount; i++) {
-				list.Add(new List<MainMenuItemObject>(pageCtrl.content.GetChild(i).GetComponentsInChildren<MainMenuItemObject>(true)));
+				list.Add(new List<MainMenuItemObject>(pageCtrl.content.GetChild(i).GetComponentsInChildren<MainMenuItemObject>()));
 			}
 		}
 	}

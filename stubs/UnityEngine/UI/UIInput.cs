@@ -19,12 +19,17 @@ namespace UnityEngine.UI {
 			if (selectable == null || !selectable.IsActive() || !selectable.interactable) {
 				return false;
 			}
-			if (selectable is Button) {
-				((Button)selectable).onClick.Invoke();
-			} else if (selectable is Toggle) {
-				((Toggle)selectable).isOn = !((Toggle)selectable).isOn;
-			} else {
-				InputField.Focus((InputField)selectable);
+			// As the event system does, an exception in a handler is logged and the player goes on.
+			try {
+				if (selectable is Button) {
+					((Button)selectable).onClick.Invoke();
+				} else if (selectable is Toggle) {
+					((Toggle)selectable).isOn = !((Toggle)selectable).isOn;
+				} else {
+					InputField.Focus((InputField)selectable);
+				}
+			} catch (System.Exception e) {
+				Debug.LogException(e);
 			}
 			return true;
 		}
@@ -38,11 +43,15 @@ namespace UnityEngine.UI {
 			if (field == null || !field.IsActive() || !field.interactable) {
 				return false;
 			}
-			InputField.Focus(field);
-			if (!field.readOnly) {
-				field.text = text;
+			try {
+				InputField.Focus(field);
+				if (!field.readOnly) {
+					field.text = text;
+				}
+				field.onEndEdit.Invoke(field.text);
+			} catch (System.Exception e) {
+				Debug.LogException(e);
 			}
-			field.onEndEdit.Invoke(field.text);
 			return true;
 		}
 	}
