@@ -122,7 +122,7 @@ internal partial class TagCommandObject : TagObject
 		ResultCourse resultCourse = GameData.getLearnInformation().getResultCourse();
 		// Without a result course no request is built, but the words are still scanned and the
 		// lesson is still rebuilt below.
-		P02request p02request = ((resultCourse != null) ? new P02request(AppConfig.APPNAME, AppConfig.getDevice(), AppFunc.getVersionCode().ToString() ?? "", getUseridx(), resultCourse.getWpart(), resultCourse.getRestudy(), TagPlayer.getInstance().getVarInt(Conf1.getLPointVar())) : null);
+		P02request p02request = ((resultCourse != null) ? new P02request(AppConfig.APPNAME, AppFunc.getVersionCode().ToString() ?? "", AppConfig.getDevice(), getUseridx(), resultCourse.getWpart(), resultCourse.getRestudy(), TagPlayer.getInstance().getVarInt(Conf1.getLPointVar())) : null);
 		foreach (BasicWord word in basicXml.words)
 		{
 			// "E" marks a word with no recorded entry-test result; "0" is pass and "9" is notpass,

@@ -31,6 +31,7 @@ public static class Packets
 			case "L05": return l05(user, body);
 			case "C00": return c00();
 			case "C02": return c02(body);
+			case "W02": return w02(user, body);
 		}
 		if (user == null)
 			return fail("300", "로그인이 필요합니다.");
@@ -49,7 +50,6 @@ public static class Packets
 			case "A03": return a03(user, body);
 			case "A04": return a04(user, body);
 			case "A05": return a05(user, body);
-			case "W02": return w02(user, body);
 		}
 		return fail("999", "지원하지 않는 요청입니다 (" + packet + ").");
 	}
@@ -305,10 +305,13 @@ public static class Packets
 		return fail("510", cpnno.Length == 0 ? "쿠폰번호를 입력해 주세요." : "쿠폰번호 [" + cpnno + "]는 사용할 수 없는 쿠폰입니다.");
 	}
 
-	// W02: words join (mapmode 1) or leave (-1) the user's my-voca list.
+	// W02: words join (mapmode 1) or leave (-1) the user's my-voca list. A list that changes no
+	// word needs no login.
 	private static string w02(User user, string body)
 	{
 		List<Dictionary<string, string>> maps = Server.elements(body, "word_map");
+		if (maps.Count > 0 && user == null)
+			return fail("300", "로그인이 필요합니다.");
 		HashSet<int> known = new HashSet<int>(db.catalog.books.SelectMany(b => b.parts).SelectMany(p => p.words).Select(w => w.idx));
 		foreach (Dictionary<string, string> map in maps)
 			if (!known.Contains(Server.toInt(map["wordidx"]) ?? 0))
