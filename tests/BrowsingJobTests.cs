@@ -10,40 +10,13 @@ public class BrowsingJobTests
 {
 	const string PopupBook = "PopupMainMenu/pageCtrl/Viewport/Content/ContentItem/Book";
 
-	static string Until(App.Session player, Func<string, bool> shows, string what)
-	{
-		var clock = System.Diagnostics.Stopwatch.StartNew();
-		while (true)
-		{
-			player.Send("wait 0.1\ndump");
-			string dump = player.WaitFor("nextbutton\n");
-			if (shows(dump)) return dump;
-			if (clock.Elapsed.TotalSeconds > 30) throw new Xunit.Sdk.XunitException("no dump " + what + ":\n" + dump);
-		}
-	}
-
-	static string Shows(App.Session player, string text)
-	{
-		return Until(player, d => d.Contains(text), "with " + text);
-	}
-
-	// Past the intro to the logged-out home with the data's books.
-	static App.Session Home(App app)
-	{
-		App.Session player = app.Open();
-		Shows(player, "buttonNext [Button]");
-		player.Send("tap buttonNext");
-		Shows(player, "Title \"Fruit Market\"");
-		return player;
-	}
-
 	// Home, logged in with the group login form.
 	static App.Session LogIn(App app, string id, string password, string nick)
 	{
-		App.Session player = Home(app);
+		App.Session player = app.Home();
 		player.Send("press ScreenMain.OnOpenProfile\npress ScreenMain.OnGroupLogin\ntype GroupID " + id + "\ntype GroupPW " + password
 			+ "\npress ScreenMain.OnGroupLoginput");
-		Shows(player, "Profile \"" + nick + "\"");
+		player.Shows("Profile \"" + nick + "\"");
 		return player;
 	}
 
@@ -51,7 +24,7 @@ public class BrowsingJobTests
 	static string OpenRow(App.Session player, string book, string row)
 	{
 		player.Send("press ScreenMain.PushButton " + book);
-		string parts = Shows(player, "Title \"Talk: At the Zoo\"");
+		string parts = player.Shows("Title \"Talk: At the Zoo\"");
 		int n = -1;
 		foreach (string line in parts.Split('\n'))
 		{
@@ -77,18 +50,18 @@ public class BrowsingJobTests
 	public void HomeShowsTheBooksByPagesWithArrowsAndTheEmptyLabels()
 	{
 		using (var app = new App())
-		using (var player = Home(app))
+		using (var player = app.Home())
 		{
-			string first = Shows(player, "CoverImageObject <5007>");
+			string first = player.Shows("CoverImageObject <5007>");
 			InOrder(first, "ButtonRight [Button]", "Book0\n", "Title \"Animal\\nFriends\"", "Book4\n", "Title \"Shapes\"", "Book5\n", "Title \"Weather\"");
 			Assert.DoesNotContain("ButtonLeft", first);
 			player.Send("tap ButtonRight");
-			Assert.DoesNotContain("ButtonRight", Shows(player, "ButtonLeft [Button]"));
+			Assert.DoesNotContain("ButtonRight", player.Shows("ButtonLeft [Button]"));
 
 			// A learner with no books of their own (L02) gets the two labels instead.
 			player.Send("press ScreenMain.OnOpenProfile\npress ScreenMain.OnGroupLogin\ntype GroupID student2\ntype GroupPW pass5678\n"
 				+ "press ScreenMain.OnGroupLoginput");
-			string empty = Shows(player, "Label1 \"꺼내놓은 책이 없습니다.\"");
+			string empty = player.Shows("Label1 \"꺼내놓은 책이 없습니다.\"");
 			Assert.Contains("Label2 \"하단의 '책 찾기'와 '라이브러리' 메뉴에서 책을 선택해 주세요.\"", empty);
 			Assert.DoesNotContain("Title \"Animal\\nFriends\"", empty);
 		}
@@ -98,16 +71,16 @@ public class BrowsingJobTests
 	public void PartListShowsVideosContentsAndPartsInOrderAndTheSeriesButtonOpensTheSeries()
 	{
 		using (var app = new App())
-		using (var player = Home(app))
+		using (var player = app.Home())
 		{
 			player.Send("press ScreenMain.PushButton Book0");
-			string parts = Shows(player, "Title \"Talk: At the Zoo\"");
+			string parts = player.Shows("Title \"Talk: At the Zoo\"");
 			InOrder(parts, "image <btn_youtube>", "Title \"Animal Song\"", "Title \"Book Guide\"", "Title \"Word Tips\"", "Title \"Day 1 - 6 words\"",
 				"Title \"Day 2 - 3 words\"", "Title \"Test Course - 3 words\"", "Title \"Shadowing: Animals\"", "Title \"Talk: At the Zoo\"");
 			InOrder(parts, "Sub_label0 \"Starter Readers\"", "Sub_label1 \"Animal Friends\"", "Sub_label4 \"12\"", "Sub_label5 \"1.5\"", "Btn_series");
 
 			player.Send("press ScreenMain.OnSeries");
-			string series = Shows(player, "SubTitle \"라이브러리 > 시리즈 > 책\"");
+			string series = player.Shows("SubTitle \"라이브러리 > 시리즈 > 책\"");
 			InOrder(series, "PopupMainMenu", "Title \"Animal\\nFriends\"", "ARPoint \"1.5\"", "Title \"Fruit Market\"", "ARPoint \"2.0\"");
 		}
 	}
@@ -116,31 +89,31 @@ public class BrowsingJobTests
 	public void LibraryShowsCategoriesTheirBooksSubBoxesAndNoVocaOnAMissingMenu()
 	{
 		using (var app = new App())
-		using (var player = Home(app))
+		using (var player = app.Home())
 		{
 			player.Send("press ScreenMain.PushButton Btn_menu");
-			string library = Shows(player, "602905 <elementary>");
+			string library = player.Shows("602905 <elementary>");
 			InOrder(library, "SubTitle \"라이브러리\"", "Announce \"카테고리를 선택해 주세요.\"", "Subtitle <library>", "602168 <readers>", "602169 <wordbooks>", "6000 <toeic>");
 
 			player.Send("press ScreenMain.OnDynamicMenu 602168");
-			Shows(player, "SubTitle \"라이브러리 > 시리즈\"");
+			player.Shows("SubTitle \"라이브러리 > 시리즈\"");
 			player.Send("press ScreenMain.PushButton " + PopupBook + "0");
-			string books = Shows(player, "ARPoint \"2.0\"");
+			string books = player.Shows("ARPoint \"2.0\"");
 			InOrder(books, "PopupMainMenu", "Title \"Animal\\nFriends\"", "Title \"Fruit Market\"", "Lock <SprUnlock>", "SubTitle \"라이브러리 > 시리즈 > 책\"");
 
 			// A box of categories opens its sub-boxes; one of them lists its series.
 			player.Send("key back\nwait 0.3\nkey back");
-			Shows(player, "602905 <elementary>");
+			player.Shows("602905 <elementary>");
 			player.Send("press ScreenMain.OnDynamicMenu 602905");
-			Shows(player, "607162 <box1>");
+			player.Shows("607162 <box1>");
 			player.Send("press ScreenMain.OnLittleMenuD 607162");
-			InOrder(Shows(player, "Title \"Word Master\""), "PopupMainMenu", "Title \"Starter\\nReaders\"", "Title \"Word Master\"");
+			InOrder(player.Shows("Title \"Word Master\""), "PopupMainMenu", "Title \"Starter\\nReaders\"", "Title \"Word Master\"");
 
 			// A category with no menu yet: the server's 851 shows NoVoca.
 			player.Send("key back");
-			Shows(player, "602905 <elementary>");
+			player.Shows("602905 <elementary>");
 			player.Send("press ScreenMain.OnDynamicMenu 6000");
-			Assert.DoesNotContain("PopupMainMenu", Shows(player, "NoVoca"));
+			Assert.DoesNotContain("PopupMainMenu", player.Shows("NoVoca"));
 		}
 	}
 
@@ -148,18 +121,18 @@ public class BrowsingJobTests
 	public void SearchFindsSeriesOrBooksAndAFailedSearchShowsTheServersMessage()
 	{
 		using (var app = new App())
-		using (var player = Home(app))
+		using (var player = app.Home())
 		{
 			player.Send("press ScreenMain.PushButton Btn_search");
-			Shows(player, "SubTitle \"책 찾기\"");
+			player.Shows("SubTitle \"책 찾기\"");
 			player.Send("type searchKwd readers\npress ScreenMain.PushButton Btn_magnify");
-			InOrder(Shows(player, "SubTitle \"시리즈검색 readers\""), "PopupMainMenu", "Title \"Starter\\nReaders\"");
+			InOrder(player.Shows("SubTitle \"시리즈검색 readers\""), "PopupMainMenu", "Title \"Starter\\nReaders\"");
 
 			player.Send("key back\npress ScreenMain.OnSearchBook true\ntype searchKwd fruit\npress ScreenMain.PushButton Btn_magnify");
-			InOrder(Shows(player, "SubTitle \"책검색 fruit\""), "PopupMainMenu", "Title \"Fruit Market\"", "ARPoint \"2.0\"");
+			InOrder(player.Shows("SubTitle \"책검색 fruit\""), "PopupMainMenu", "Title \"Fruit Market\"", "ARPoint \"2.0\"");
 
 			player.Send("key back\ntype searchKwd zebra\npress ScreenMain.PushButton Btn_magnify");
-			string failed = Shows(player, "Content \"'zebra'에 대한 검색 결과가 없습니다.\"");
+			string failed = player.Shows("Content \"'zebra'에 대한 검색 결과가 없습니다.\"");
 			Assert.Contains("searchKwd [InputField \"zebra\"]", failed);
 		}
 	}
@@ -172,46 +145,46 @@ public class BrowsingJobTests
 		{
 			{
 				player.Send("press ScreenMain.PushButton Btn_menu");
-				Shows(player, "602169 <wordbooks>");
+				player.Shows("602169 <wordbooks>");
 				player.Send("press ScreenMain.OnDynamicMenu 602168");
-				Shows(player, "SubTitle \"라이브러리 > 시리즈\"");
+				player.Shows("SubTitle \"라이브러리 > 시리즈\"");
 				player.Send("press ScreenMain.PushButton " + PopupBook + "0");
-				Shows(player, "ARPoint \"2.0\"");
+				player.Shows("ARPoint \"2.0\"");
 				// Unlocked ("-" price): L01 sets it, and its part list says it is now one of the user's books.
 				player.Send("press ScreenMain.PushButton " + PopupBook + "1");
-				InOrder(Shows(player, "Btn_cancel2"), "Title \"Day 1 - 3 words\"", "Sub_label1 \"Fruit Market\"");
+				InOrder(player.Shows("Btn_cancel2"), "Title \"Day 1 - 3 words\"", "Sub_label1 \"Fruit Market\"");
 
 				// Paid: the paid-users dialog, whose yes opens the account.
 				player.Send("key back");
-				Shows(player, "ARPoint \"2.0\"");
+				player.Shows("ARPoint \"2.0\"");
 				player.Send("key back\nwait 0.3\nkey back");
-				Shows(player, "602169 <wordbooks>");
+				player.Shows("602169 <wordbooks>");
 				player.Send("press ScreenMain.OnDynamicMenu 602169");
-				Shows(player, "Title \"Word Master\"");
+				player.Shows("Title \"Word Master\"");
 				player.Send("press ScreenMain.PushButton " + PopupBook + "0");
-				Shows(player, "ARPoint \"3.2\"");
+				player.Shows("ARPoint \"3.2\"");
 				player.Send("press ScreenMain.PushButton " + PopupBook + "0");
-				Assert.Contains("Content \"유료 사용자만 수강가능합니다. 유료결제 화면으로 이동하시겠습니까?\"", Shows(player, "Title \"유료 사용자로 전환필요\""));
+				Assert.Contains("Content \"유료 사용자만 수강가능합니다. 유료결제 화면으로 이동하시겠습니까?\"", player.Shows("Title \"유료 사용자로 전환필요\""));
 				player.Send("tap AcceptButton");
-				Assert.Contains("ChargePeriod \"Premium (2030-12-31까지,", Shows(player, "AccountID \"student1\""));
+				Assert.Contains("ChargePeriod \"Premium (2030-12-31까지,", player.Shows("AccountID \"student1\""));
 			}
 		}
 
 		// Not logged in: the login-needed dialog, whose yes opens the login popup.
 		using (var app = new App())
-		using (var player = Home(app))
+		using (var player = app.Home())
 		{
 			{
 				player.Send("press ScreenMain.PushButton Btn_menu");
-				Shows(player, "602168 <readers>");
+				player.Shows("602168 <readers>");
 				player.Send("press ScreenMain.OnDynamicMenu 602168");
-				Shows(player, "SubTitle \"라이브러리 > 시리즈\"");
+				player.Shows("SubTitle \"라이브러리 > 시리즈\"");
 				player.Send("press ScreenMain.PushButton " + PopupBook + "0");
-				Shows(player, "ARPoint \"1.5\"");
+				player.Shows("ARPoint \"1.5\"");
 				player.Send("press ScreenMain.PushButton " + PopupBook + "0");
-				Shows(player, "Title \"로그인 필요\"");
+				player.Shows("Title \"로그인 필요\"");
 				player.Send("tap AcceptButton");
-				Shows(player, "LoginPopupObj");
+				player.Shows("LoginPopupObj");
 			}
 		}
 	}
@@ -222,11 +195,11 @@ public class BrowsingJobTests
 		using (var app = new App())
 		using (var player = LogIn(app, "student1", "pass1234", "민수"))
 		{
-			Assert.Contains("Title \"Animal\\nFriends\"", Shows(player, "CoverImageObject <5001>"));
+			Assert.Contains("Title \"Animal\\nFriends\"", player.Shows("CoverImageObject <5001>"));
 			player.Send("press ScreenMain.PushButton Book0");
-			Shows(player, "Btn_cancel2");
+			player.Shows("Btn_cancel2");
 			player.Send("press ScreenMain.OnRemoveGoal");
-			Assert.DoesNotContain("Title \"Animal\\nFriends\"", Shows(player, "Label1 \"꺼내놓은 책이 없습니다.\""));
+			Assert.DoesNotContain("Title \"Animal\\nFriends\"", player.Shows("Label1 \"꺼내놓은 책이 없습니다.\""));
 		}
 	}
 
@@ -237,14 +210,14 @@ public class BrowsingJobTests
 		using (var player = LogIn(app, "student1", "pass1234", "민수"))
 		{
 			player.Send("press ScreenMain.OnOpenShare\npress ScreenMain.OnSharedList");
-			InOrder(Shows(player, "heart <heart_2>"), "SlideMenu", "heart <heart_0>", "<color=#000000>지우</color> <color=#808080>2024-04-01</color>",
+			InOrder(player.Shows("heart <heart_2>"), "SlideMenu", "heart <heart_0>", "<color=#000000>지우</color> <color=#808080>2024-04-01</color>",
 				"heart <heart_1>", "하준", "heart <heart_2>", "서아", "ScreenLoginPurchase", "Panel_rcm");
 		}
 		using (var app = new App())
 		using (var player = LogIn(app, "student2", "pass5678", "서연"))
 		{
 			player.Send("press ScreenMain.OnOpenShare\npress ScreenMain.OnSharedList");
-			Assert.DoesNotContain("heart", Shows(player, "Spr_no_rcm_list"));
+			Assert.DoesNotContain("heart", player.Shows("Spr_no_rcm_list"));
 		}
 	}
 
@@ -252,13 +225,13 @@ public class BrowsingJobTests
 	public void ShareCopiesTheInvitationWithTheUsersIdAndReviewOpensItsLink()
 	{
 		using (var app = new App())
-		using (var player = Home(app))
+		using (var player = app.Home())
 		{
 			player.Send("press ScreenMain.OnOpenShare\npress ScreenMain.OnShare");
-			Shows(player, "YesNoContent \"먼저, 구글 아이디로 로그인을 해주세요.\"");
+			player.Shows("YesNoContent \"먼저, 구글 아이디로 로그인을 해주세요.\"");
 			player.Send("tap BtnYes\npress ScreenMain.OnOpenProfile\npress ScreenMain.OnGroupLogin\ntype GroupID student1\ntype GroupPW pass1234\n"
 				+ "press ScreenMain.OnGroupLoginput");
-			Shows(player, "Profile \"민수\"");
+			player.Shows("Profile \"민수\"");
 			player.Send("press ScreenMain.OnOpenShare\npress ScreenMain.OnShare\npress ScreenMain.OnReview");
 			// The review link is empty, as the app gives it.
 			string output = player.WaitFor("OPEN URL \n");
@@ -271,16 +244,16 @@ public class BrowsingJobTests
 	public void MillionScreenShowsTheTakeOrTheStateView()
 	{
 		using (var app = new App())
-		using (var player = Home(app))
+		using (var player = app.Home())
 		{
 			player.Send("press ScreenMain.OnOpenShare\npress ScreenMain.OnTakeMillion");
-			string take = Shows(player, "Title \"밀리언 도전하기\"");
+			string take = player.Shows("Title \"밀리언 도전하기\"");
 			Assert.Contains("TakeObj", take);
 			Assert.DoesNotContain("StateObj", take);
 			player.Send("key back");
-			Shows(player, "Btn_setting_login");
+			player.Shows("Btn_setting_login");
 			player.Send("press ScreenMain.OnOpenShare\npress ScreenMain.OnStateMillion");
-			string state = Shows(player, "Title \"밀리언 도전 현황\"");
+			string state = player.Shows("Title \"밀리언 도전 현황\"");
 			Assert.Contains("StateObj", state);
 			Assert.DoesNotContain("TakeObj", state);
 		}
@@ -290,15 +263,15 @@ public class BrowsingJobTests
 	public void SlideSetsAndAppTextShowAsSlides()
 	{
 		using (var app = new App())
-		using (var player = Home(app))
+		using (var player = app.Home())
 		{
 			OpenRow(player, "Book0", "Book Guide");
-			InOrder(Shows(player, "BG <8001_2>"), "SlideMenu", "BG <8001_1>", "show \"Welcome\"", "Text \"Read the story and learn six words.\"",
+			InOrder(player.Shows("BG <8001_2>"), "SlideMenu", "BG <8001_1>", "show \"Welcome\"", "Text \"Read the story and learn six words.\"",
 				"BG <8001_2>", "Text \"Listen, guess and check each word.\"");
 			player.Send("key back");
-			Assert.DoesNotContain("SlideMenu", Shows(player, "Title \"Word Tips\""));
+			Assert.DoesNotContain("SlideMenu", player.Shows("Title \"Word Tips\""));
 			OpenRow(player, "Book0", "Word Tips");
-			InOrder(Shows(player, "BG <8002_1>"), "SlideMenu", "show \"Tip\"", "Text \"Say each word out loud three times.\"");
+			InOrder(player.Shows("BG <8002_1>"), "SlideMenu", "show \"Tip\"", "Text \"Say each word out loud three times.\"");
 		}
 	}
 
@@ -306,14 +279,14 @@ public class BrowsingJobTests
 	public void VideoAndWebItemsOpenTheirAddresses()
 	{
 		using (var app = new App())
-		using (var player = Home(app))
+		using (var player = app.Home())
 		{
 			OpenRow(player, "Book0", "Animal Song");
 			player.WaitFor("OPEN URL https://www.youtube.com/watch?v=aaaaaaaaaaa\n");
 
 			// A web slide shows the view button, which opens its address.
 			player.Send("press ScreenMain.PushButton ListMenuItemObj(Clone)[2]");
-			Assert.Contains("show \"Tip\"", Shows(player, "Btn_viewgreen"));
+			Assert.Contains("show \"Tip\"", player.Shows("Btn_viewgreen"));
 			player.Send("press ScreenMain.PushButton Btn_viewgreen");
 			player.WaitFor("OPEN URL https://www.example.com/word-tips\n");
 		}

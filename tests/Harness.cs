@@ -79,6 +79,16 @@ public sealed class App : IDisposable
 		return new Session(Process.Start(info));
 	}
 
+	/// <summary>Past the intro to the logged-out home with the data's books.</summary>
+	public Session Home()
+	{
+		Session player = Open();
+		player.Shows("buttonNext [Button]");
+		player.Send("tap buttonNext");
+		player.Shows("Title \"Fruit Market\"");
+		return player;
+	}
+
 	public sealed class Session : IDisposable
 	{
 		readonly Process process;
@@ -117,6 +127,29 @@ public sealed class App : IDisposable
 				if (clock.Elapsed.TotalSeconds > timeoutSeconds) throw new Xunit.Sdk.XunitException("no \"" + text + "\" in:\n" + since);
 				Thread.Sleep(50);
 			}
+		}
+
+		/// <summary>Dumps until one shows what is looked for (the server answers in its own time); returns that dump.</summary>
+		public string Until(Func<string, bool> shows, string what)
+		{
+			var clock = Stopwatch.StartNew();
+			while (true)
+			{
+				Send("wait 0.1\ndump");
+				string dump = WaitFor("nextbutton\n");
+				if (shows(dump)) return dump;
+				if (clock.Elapsed.TotalSeconds > 40) throw new Xunit.Sdk.XunitException("no dump " + what + ":\n" + dump);
+			}
+		}
+
+		public string Shows(string text)
+		{
+			return Until(d => d.Contains(text), "with " + text);
+		}
+
+		public string Hides(string text)
+		{
+			return Until(d => !d.Contains(text), "without " + text);
 		}
 
 		/// <summary>Ends the input and waits for the program to end; returns everything it printed.</summary>

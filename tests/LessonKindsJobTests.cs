@@ -7,27 +7,6 @@ using Xunit;
 // a lesson's video. The player is asked for a dump until it shows what a step waits for.
 public class LessonKindsJobTests
 {
-	static string Until(App.Session player, Func<string, bool> shows, string what)
-	{
-		var clock = System.Diagnostics.Stopwatch.StartNew();
-		while (true)
-		{
-			player.Send("wait 0.1\ndump");
-			string dump = player.WaitFor("nextbutton\n");
-			if (shows(dump)) return dump;
-			if (clock.Elapsed.TotalSeconds > 40) throw new Xunit.Sdk.XunitException("no dump " + what + ":\n" + dump);
-		}
-	}
-
-	static string Shows(App.Session player, string text)
-	{
-		return Until(player, d => d.Contains(text), "with " + text);
-	}
-
-	static string Hides(App.Session player, string text)
-	{
-		return Until(player, d => !d.Contains(text), "without " + text);
-	}
 
 	// Which of the active objects named name (from 0, in dump order) the first line holding text is in.
 	static int Nth(string dump, string name, string text)
@@ -42,21 +21,11 @@ public class LessonKindsJobTests
 		throw new Xunit.Sdk.XunitException("no " + text + " in:\n" + dump);
 	}
 
-	// Past the intro to the logged-out home with the data's books.
-	static App.Session Home(App app)
-	{
-		App.Session player = app.Open();
-		Shows(player, "buttonNext [Button]");
-		player.Send("tap buttonNext");
-		Shows(player, "Title \"Fruit Market\"");
-		return player;
-	}
-
 	// A book's part list, and the tap on its row with that title.
 	static void OpenRow(App.Session player, string book, string row)
 	{
 		player.Send("press ScreenMain.PushButton " + book);
-		string parts = Shows(player, "Title \"" + row);
+		string parts = player.Shows("Title \"" + row);
 		player.Send("tap ListMenuItemObj(Clone)[" + Nth(parts, "ListMenuItemObj(Clone)", "Title \"" + row) + "]");
 	}
 
@@ -65,9 +34,9 @@ public class LessonKindsJobTests
 	static void OpenLessonItem(App.Session player, string item, string cover)
 	{
 		player.Send("press ScreenMain.PushButton Btn_menu");
-		Shows(player, "602170 <lessons>");
+		player.Shows("602170 <lessons>");
 		player.Send("press ScreenMain.OnDynamicMenu 602170");
-		Shows(player, "CoverImageObject <" + cover + ">");
+		player.Shows("CoverImageObject <" + cover + ">");
 		player.Send("press ScreenMain.PushButton PopupMainMenu/pageCtrl/Viewport/Content/ContentItem/" + item);
 	}
 
@@ -75,20 +44,20 @@ public class LessonKindsJobTests
 	public void TestCoursePlaysItsScriptFromTheServerAndEndsBackAtTheParts()
 	{
 		using (var app = new App())
-		using (var player = Home(app))
+		using (var player = app.Home())
 		{
 			OpenRow(player, "Book0", "Test Course");
-			Shows(player, "Label \"Listen and read three animal words.\"");
+			player.Shows("Label \"Listen and read three animal words.\"");
 			player.Send("tap TagImageObject(Clone)[1]");
-			Assert.Contains("Image <bird>", Shows(player, "Label \"새\""));
+			Assert.Contains("Image <bird>", player.Shows("Label \"새\""));
 			player.Send("tap TagImageObject(Clone)[2]");
-			Shows(player, "Label \"개구리\"");
+			player.Shows("Label \"개구리\"");
 			player.Send("tap TagImageObject(Clone)[2]");
-			Shows(player, "Label \"오리\"");
+			player.Shows("Label \"오리\"");
 			player.Send("tap TagImageObject(Clone)[2]");
-			Shows(player, "Label \"학습이 모두 종료되었습니다.\"");
+			player.Shows("Label \"학습이 모두 종료되었습니다.\"");
 			player.Send("tap TagImageObject(Clone)");
-			Assert.DoesNotContain("ScreenLearn", Shows(player, "Title \"Test Course - 3 words\""));
+			Assert.DoesNotContain("ScreenLearn", player.Shows("Title \"Test Course - 3 words\""));
 		}
 	}
 
@@ -96,15 +65,15 @@ public class LessonKindsJobTests
 	public void CourseItemOpensTheFirstPartOfTheBookLastOpened()
 	{
 		using (var app = new App())
-		using (var player = Home(app))
+		using (var player = app.Home())
 		{
 			player.Send("press ScreenMain.PushButton Book1");
-			Shows(player, "Title \"Day 1 - 3 words\"");
+			player.Shows("Title \"Day 1 - 3 words\"");
 			player.Send("key back");
-			Hides(player, "Title \"Day 1 - 3 words\"");
+			player.Hides("Title \"Day 1 - 3 words\"");
 			OpenLessonItem(player, "Book0", "course");
 			// Fruit Market's Day 1 (status P) starts at its precheck.
-			string precheck = Shows(player, "Label \"아는 단어를 모두 선택하세요\"");
+			string precheck = player.Shows("Label \"아는 단어를 모두 선택하세요\"");
 			Assert.Contains("Label \"banana\"", precheck);
 			Assert.Contains("Label \"lemon\"", precheck);
 		}
@@ -114,14 +83,14 @@ public class LessonKindsJobTests
 	public void IniItemPlaysTheScriptDownloadedFromItsAddress()
 	{
 		using (var app = new App())
-		using (var player = Home(app))
+		using (var player = app.Home())
 		{
 			OpenLessonItem(player, "Book1", "ini");
-			Shows(player, "Label \"Fruit Script\"");
+			player.Shows("Label \"Fruit Script\"");
 			player.Send("tap TagImageObject(Clone)[1]");
-			Assert.Contains("Image <grape>", Shows(player, "Label \"포도\""));
+			Assert.Contains("Image <grape>", player.Shows("Label \"포도\""));
 			player.Send("tap TagImageObject(Clone)[2]");
-			Assert.Contains("CoverImageObject <ini>", Hides(player, "ScreenLearn"));
+			Assert.Contains("CoverImageObject <ini>", player.Hides("ScreenLearn"));
 		}
 	}
 
@@ -129,10 +98,10 @@ public class LessonKindsJobTests
 	public void DemoItemPlaysTheLessonFileFromResources()
 	{
 		using (var app = new App())
-		using (var player = Home(app))
+		using (var player = app.Home())
 		{
 			OpenLessonItem(player, "Book2", "demo");
-			string precheck = Shows(player, "Label \"아는 단어를 모두 선택하세요\"");
+			string precheck = player.Shows("Label \"아는 단어를 모두 선택하세요\"");
 			Assert.Contains("Label \"star\"", precheck);
 			Assert.Contains("Label \"moon\"", precheck);
 		}
@@ -142,30 +111,30 @@ public class LessonKindsJobTests
 	public void ShadowingListensShadowsRecordsAndPlaysBackTheRecording()
 	{
 		using (var app = new App())
-		using (var player = Home(app))
+		using (var player = app.Home())
 		{
 			OpenRow(player, "Book0", "Shadowing: Animals");
 			// The buttons of the recorder (the frames of tongtrans/recording4: motion 0 listen, 4 shadowing, 1
 			// record, 2 play; frame 0 enabled, 1-2 busy, 3 disabled): only listen is open at first.
-			string first = Until(player, d => d.Contains("<recording4_1_3>") && d.Contains("Label \"The cat sleeps on the sofa.\""), "with the recorder");
+			string first = player.Until(d => d.Contains("<recording4_1_3>") && d.Contains("Label \"The cat sleeps on the sofa.\""), "with the recorder");
 			Assert.Contains("<recording4_0_0>", first);
 			Assert.Contains("<recording4_4_3>", first);
 			player.Send("tap TagImageObject(Clone)[" + Nth(first, "TagImageObject(Clone)", "recording4_0_") + "]");
 			// Once the model sentence has played, shadowing opens.
-			string listened = Shows(player, "<recording4_4_0>");
+			string listened = player.Shows("<recording4_4_0>");
 			player.Send("tap TagImageObject(Clone)[" + Nth(listened, "TagImageObject(Clone)", "recording4_4_") + "]");
 			// Three rounds of listen and "say it after me", then recording opens.
-			Shows(player, "Label \"따라서 말해보세요.\"");
-			string shadowed = Shows(player, "<recording4_1_0>");
+			player.Shows("Label \"따라서 말해보세요.\"");
+			string shadowed = player.Shows("<recording4_1_0>");
 			player.Send("tap TagImageObject(Clone)[" + Nth(shadowed, "TagImageObject(Clone)", "recording4_1_") + "]");
-			string recording = Until(player, d => d.Contains("<recording4_1_1>") || d.Contains("<recording4_1_2>"), "recording");
+			string recording = player.Until(d => d.Contains("<recording4_1_1>") || d.Contains("<recording4_1_2>"), "recording");
 			Assert.Contains("<recording4_2_3>", recording);
 			player.Send("wait 0.5\ntap TagImageObject(Clone)[" + Nth(recording, "TagImageObject(Clone)", "recording4_1_") + "]");
-			string recorded = Shows(player, "<recording4_2_0>");
+			string recorded = player.Shows("<recording4_2_0>");
 			player.Send("tap TagImageObject(Clone)[" + Nth(recorded, "TagImageObject(Clone)", "recording4_2_") + "]");
-			Until(player, d => d.Contains("<recording4_2_1>") || d.Contains("<recording4_2_2>"), "playing back");
+			player.Until(d => d.Contains("<recording4_2_1>") || d.Contains("<recording4_2_2>"), "playing back");
 			// The playback lasts as long as the recording, then play is open again.
-			Shows(player, "<recording4_2_0>");
+			player.Shows("<recording4_2_0>");
 		}
 	}
 
@@ -173,28 +142,28 @@ public class LessonKindsJobTests
 	public void TalkSetShowsTheDialogueLineByLineAndEndsOnItsClosePage()
 	{
 		using (var app = new App())
-		using (var player = Home(app))
+		using (var player = app.Home())
 		{
 			OpenRow(player, "Book0", "Talk: At the Zoo");
-			Assert.Contains("Image <8004_title>", Shows(player, "tongtrans/arrows_right.png [Button]"));
+			Assert.Contains("Image <8004_title>", player.Shows("tongtrans/arrows_right.png [Button]"));
 			player.Send("wait 0.6\ntap tongtrans/arrows_right.png");
-			Shows(player, "Label \"At the Zoo\"");
+			player.Shows("Label \"At the Zoo\"");
 			player.Send("wait 0.6\ntap tongtrans/arrows_right.png");
-			string first = Until(player, d => d.Contains("Label \"Look at the lion!\"") && d.Contains("arrows_right.png [Button]"), "with the first line");
+			string first = player.Until(d => d.Contains("Label \"Look at the lion!\"") && d.Contains("arrows_right.png [Button]"), "with the first line");
 			Assert.Contains("Image <talk12L>", first);
 			player.Send("wait 0.6\ntap tongtrans/arrows_right.png");
-			string second = Until(player, d => d.Contains("Label \"Wow, it is so big.\"") && d.Contains("arrows_right.png [Button]"), "with the second line");
+			string second = player.Until(d => d.Contains("Label \"Wow, it is so big.\"") && d.Contains("arrows_right.png [Button]"), "with the second line");
 			Assert.Contains("Image <talk12R>", second);
 			player.Send("wait 0.6\ntap tongtrans/arrows_right.png");
 			// The third speaker's bubble is the second left one.
-			string last = Shows(player, "tongtrans/finishbutton.png [Button]");
+			string last = player.Shows("tongtrans/finishbutton.png [Button]");
 			Assert.Contains("Label \"Let's see the monkeys next.\"", last);
 			Assert.Contains("Image <talk13L2>", last);
 			Assert.Contains("tongtrans/retrybutton.png [Button]", last);
 			player.Send("wait 0.6\ntap tongtrans/finishbutton.png");
-			Shows(player, "Label \"대화학습법2\"");
+			player.Shows("Label \"대화학습법2\"");
 			player.Send("tap TagImageObject(Clone)");
-			Assert.DoesNotContain("ScreenLearn", Shows(player, "Title \"Talk: At the Zoo\""));
+			Assert.DoesNotContain("ScreenLearn", player.Shows("Title \"Talk: At the Zoo\""));
 		}
 	}
 
@@ -204,28 +173,28 @@ public class LessonKindsJobTests
 		using (var app = new App())
 		{
 			app.Env["UNITY_VIDEO_SECONDS"] = "2";
-			using (var player = Home(app))
+			using (var player = app.Home())
 			{
 				// Fruit Market's Day 2 starts at guess and check (G1) with a word learnt from a situation video.
 				OpenRow(player, "Book1", "Day 2");
-				Assert.Contains("Label \"market\"", Shows(player, "sys_images/nextbutton.png [Button]"));
+				Assert.Contains("Label \"market\"", player.Shows("sys_images/nextbutton.png [Button]"));
 				player.Send("tap sys_images/nextbutton.png");
-				string playing = Shows(player, "VideoTexture");
+				string playing = player.Shows("VideoTexture");
 				Assert.DoesNotContain("BackButton", playing);
 				// At its end the video gives way to the page after it, with the replay button.
-				string ended = Until(player, d => d.Contains("sys_images/replaybutton.png [Button]") && !d.Contains("VideoTexture"), "after the video");
+				string ended = player.Until(d => d.Contains("sys_images/replaybutton.png [Button]") && !d.Contains("VideoTexture"), "after the video");
 				Assert.Contains("BackButton", ended);
 
 				player.Send("tap sys_images/replaybutton.png");
-				Shows(player, "VideoTexture");
+				player.Shows("VideoTexture");
 				player.Send("key back");
 				// Back stops the video and stays in the lesson.
-				Assert.Contains("Image <204_sit>", Hides(player, "VideoTexture"));
+				Assert.Contains("Image <204_sit>", player.Hides("VideoTexture"));
 
 				player.Send("tap /CONTENTS/movie/204.mp4");
-				Shows(player, "VideoTexture");
+				player.Shows("VideoTexture");
 				player.Send("press VideoManager.OnTouch");
-				Assert.Contains("BackButton", Hides(player, "VideoTexture"));
+				Assert.Contains("BackButton", player.Hides("VideoTexture"));
 			}
 		}
 	}

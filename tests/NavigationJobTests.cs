@@ -9,53 +9,21 @@ using Xunit;
 // player is asked for a dump until it shows what a step waits for, so a slow machine only makes it slower.
 public class NavigationJobTests
 {
-	// Dumps until one shows what is looked for; returns that dump.
-	static string Until(App.Session player, Func<string, bool> shows, string what)
-	{
-		var clock = System.Diagnostics.Stopwatch.StartNew();
-		while (true)
-		{
-			player.Send("wait 0.1\ndump");
-			string dump = player.WaitFor("nextbutton\n");
-			if (shows(dump)) return dump;
-			if (clock.Elapsed.TotalSeconds > 30) throw new Xunit.Sdk.XunitException("no dump " + what + ":\n" + dump);
-		}
-	}
-
-	static string Shows(App.Session player, string text)
-	{
-		return Until(player, d => d.Contains(text), "with " + text);
-	}
-
-	static string Hides(App.Session player, string text)
-	{
-		return Until(player, d => !d.Contains(text), "without " + text);
-	}
-
-	// Past the intro to the logged-out home with the data's books.
-	static App.Session Home(App app)
-	{
-		App.Session player = app.Open();
-		Shows(player, "buttonNext [Button]");
-		player.Send("tap buttonNext");
-		Shows(player, "Title \"Fruit Market\"");
-		return player;
-	}
 
 	[Fact]
 	public void AFailedPacketShowsItsMessageFullScreenAndBackClearsIt()
 	{
 		using (var app = new App())
-		using (var player = Home(app))
+		using (var player = app.Home())
 		{
 			player.Send("press ScreenMain.OnOpenProfile\npress ScreenMain.OnGroupLogin\ntype GroupID student1\ntype GroupPW wrong\n"
 				+ "press ScreenMain.OnGroupLoginput");
-			string notice = Shows(player, "Trans_bg75");
+			string notice = player.Shows("Trans_bg75");
 			Assert.Contains("Notice1 \"아이디 또는\"\n      Notice2 \"비밀번호가 맞지 않습니다.\"", notice);
 			// The waiting message went with the answer.
 			Assert.DoesNotContain("로그인 중...", notice);
 			player.Send("key back");
-			Assert.Contains("GroupLoginObj", Hides(player, "Trans_bg75"));
+			Assert.Contains("GroupLoginObj", player.Hides("Trans_bg75"));
 		}
 	}
 
@@ -67,15 +35,15 @@ public class NavigationJobTests
 			app.StopServer();
 			using (var player = app.Open())
 			{
-				Shows(player, "YesButtonText \"재시도\"");
+				player.Shows("YesButtonText \"재시도\"");
 				player.Send("tap BtnYes");
 				player.WaitFor("failed: ");
-				Shows(player, "YesButtonText \"재시도\"");
+				player.Shows("YesButtonText \"재시도\"");
 				app.StartServer();
 				player.Send("tap BtnYes");
-				Shows(player, "buttonNext [Button]");
+				player.Shows("buttonNext [Button]");
 				player.Send("tap buttonNext");
-				Assert.DoesNotContain("재시도", Shows(player, "Title \"Fruit Market\""));
+				Assert.DoesNotContain("재시도", player.Shows("Title \"Fruit Market\""));
 			}
 		}
 	}
@@ -84,14 +52,14 @@ public class NavigationJobTests
 	public void SettingsPanelOpensTogglesFullScreenAndBackClosesIt()
 	{
 		using (var app = new App())
-		using (var player = Home(app))
+		using (var player = app.Home())
 		{
 			player.Send("press ScreenMain.OnSetting");
-			Shows(player, "    SettingObj\n");
+			player.Shows("    SettingObj\n");
 			player.Send("press ScreenMain.ToggleFullScreen");
 			player.WaitFor("FULL SCREEN off");
 			player.Send("key back");
-			Assert.Contains("Title \"Fruit Market\"", Hides(player, "SettingObj"));
+			Assert.Contains("Title \"Fruit Market\"", player.Hides("SettingObj"));
 		}
 	}
 
@@ -99,20 +67,20 @@ public class NavigationJobTests
 	public void BackClosesPopupsInOrderGoesUpTheMenusAndOnHomeAsksToQuit()
 	{
 		using (var app = new App())
-		using (var player = Home(app))
+		using (var player = app.Home())
 		{
 			player.Send("press ScreenMain.PushButton Book0");
-			Shows(player, "Title \"Day 1 - 6 words\"");
+			player.Shows("Title \"Day 1 - 6 words\"");
 			player.Send("press ScreenMain.OnOpenProfile\npress ScreenMain.OnSetting\nkey back");
-			Assert.Contains("LoginPopupObj", Hides(player, "SettingObj"));
+			Assert.Contains("LoginPopupObj", player.Hides("SettingObj"));
 			player.Send("key back");
-			Assert.Contains("Title \"Day 1 - 6 words\"", Hides(player, "LoginPopupObj"));
+			Assert.Contains("Title \"Day 1 - 6 words\"", player.Hides("LoginPopupObj"));
 			player.Send("key back");
-			Assert.DoesNotContain("YesNoObj", Hides(player, "ListMenuItemObj"));
+			Assert.DoesNotContain("YesNoObj", player.Hides("ListMenuItemObj"));
 			player.Send("key back");
-			Shows(player, "YesNoTitle \"앱 종료하기\"");
+			player.Shows("YesNoTitle \"앱 종료하기\"");
 			player.Send("tap NoObj");
-			Assert.Contains("Title \"Fruit Market\"", Hides(player, "YesNoObj"));
+			Assert.Contains("Title \"Fruit Market\"", player.Hides("YesNoObj"));
 		}
 	}
 
@@ -120,16 +88,16 @@ public class NavigationJobTests
 	public void LogoAndHomeButtonGoHome()
 	{
 		using (var app = new App())
-		using (var player = Home(app))
+		using (var player = app.Home())
 		{
 			player.Send("press ScreenMain.PushButton Book1");
-			Shows(player, "Title \"Day 1 - 3 words\"");
+			player.Shows("Title \"Day 1 - 3 words\"");
 			player.Send("press ScreenMain.PushButton home");
-			Assert.Contains("Title \"Animal\\nFriends\"", Hides(player, "ListMenuItemObj"));
+			Assert.Contains("Title \"Animal\\nFriends\"", player.Hides("ListMenuItemObj"));
 			player.Send("press ScreenMain.OnSharedList");
-			Shows(player, "Panel_rcm");
+			player.Shows("Panel_rcm");
 			player.Send("press ActivityMain.OnHomeButton");
-			Assert.Contains("Title \"Animal\\nFriends\"", Hides(player, "ScreenLoginPurchase"));
+			Assert.Contains("Title \"Animal\\nFriends\"", player.Hides("ScreenLoginPurchase"));
 		}
 	}
 
@@ -141,10 +109,10 @@ public class NavigationJobTests
 		{
 			app.Env["UNITY_HTTP_BASE"] = recorder.Base;
 			string output;
-			using (var player = Home(app))
+			using (var player = app.Home())
 			{
 				player.Send("key back");
-				Shows(player, "YesNoTitle \"앱 종료하기\"");
+				player.Shows("YesNoTitle \"앱 종료하기\"");
 				player.Send("tap BtnYes\nwait 0.3\ndump");
 				output = player.Close(20);
 			}
@@ -158,14 +126,14 @@ public class NavigationJobTests
 	public void AWebItemOpensInTheBrowserAndBackStillReachesTheScreen()
 	{
 		using (var app = new App())
-		using (var player = Home(app))
+		using (var player = app.Home())
 		{
 			player.Send("press ScreenMain.PushButton Book0");
-			Shows(player, "Title \"Animal Song\"");
+			player.Shows("Title \"Animal Song\"");
 			player.Send("tap ListMenuItemObj(Clone)[0]");
 			player.WaitFor("OPEN URL https://www.youtube.com/watch?v=aaaaaaaaaaa");
 			player.Send("key back");
-			Hides(player, "ListMenuItemObj");
+			player.Hides("ListMenuItemObj");
 			Assert.DoesNotContain("WEBVIEW", player.Close());
 		}
 	}
@@ -181,7 +149,7 @@ public class NavigationJobTests
 			app.Env["UNITY_HTTP_BASE"] = recorder.Base;
 			using (var player = app.Open())
 			{
-				Shows(player, "buttonNext [Button]");
+				player.Shows("buttonNext [Button]");
 				player.Send("key back");
 				player.Close(20);
 			}
@@ -194,12 +162,12 @@ public class NavigationJobTests
 	public void BackOnTheRecommendListReturnsToHome()
 	{
 		using (var app = new App())
-		using (var player = Home(app))
+		using (var player = app.Home())
 		{
 			player.Send("press ScreenMain.OnSharedList");
-			Shows(player, "Panel_rcm");
+			player.Shows("Panel_rcm");
 			player.Send("key back");
-			Assert.Contains("Title \"Fruit Market\"", Hides(player, "ScreenLoginPurchase"));
+			Assert.Contains("Title \"Fruit Market\"", player.Hides("ScreenLoginPurchase"));
 		}
 	}
 
