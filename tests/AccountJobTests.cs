@@ -12,27 +12,6 @@ public class AccountJobTests
 {
 	const string Home = "wait 0.6\ntap buttonNext\nwait 0.5\n";
 
-	// Dumps until the screen shows the text (the server answers in its own time); returns that dump.
-	static string Shows(App.Session player, string text)
-	{
-		for (int i = 0; ; i++)
-		{
-			player.Send("wait 0.2\ndump");
-			string dump = player.WaitFor("nextbutton\n");
-			if (dump.Contains(text) || i == 40) return dump;
-		}
-	}
-
-	// From the start to home, logged in with the group login form.
-	static App.Session LogIn(App app, string id, string password, string nick)
-	{
-		var player = app.Open();
-		player.Send(Home + "press ScreenMain.OnOpenProfile\npress ScreenMain.OnGroupLogin\ntype GroupID " + id
-			+ "\ntype GroupPW " + password + "\npress ScreenMain.OnGroupLoginput");
-		Assert.Contains("Profile \"" + nick + "\"", Shows(player, "Profile \"" + nick + "\""));
-		return player;
-	}
-
 	// From the start through the login notice to a signed-in home, with Google or Naver.
 	static string SignIn(App app, string site)
 	{
@@ -41,7 +20,7 @@ public class AccountJobTests
 			player.Send(Home + "press ScreenMain.OnOpenProfile\npress ScreenMain.On" + site + "Login\nwait 0.2\ndump");
 			Assert.Contains("sub_title \"아이디에 대한 안내\"", player.WaitFor("nextbutton\n"));
 			player.Send("press ScreenLoginPurchase.PushButton Btn_ok");
-			return Shows(player, "ProfileBadge");
+			return player.Shows("ProfileBadge");
 		}
 	}
 
@@ -88,7 +67,7 @@ public class AccountJobTests
 			using (var player = app.Open())
 			{
 				player.Send(Home);
-				string home = Shows(player, "Profile \"Mina\"");
+				string home = player.Shows("Profile \"Mina\"");
 				Assert.Contains("Profile \"Mina\"", home);
 				Assert.Contains("AccountSite <sitename_google>", home);
 			}
@@ -130,12 +109,12 @@ public class AccountJobTests
 		{
 			player.Send(Home + "press ScreenMain.OnOpenProfile\npress ScreenMain.OnGroupLogin\ntype GroupID student1\ntype GroupPW wrong\n"
 				+ "press ScreenMain.OnGroupLoginput");
-			string refused = Shows(player, "Trans_bg75");
+			string refused = player.Shows("Trans_bg75");
 			Assert.Contains("Notice1 \"아이디 또는\"\n      Notice2 \"비밀번호가 맞지 않습니다.\"", refused);
 			Assert.Contains("GroupLoginObj", refused);
 
 			player.Send("type GroupPW pass1234\npress ScreenMain.OnGroupLoginput");
-			string home = Shows(player, "Profile \"민수\"");
+			string home = player.Shows("Profile \"민수\"");
 			Assert.Contains("AccountSite <sitename_dorlebex>", home);
 			Assert.Contains("Title \"Animal\\nFriends\"", home);
 			Assert.DoesNotContain("GroupLoginObj", home);
@@ -147,12 +126,12 @@ public class AccountJobTests
 	public void LogoutShowsTheLoginButtonAgain()
 	{
 		using (var app = new App())
-		using (var player = LogIn(app, "student2", "pass5678", "서연"))
+		using (var player = app.LogIn("student2", "pass5678", "서연"))
 		{
 			player.Send("press ScreenMain.OnOpenProfile\nwait 0.3\ndump");
 			Assert.Contains("ProfilePopupLogout \"로그아웃\"", player.WaitFor("nextbutton\n"));
 			player.Send("press ScreenMain.OnLogout");
-			string home = Shows(player, "Btn_setting_login");
+			string home = player.Shows("Btn_setting_login");
 			Assert.DoesNotContain("ProfileBadge", home);
 			Assert.DoesNotContain("ProfilePopupObj", home);
 		}
@@ -162,17 +141,17 @@ public class AccountJobTests
 	public void AccountDeletionAsksThenTheAccountIsGone()
 	{
 		using (var app = new App())
-		using (var player = LogIn(app, "student2", "pass5678", "서연"))
+		using (var player = app.LogIn("student2", "pass5678", "서연"))
 		{
 			player.Send("press ScreenMain.OnQuit\nwait 0.1\ndump");
 			Assert.Contains("YesNoTitle \"계정삭제\"", player.WaitFor("nextbutton\n"));
 			player.Send("tap BtnYes");
-			Assert.DoesNotContain("ProfileBadge", Shows(player, "Btn_setting_login"));
+			Assert.DoesNotContain("ProfileBadge", player.Shows("Btn_setting_login"));
 
 			// The server no longer knows the account.
 			player.Send("press ScreenMain.OnOpenProfile\npress ScreenMain.OnGroupLogin\ntype GroupID student2\ntype GroupPW pass5678\n"
 				+ "press ScreenMain.OnGroupLoginput");
-			Assert.Contains("Notice2 \"비밀번호가 맞지 않습니다.\"", Shows(player, "Trans_bg75"));
+			Assert.Contains("Notice2 \"비밀번호가 맞지 않습니다.\"", player.Shows("Trans_bg75"));
 		}
 	}
 
@@ -180,16 +159,16 @@ public class AccountJobTests
 	public void MyAccountListsTheCouponsAndACouponIsRefused()
 	{
 		using (var app = new App())
-		using (var player = LogIn(app, "student1", "pass1234", "민수"))
+		using (var player = app.LogIn("student1", "pass1234", "민수"))
 		{
 			player.Send("press ScreenMain.OnMineAndCoupon");
-			string account = Shows(player, "AccountObj");
+			string account = player.Shows("AccountObj");
 			Assert.Contains("AccountNick \"민수\"", account);
 			Assert.Contains("AccountID \"student1\"", account);
 			Assert.Contains("ChargePeriod \"Premium (2030-12-31까지, ", account);
 
 			player.Send("type CouponInput ABC-123\npress ScreenMain.OnCoupon");
-			string refused = Shows(player, "Trans_bg75");
+			string refused = player.Shows("Trans_bg75");
 			Assert.Contains("Notice0 \"[알립니다]\"\n      Notice1 \"쿠폰번호 [ABC-123]는\"\n      Notice2 \"사용할 수 없는 쿠폰입니다.\"", refused);
 		}
 	}
@@ -198,10 +177,10 @@ public class AccountJobTests
 	public void CopyAccountPutsTheIdOnTheClipboard()
 	{
 		using (var app = new App())
-		using (var player = LogIn(app, "student1", "pass1234", "민수"))
+		using (var player = app.LogIn("student1", "pass1234", "민수"))
 		{
 			player.Send("press ScreenMain.OnMineAndCoupon");
-			Shows(player, "AccountObj");
+			player.Shows("AccountObj");
 			player.Send("press ScreenMain.OnCopyAccount\ndump");
 			string copied = player.WaitFor("nextbutton\n");
 			Assert.Contains("CLIPBOARD 북스터디 ID : student1", copied);
@@ -213,17 +192,17 @@ public class AccountJobTests
 	public void ProfileNickAndIconChangeOnHomeAndAccount()
 	{
 		using (var app = new App())
-		using (var player = LogIn(app, "teacher1", "teach1234", "김선생"))
+		using (var player = app.LogIn("teacher1", "teach1234", "김선생"))
 		{
 			player.Send("press ScreenMain.OnMineAndCoupon");
-			Shows(player, "AccountObj");
+			player.Shows("AccountObj");
 			player.Send("press ScreenMain.OnModifyProfile\npress ProfileDialog.OnModifyNick\ntype NickInput 새이름\npress ProfileDialog.OnAcceptNick");
-			string nick = Shows(player, "Profile \"새이름\"");
+			string nick = player.Shows("Profile \"새이름\"");
 			Assert.Contains("AccountNick \"새이름\"", nick);
 			Assert.DoesNotContain("NickPopup", nick);
 
 			player.Send("press ScreenMain.OnModifyProfile\npress ProfileDialog.OnModifyIcon\ntap Icon(Clone)[1]\npress ProfileDialog.OnAcceptIcon");
-			string icon = Shows(player, "AccountIcon <3>");
+			string icon = player.Shows("AccountIcon <3>");
 			Assert.Contains("AccountIcon <3>", icon);
 			Assert.Contains("Profile \"새이름\"\n        Icon <3>", icon);
 		}
@@ -233,13 +212,13 @@ public class AccountJobTests
 	public void TheAccountScreenShowsTheDaysLeft()
 	{
 		using (var app = new App())
-		using (var player = LogIn(app, "student1", "pass1234", "민수"))
+		using (var player = app.LogIn("student1", "pass1234", "민수"))
 		{
 			// Back on the screen after its Home, it shows its default state.
 			player.Send("press ScreenMain.OnPurchase");
-			Shows(player, "Btn_purchases");
+			player.Shows("Btn_purchases");
 			player.Send("press ScreenLoginPurchase.PushButton Home\nwait 0.1\npress ScreenMain.OnPurchase");
-			string account = Shows(player, "Btn_logout");
+			string account = player.Shows("Btn_logout");
 			Assert.Contains("유료 학습기간이 ", account);
 			Assert.Contains("일 남았습니다.\"", account);
 			Assert.Contains("Btn_submenu_04 [Button]", account);
@@ -251,10 +230,10 @@ public class AccountJobTests
 	public void PurchaseListsTheProductsAndOneOpensItsPage()
 	{
 		using (var app = new App())
-		using (var player = LogIn(app, "student1", "pass1234", "민수"))
+		using (var player = app.LogIn("student1", "pass1234", "민수"))
 		{
 			player.Send("press ScreenMain.OnPurchase");
-			string products = Shows(player, "Btn_purchases");
+			string products = player.Shows("Btn_purchases");
 			Assert.Contains("sub_title \"구매하기\"", products);
 			Assert.Contains("m_06\n        title \"6개월 이용권\"\n      m_12\n        title \"12개월 이용권\"", products);
 			player.Send("press ScreenLoginPurchase.PushButton m_12\ndump");
@@ -324,11 +303,11 @@ public class AccountJobTests
 	{
 		using (var app = new App())
 		{
-			LogIn(app, "student1", "pass1234", "민수").Dispose();
+			app.LogIn("student1", "pass1234", "민수").Dispose();
 			using (var player = app.Open())
 			{
 				player.Send(Home);
-				Assert.Contains("AccountSite <sitename_dorlebex>", Shows(player, "Profile \"민수\""));
+				Assert.Contains("AccountSite <sitename_dorlebex>", player.Shows("Profile \"민수\""));
 			}
 		}
 	}
@@ -337,7 +316,7 @@ public class AccountJobTests
 	public void AnEmptyNickIsNotSent()
 	{
 		using (var app = new App())
-		using (var player = LogIn(app, "teacher1", "teach1234", "김선생"))
+		using (var player = app.LogIn("teacher1", "teach1234", "김선생"))
 		{
 			player.Send("press ScreenMain.OnModifyProfile\npress ProfileDialog.OnModifyNick\npress ProfileDialog.OnAcceptNick\nwait 0.5\ndump");
 			string dump = player.WaitFor("nextbutton\n");
@@ -350,12 +329,12 @@ public class AccountJobTests
 	public void AnAccountWithoutCouponsIsAFreeUser()
 	{
 		using (var app = new App())
-		using (var player = LogIn(app, "teacher1", "teach1234", "김선생"))
+		using (var player = app.LogIn("teacher1", "teach1234", "김선생"))
 		{
 			player.Send("press ScreenMain.OnPurchase");
-			Shows(player, "Btn_purchases");
+			player.Shows("Btn_purchases");
 			player.Send("press ScreenLoginPurchase.PushButton Home\nwait 0.1\npress ScreenMain.OnPurchase");
-			Assert.Contains("님은\\n무료 이용고객입니다.\"", Shows(player, "Btn_logout"));
+			Assert.Contains("님은\\n무료 이용고객입니다.\"", player.Shows("Btn_logout"));
 		}
 	}
 

@@ -10,16 +10,6 @@ public class BrowsingJobTests
 {
 	const string PopupBook = "PopupMainMenu/pageCtrl/Viewport/Content/ContentItem/Book";
 
-	// Home, logged in with the group login form.
-	static App.Session LogIn(App app, string id, string password, string nick)
-	{
-		App.Session player = app.Home();
-		player.Send("press ScreenMain.OnOpenProfile\npress ScreenMain.OnGroupLogin\ntype GroupID " + id + "\ntype GroupPW " + password
-			+ "\npress ScreenMain.OnGroupLoginput");
-		player.Shows("Profile \"" + nick + "\"");
-		return player;
-	}
-
 	// The book's part list, and the press on its row with that title.
 	static string OpenRow(App.Session player, string book, string row)
 	{
@@ -141,7 +131,7 @@ public class BrowsingJobTests
 	public void AddingABookFollowsItsPrice()
 	{
 		using (var app = new App())
-		using (var player = LogIn(app, "student1", "pass1234", "민수"))
+		using (var player = app.LogIn("student1", "pass1234", "민수"))
 		{
 			{
 				player.Send("press ScreenMain.PushButton Btn_menu");
@@ -193,7 +183,7 @@ public class BrowsingJobTests
 	public void RemovingABookPutsItAwayFromHome()
 	{
 		using (var app = new App())
-		using (var player = LogIn(app, "student1", "pass1234", "민수"))
+		using (var player = app.LogIn("student1", "pass1234", "민수"))
 		{
 			Assert.Contains("Title \"Animal\\nFriends\"", player.Shows("CoverImageObject <5001>"));
 			player.Send("press ScreenMain.PushButton Book0");
@@ -207,14 +197,14 @@ public class BrowsingJobTests
 	public void RecommendListShowsTheFriendsWithTheirMarksOrItsEmptyState()
 	{
 		using (var app = new App())
-		using (var player = LogIn(app, "student1", "pass1234", "민수"))
+		using (var player = app.LogIn("student1", "pass1234", "민수"))
 		{
 			player.Send("press ScreenMain.OnOpenShare\npress ScreenMain.OnSharedList");
 			InOrder(player.Shows("heart <heart_2>"), "SlideMenu", "heart <heart_0>", "<color=#000000>지우</color> <color=#808080>2024-04-01</color>",
 				"heart <heart_1>", "하준", "heart <heart_2>", "서아", "ScreenLoginPurchase", "Panel_rcm");
 		}
 		using (var app = new App())
-		using (var player = LogIn(app, "student2", "pass5678", "서연"))
+		using (var player = app.LogIn("student2", "pass5678", "서연"))
 		{
 			player.Send("press ScreenMain.OnOpenShare\npress ScreenMain.OnSharedList");
 			Assert.DoesNotContain("heart", player.Shows("Spr_no_rcm_list"));

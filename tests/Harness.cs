@@ -89,6 +89,19 @@ public sealed class App : IDisposable
 		return player;
 	}
 
+	/// <summary>Home, logged in with the group login form (whatever login the last run saved).</summary>
+	public Session LogIn(string id, string password, string nick)
+	{
+		Session player = Open();
+		player.Shows("buttonNext [Button]");
+		player.Send("tap buttonNext");
+		player.Shows("  ScreenMain\n");
+		player.Send("press ScreenMain.OnOpenProfile\npress ScreenMain.OnGroupLogin\ntype GroupID " + id + "\ntype GroupPW " + password
+			+ "\npress ScreenMain.OnGroupLoginput");
+		player.Shows("Profile \"" + nick + "\"");
+		return player;
+	}
+
 	public sealed class Session : IDisposable
 	{
 		readonly Process process;
