@@ -76,8 +76,9 @@ public class DorlebexReader
             if (line.StartsWith(PAGE_START) && line.EndsWith(PAGE_END)) // Begin Tag
             {
                 this.endPage();
-                // The page name is what lies between the square brackets.
-                string pagename = line.Substring(1, line.Length - 2);
+                // Length - 1 skips only the opening bracket, so the page name still ends with the
+                // closing bracket.
+                string pagename = line.Substring(1, line.Length - 1);
                 lastTagPage = new TagPage(pagename);
                 tagDorlebex.add(lastTagPage);
                 return true;

@@ -224,7 +224,7 @@ public class ScreenLearn : Screenton<ScreenLearn>
 		// error in the basic XML, leaves. When called from outside, leaving quits the application.
 		if (GameData.getLearnInformation ().isDemo ()) {
 			Log.d ("main", "IS_DEMO_CALLING");
-			string currentPageName = appTagPlayer.getCurrentPageName ();
+			string currentPageName = appTagPlayer.getCurrentPageName ()?.TrimEnd(']');
 			if (GameData.getLearnInformation ().isCallingFromOutside ()) {
 				if (currentPageName != null && currentPageName.Equals( Conf1.getStudycheckPageName()))
 						Application.Quit ();
@@ -240,7 +240,7 @@ public class ScreenLearn : Screenton<ScreenLearn>
 
 		} else if (GameData.getLearnInformation ().getEpoint () != null && GameData.getLearnInformation ().getEpoint ().equals (TagWriterOptions.FROM_STUDYCHECK.getStatus ())) {
 			// When entered from study check, a missing basic XML also leaves to the main screen.
-			string currentPageName = appTagPlayer.getCurrentPageName ();
+			string currentPageName = appTagPlayer.getCurrentPageName ()?.TrimEnd(']');
 			if ((currentPageName != null && currentPageName.Equals( Conf1.getStudycheckPageName())) || (basicXml ==null || basicXml.getErrorInfo() != null )) {
 				screenContainer.changeScreen (Screenton<ScreenMain>.Instance, "onBackPressed()");
 			} else {

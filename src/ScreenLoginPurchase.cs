@@ -187,6 +187,7 @@ public class ScreenLoginPurchase : Screenton<ScreenLoginPurchase> {
 			if (subMenu == SubMenu.RCM_LIST) {
 				OffRcmList();
 			}
+			subMenu = SubMenu.DEFAULT;
 			if (Screenton<ScreenMain>.Instance != null)
 				screenContainer.changeScreen(Screenton<ScreenMain>.Instance, "Logo pressed()");
 			return;

@@ -105,11 +105,19 @@ public class TagDorlebex : Tag
         }
     }
 
+    /// <summary>
+    /// Page names are stored ending in "]". A lookup without any "]" gets one appended, e.g.
+    /// "intro" is looked up as "intro]".
+    /// </summary>
     public TagPage getPage(string pagename)
     {
         if (pagename == null)
         {
             return null;
+        }
+        if (pagename.IndexOf(']') == -1)
+        {
+            pagename += "]";
         }
         int idx = pageList.FindIndex(page => {
             return page.getName() != null && page.getName().Equals(pagename);

@@ -13,8 +13,8 @@ public class TagImageReader : TagReader
 
     public string pickClickable_error()
     {
-        // Reads the fourth value of CLICKABLE, index 3.
-        return getValue("CLICKABLE", 3);
+        // Reads the second value of CLICKABLE (condition|message), index 1.
+        return getValue("CLICKABLE", 1);
     }
     public bool isValidClickableError()
     {
@@ -40,7 +40,7 @@ public class TagImageReader : TagReader
         int? border = getValueInt("BORDER", 0, DefaultInt.ZERO);
         NextPage clickPage = TagReader.makeNextPage(getValue("CLICK_PAGE"));
         string[] clickMedias = TagReader.makeList(getValue("CLICK_MEDIAS"));
-        Condition clickable = TagReader.makeCondition(getValue("CLICKABLE"));
+        Condition clickable = TagReader.makeCondition(getValue("CLICKABLE", 0));
         List<SetVar> clickSetvars = makeClickSetvarList(getValueList("CLICK_SETVAR"));
         bool selected = getValueBoolean("SELECTED");
         Delay delay = TagReader.makeDelay(getValue("DELAY"));
@@ -88,6 +88,10 @@ public class TagImageReader : TagReader
         if (clickable != null)
         {
             tag.setClickable(clickable);
+        }
+        if (isValidClickableError())
+        {
+            tag.setClickableError(pickClickable_error());
         }
         if (clickSetvars != null)
         {

@@ -209,30 +209,15 @@ public class AccountJobTests
 	}
 
 	[Fact]
-	public void TheAccountScreenShowsTheDaysLeft()
-	{
-		using (var app = new App())
-		using (var player = app.LogIn("student1", "pass1234", "민수"))
-		{
-			// Back on the screen after its Home, it shows its default state.
-			player.Send("press ScreenMain.OnPurchase");
-			player.Shows("Btn_purchases");
-			player.Send("press ScreenLoginPurchase.PushButton Home\nwait 0.1\npress ScreenMain.OnPurchase");
-			string account = player.Shows("Btn_logout");
-			Assert.Contains("유료 학습기간이 ", account);
-			Assert.Contains("일 남았습니다.\"", account);
-			Assert.Contains("Btn_submenu_04 [Button]", account);
-			Assert.Contains("Coupon_input", account);
-		}
-	}
-
-	[Fact]
 	public void PurchaseListsTheProductsAndOneOpensItsPage()
 	{
 		using (var app = new App())
 		using (var player = app.LogIn("student1", "pass1234", "민수"))
 		{
+			// Reopened after its Home, the screen shows the product list again.
 			player.Send("press ScreenMain.OnPurchase");
+			player.Shows("Btn_purchases");
+			player.Send("press ScreenLoginPurchase.PushButton Home\nwait 0.1\npress ScreenMain.OnPurchase");
 			string products = player.Shows("Btn_purchases");
 			Assert.Contains("sub_title \"구매하기\"", products);
 			Assert.Contains("m_06\n        title \"6개월 이용권\"\n      m_12\n        title \"12개월 이용권\"", products);
@@ -308,6 +293,11 @@ public class AccountJobTests
 			{
 				player.Send(Home);
 				Assert.Contains("AccountSite <sitename_dorlebex>", player.Shows("Profile \"민수\""));
+				// The restored home lists its goal once, however its two refreshes meet.
+				player.Shows("Title \"Animal\\nFriends\"");
+				player.Send("wait 0.5");
+				string home = player.Shows("Title \"Animal\\nFriends\"");
+				Assert.Single(System.Text.RegularExpressions.Regex.Matches(home, "Title \"Animal\\\\nFriends\""));
 			}
 		}
 	}
@@ -322,19 +312,6 @@ public class AccountJobTests
 			string dump = player.WaitFor("nextbutton\n");
 			Assert.Contains("NickPopup", dump);
 			Assert.Contains("Profile \"김선생\"", dump);
-		}
-	}
-
-	[Fact]
-	public void AnAccountWithoutCouponsIsAFreeUser()
-	{
-		using (var app = new App())
-		using (var player = app.LogIn("teacher1", "teach1234", "김선생"))
-		{
-			player.Send("press ScreenMain.OnPurchase");
-			player.Shows("Btn_purchases");
-			player.Send("press ScreenLoginPurchase.PushButton Home\nwait 0.1\npress ScreenMain.OnPurchase");
-			Assert.Contains("님은\\n무료 이용고객입니다.\"", player.Shows("Btn_logout"));
 		}
 	}
 

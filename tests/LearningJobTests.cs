@@ -98,7 +98,8 @@ public class LearningJobTests
 }
 
 // The rules the lesson rests on, in-process against the replacement server: the status each starting point
-// comes from, and the answers and points of a basic test with what P04 then tells the server.
+// comes from, the answers and points of a basic test with what P04 then tells the server, the etymology pages'
+// title and the study check's start.
 public class LearningLessonRulesTests : IDisposable
 {
 	readonly App app;
@@ -140,15 +141,24 @@ public class LearningLessonRulesTests : IDisposable
 
 	static string Page()
 	{
-		return TagPlayer.getInstance() == null ? null : TagPlayer.getInstance().getCurrentPageName();
+		// Pages keep their closing bracket in their names.
+		return TagPlayer.getInstance() == null ? null : TagPlayer.getInstance().getCurrentPageName()?.TrimEnd(']');
 	}
 
 	// Home (as the device's user, whose book is Fruit Market), its part list, and the row with that title.
 	static void OpenPart(string title)
 	{
-		Until(() => Run("dump").Contains("Title \"Fruit Market\""), "home");
+		Home("Fruit Market");
 		Run("press ScreenMain.PushButton Book0");
 		TapRow(title);
+	}
+
+	// Home once its book shows and the refresh that follows the first load has been answered.
+	static void Home(string book)
+	{
+		Until(() => Run("dump").Contains("Title \"" + book + "\""), "home");
+		Run("wait 0.3");
+		Until(() => Run("dump").Contains("Title \"" + book + "\""), "home");
 	}
 
 	static void TapRow(string title)
@@ -177,7 +187,7 @@ public class LearningLessonRulesTests : IDisposable
 	static List<string> Pages(BasicXml xml, string status)
 	{
 		TagWriterOptions options = TagWriterOptions.makeInstance(FlashGrade.ELEMENTARY, status);
-		return new DorlebexReader().load(new BasicTagWriter(xml).toGen(options)).getPageList().Select(p => p.getName()).ToList();
+		return new DorlebexReader().load(new BasicTagWriter(xml).toGen(options)).getPageList().Select(p => p.getName().TrimEnd(']')).ToList();
 	}
 
 	[Fact]
@@ -244,6 +254,46 @@ public class LearningLessonRulesTests : IDisposable
 		Until(() => Page() == "basictest.R1.(lime)", "the lesson again");
 		Assert.Equal(40, Screenton<ScreenLearn>.Instance.getBasicXml().studyStatus.achievementPoint);
 	}
+
+	[Fact]
+	public void EtymologyPagesAfterTheFirstShowTheWordsTitle()
+	{
+		// Animal Friends (free, found by a search), Day 1 with telephone's etymology.
+		Run("wait 0.6", "tap buttonNext");
+		Home("Fruit Market");
+		Run("press ScreenMain.PushButton Btn_search", "press ScreenMain.OnSearchBook true", "type searchKwd animal", "press ScreenMain.PushButton Btn_magnify");
+		Until(() => Run("dump").Contains("Title \"Animal\\nFriends\""), "the book found");
+		Run("press ScreenMain.PushButton PopupMainMenu/pageCtrl/Viewport/Content/ContentItem/Book0");
+		TapRow("Day 1 - 6 words");
+		Until(() => Page() == "basic", "the lesson");
+		foreach (string name in new[] { "first", "meaning.0", "image.0" })
+		{
+			string page = "etymology.(telephone)." + name;
+			TagPlayer.getInstance().moveTo(new NextPageInfo(page, true));
+			Until(() => Page() == page, page);
+		}
+		// The title laid out on the first page stands before the first text of each later one.
+		List<Tag> tags = TagPlayer.getInstance().getCurrentPageObject().getPage().getList();
+		Assert.DoesNotContain(null, tags);
+		Assert.Equal("telephone", ((TagText)tags.First(tag => tag is TagText)).getText());
+		Assert.Contains("Label \"telephone\"", Run("dump"));
+	}
+
+	[Fact]
+	public void StudyCheckStartsOnlyWithAWordPicked()
+	{
+		Run("wait 0.6", "tap buttonNext");
+		// Day 6 is at SC: the study check lists the part's words to pick.
+		OpenPart("Day 6 - 2 words");
+		Until(() => Page() == Conf1.getStudycheckPageName(), "the study check");
+		Until(() => Run("dump").Contains("sys_images/startbutton.png [Button]"), "the start button");
+		Run("tap sys_images/startbutton.png", "wait 0.1");
+		Assert.Contains("Content \"학습할 단어를 선택해 주세요.\"", Run("dump"));
+		Assert.Equal(Conf1.getStudycheckPageName(), Page());
+
+		Run("tap TagImageObject(Clone)[3]", "tap sys_images/startbutton.png");
+		Until(() => Page() != Conf1.getStudycheckPageName(), "the lesson of the word picked");
+	}
 }
 
 // The rules of the lesson script, in-process without a server: how the reader makes pages of a written
@@ -270,17 +320,17 @@ public class LearningScriptTests : IDisposable
 	const string Header = DorlebexReader.HEADER + "\n";
 
 	[Fact]
-	public void ReaderNamesPagesBetweenTheBracketsAndKeepsEachTagOnItsPage()
+	public void ReaderNamesPagesWithTheirClosingBracketAndKeepsEachTagOnItsPage()
 	{
 		TagDorlebex script = new DorlebexReader().load("# before the header\n" + Header + "[first]\nTEXT=one\nIMAGE=sys_images/nextbutton.png\n"
 			+ "\tCLICK_PAGE=third\n\n[second]\nSOUND=sys_audios/effect_click.mp3\n[third]\nTEXT=three\n");
 
-		Assert.Equal(new[] { "first", "second", "third" }, script.getPageList().Select(p => p.getName()));
+		Assert.Equal(new[] { "first]", "second]", "third]" }, script.getPageList().Select(p => p.getName()));
 		// Read before the page ahead of it, the last page still holds only its own tag.
 		Assert.Equal(new[] { "TagText" }, script.getPage("third").getList().Select(t => t.GetType().Name));
 		TagImage button = (TagImage)script.getPage("first").getList()[1];
 		Assert.NotNull(script.getPage(button.getClickPage().getPageid()));
-		Assert.Null(script.getPage("third]"));
+		Assert.Same(script.getPage("third"), script.getPage("third]"));
 
 		Assert.Throws<IOException>(() => new DorlebexReader().load("[first]\nTEXT=one\n"));
 		Assert.Throws<IOException>(() => new DorlebexReader().load(Header + "[first]\n" + Header));
@@ -297,7 +347,7 @@ public class LearningScriptTests : IDisposable
 
 		player.setVar("x", "1");
 		player.moveTo(new NextPageInfo("middle", true));
-		Assert.Equal("middle", player.getCurrentPageName());
+		Assert.Equal("middle]", player.getCurrentPageName());
 		player.setVar("x", "+2");
 		Assert.Equal(3, player.getVarInt("x"));
 
@@ -324,7 +374,7 @@ public class LearningScriptTests : IDisposable
 		string pages = new WhatamiContentsGenerator(TagWriterOptions.FROM_PRECHECK, xml.words[0]).toGen();
 
 		TagDorlebex script = new DorlebexReader().load(Header + pages);
-		Assert.Equal(new[] { "whatami.(owl).0", "whatami.(owl).his.0" }, script.getPageList().Select(p => p.getName()));
+		Assert.Equal(new[] { "whatami.(owl).0]", "whatami.(owl).his.0]" }, script.getPageList().Select(p => p.getName()));
 		Assert.Contains(script.getPage("whatami.(owl).0").getList(), t => t is TagImage && ((TagImage)t).getClickPage() != null
 			&& ((TagImage)t).getClickPage().getPageid() == "$PAGEID_NEXT_SYMBOL$");
 	}

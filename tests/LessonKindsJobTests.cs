@@ -239,7 +239,7 @@ public class LessonKindsJobTests
 		TagDorlebex lesson = new DorlebexReader().load(script);
 		var names = lesson.getPageList().Select(page => page.getName()).ToList();
 		string[] steps = { "first", "main_start", "main_listen_1", "main_record_1", "main_listen_2", "main_record_2", "main_listen_3", "main_record_3", "main_end", "final" };
-		Assert.Equal(steps.Select(step => "shadowing2.0." + step).Concat(steps.Select(step => "shadowing2.1.LAST." + step)).Concat(new[] { "close*" }), names);
+		Assert.Equal(steps.Select(step => "shadowing2.0." + step).Concat(steps.Select(step => "shadowing2.1.LAST." + step)).Concat(new[] { "close*" }).Select(name => name + "]"), names);
 
 		// Recording is unlocked at the end of a sentence's rounds; the first page of the first starts the recorder.
 		Assert.Contains("SETVAR=SHADOWING_INIT|true", Page(script, "shadowing2.0.first"));

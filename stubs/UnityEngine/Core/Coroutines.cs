@@ -66,7 +66,8 @@ namespace UnityEngine {
 	}
 
 	// Runs every coroutine as the engine does: to its first yield when started, then once a frame after
-	// Update while what it waits for is over. A yielded IEnumerator (CustomYieldInstruction too) runs nested.
+	// Update while what it waits for is over. A yielded IEnumerator (CustomYieldInstruction too) runs nested;
+	// the coroutine that yielded it goes on no sooner than the next frame, even when it is over at once.
 	internal static class Coroutines {
 		static List<Coroutine> running = new List<Coroutine>();
 
@@ -116,6 +117,7 @@ namespace UnityEngine {
 		static void Step(Coroutine c) {
 			c.lastStep = Time.frameCount;
 			c.waitFor = null;
+			int nestedHere = 0;
 			while (!c.done) {
 				IEnumerator top = c.stack.Peek();
 				bool more;
@@ -132,11 +134,15 @@ namespace UnityEngine {
 						Stop(c);
 						return;
 					}
+					if (nestedHere > 0) {
+						return;
+					}
 					continue;
 				}
 				object y = top.Current;
 				if (y is IEnumerator) {
 					c.stack.Push((IEnumerator)y);
+					nestedHere++;
 					continue;
 				}
 				c.waitFor = y;
