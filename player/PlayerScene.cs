@@ -33,6 +33,7 @@ public static class PlayerScene {
 		BuildScreenLoginPurchase(Make<ScreenLoginPurchase>(top));
 		BuildScreenManage(Make<ScreenManage>(top));
 		BuildScreenLearn(Make<ScreenLearn>(top));
+		Make<ScreenMillion>(top);
 		BuildDialog(Make<Dialog>(top));
 		BuildDialog2(Make<Dialog2>(top));
 		BuildProfileDialog(Make<ProfileDialog>(top));
@@ -62,7 +63,10 @@ public static class PlayerScene {
 	static void BuildScreenMain(ScreenMain screen) {
 		screen.MenuSprites = Resources.LoadAll<Sprite>("menu_images");
 		screen.AccountCouponTitles = Many<Text>(screen.AccountObj.transform, "AccountCouponTitle", 1);
+		// The full-screen notice is drawn over whichever screen is current, so it stands beside the screens.
 		screen.Notices = Many<Text>(screen.Trans_bg75.transform, "Notice", 5);
+		screen.Trans_bg75.transform.SetParent(screen.transform.parent, false);
+		Hide(screen.Trans_bg75);
 		screen.Sub_labels = Many<Text>(screen.Sub_menu.transform, "Sub_label", 7);
 		// ScreenMain shows Course_select[1] only.
 		screen.Course_select = new GameObject[] { Child(screen.transform, "Course_select0"), Child(screen.transform, "Course_select1") };
@@ -373,7 +377,7 @@ public static class PlayerScene {
 		call.argument = Replace(call.argument, argument ?? go);
 	}
 
-	// One blank prefab of each concrete TagObject type, which TagObject.MakeTagObject copies.
+	// One blank prefab of each concrete TagObject type, which TagObject.MakeTagObject copies; the back button.
 	static void BuildScreenLearn(ScreenLearn screen) {
 		List<TagObject> prefabs = new List<TagObject>();
 		foreach (Type type in typeof(TagObject).Assembly.GetTypes()) {
@@ -382,6 +386,8 @@ public static class PlayerScene {
 			}
 		}
 		screen.TagObjects = prefabs.ToArray();
+		// Shown and hidden with the screen and the video, not cleared with the screen's parts.
+		screen.BackButton.transform.SetParent(screen.transform.parent, false);
 	}
 
 	// The toast, the yes/no panel with its two buttons and the progress panel, all hidden at first.

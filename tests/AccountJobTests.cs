@@ -109,9 +109,12 @@ public class AccountJobTests
 		{
 			player.Send(Home + "press ScreenMain.OnOpenProfile\npress ScreenMain.OnGroupLogin\ntype GroupID student1\ntype GroupPW wrong\n"
 				+ "press ScreenMain.OnGroupLoginput");
+			// The refusal shows full screen, the waiting message gone with the answer; back clears it.
 			string refused = player.Shows("Trans_bg75");
-			Assert.Contains("Notice1 \"아이디 또는\"\n      Notice2 \"비밀번호가 맞지 않습니다.\"", refused);
-			Assert.Contains("GroupLoginObj", refused);
+			Assert.Contains("Notice1 \"아이디 또는\"\n    Notice2 \"비밀번호가 맞지 않습니다.\"", refused);
+			Assert.DoesNotContain("로그인 중...", refused);
+			player.Send("key back");
+			Assert.Contains("GroupLoginObj", player.Hides("Trans_bg75"));
 
 			player.Send("type GroupPW pass1234\npress ScreenMain.OnGroupLoginput");
 			string home = player.Shows("Profile \"민수\"");
@@ -169,7 +172,7 @@ public class AccountJobTests
 
 			player.Send("type CouponInput ABC-123\npress ScreenMain.OnCoupon");
 			string refused = player.Shows("Trans_bg75");
-			Assert.Contains("Notice0 \"[알립니다]\"\n      Notice1 \"쿠폰번호 [ABC-123]는\"\n      Notice2 \"사용할 수 없는 쿠폰입니다.\"", refused);
+			Assert.Contains("Notice0 \"[알립니다]\"\n    Notice1 \"쿠폰번호 [ABC-123]는\"\n    Notice2 \"사용할 수 없는 쿠폰입니다.\"", refused);
 		}
 	}
 

@@ -42,8 +42,10 @@ public class BrowsingJobTests
 		using (var app = new App())
 		using (var player = app.Home())
 		{
-			string first = player.Shows("CoverImageObject <5007>");
-			InOrder(first, "ButtonRight [Button]", "Book0\n", "Title \"Animal\\nFriends\"", "Book4\n", "Title \"Shapes\"", "Book5\n", "Title \"Weather\"");
+			// A guest's home lists the free books only.
+			string first = player.Shows("CoverImageObject <5008>");
+			InOrder(first, "ButtonRight [Button]", "Book0\n", "Title \"Animal\\nFriends\"", "Book4\n", "Title \"Weather\"", "Book5\n", "Title \"Music\"");
+			Assert.DoesNotContain("Fruit Market", first);
 			Assert.DoesNotContain("ButtonLeft", first);
 			player.Send("tap ButtonRight");
 			Assert.DoesNotContain("ButtonRight", player.Shows("ButtonLeft [Button]"));
@@ -279,6 +281,8 @@ public class BrowsingJobTests
 			Assert.Contains("show \"Tip\"", player.Shows("Btn_viewgreen"));
 			player.Send("press ScreenMain.PushButton Btn_viewgreen");
 			player.WaitFor("OPEN URL https://www.example.com/word-tips\n");
+			// The addresses open in the browser; the app's own web view stays off.
+			Assert.DoesNotContain("WEBVIEW", player.Close());
 		}
 	}
 }

@@ -79,13 +79,15 @@ public sealed class App : IDisposable
 		return new Session(Process.Start(info));
 	}
 
-	/// <summary>Past the intro to the logged-out home with the data's books.</summary>
-	public Session Home()
+	/// <summary>Past the intro to home with that book, once the refresh after the first load is answered.</summary>
+	public Session Home(string book = "Animal\\nFriends")
 	{
 		Session player = Open();
 		player.Shows("buttonNext [Button]");
 		player.Send("tap buttonNext");
-		player.Shows("Title \"Fruit Market\"");
+		player.Shows("Title \"" + book + "\"");
+		player.Send("wait 0.3");
+		player.Shows("Title \"" + book + "\"");
 		return player;
 	}
 

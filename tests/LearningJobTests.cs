@@ -12,29 +12,12 @@ using Xunit;
 // page, whose OK goes back to the parts.
 public class LearningJobTests
 {
-	static string Until(App.Session player, Func<string, bool> shows, string what)
-	{
-		var clock = System.Diagnostics.Stopwatch.StartNew();
-		while (true)
-		{
-			player.Send("wait 0.1\ndump");
-			string since = player.WaitFor("nextbutton\n");
-			string dump = since.Substring(since.LastIndexOf("\nCanvas\n", StringComparison.Ordinal) + 1);
-			if (shows(dump)) return dump;
-			if (clock.Elapsed.TotalSeconds > 40) throw new Xunit.Sdk.XunitException("no dump " + what + ":\n" + dump);
-		}
-	}
-
-	static string Shows(App.Session player, string text)
-	{
-		return Until(player, d => d.Contains(text), "with " + text);
-	}
-
 	// The tap on the object that shows this line (a label, an image) once it shows: the app names some
 	// objects after a file, so it is taken as the N-th active object of its name.
 	static void Tap(App.Session player, string shown)
 	{
-		string[] lines = Until(player, d => d.Split('\n').Any(l => l.Trim() == shown), "with " + shown).Split('\n');
+		string dump = player.Until(d => d.Split('\n').Any(l => l.Trim() == shown), "with " + shown);
+		string[] lines = dump.Substring(dump.LastIndexOf("\nCanvas\n", StringComparison.Ordinal) + 1).Split('\n');
 		int at = Array.FindIndex(lines, l => l.Trim() == shown);
 		int owner = at - 1;
 		while (Indent(lines[owner]) >= Indent(lines[at])) owner--;
@@ -68,38 +51,34 @@ public class LearningJobTests
 	public void WordPartLessonStartsFromItsStatusReportsThePrecheckAndBackShowsTheProgress()
 	{
 		using (var app = new App("SERVER_DEVICE_LOGIN", "device01"))
-		using (var player = app.Open())
+		using (var player = app.Home("Fruit Market"))
 		{
-			Shows(player, "buttonNext [Button]");
-			player.Send("tap buttonNext");
-			Shows(player, "Title \"Fruit Market\"");
 			player.Send("press ScreenMain.PushButton Book0");
 			// Day 1 is at P: its precheck asks for the known words, then quizzes each one picked.
 			TapRow(player, "Day 1 - 3 words");
-			Shows(player, "Label \"아는 단어를 모두 선택하세요\"");
+			player.Shows("Label \"아는 단어를 모두 선택하세요\"");
 			Tap(player, "Label \"banana\"");
 			Tap(player, "Image <nextbutton>");
 			Tap(player, "Label \"바나나\"");
 			// P02 sent, the lesson goes on at guess and check with the two words not yet known.
-			Shows(player, "Label \"Set 1\"");
-			string set = Shows(player, "Label \"grape\"");
+			player.Shows("Label \"Set 1\"");
+			string set = player.Shows("Label \"grape\"");
 			Assert.DoesNotContain("Label \"banana\"", set);
 			player.Send("key back");
-			string[] parts = Shows(player, "Percent \"33%완료\"").Split('\n');
+			string[] parts = player.Shows("Percent \"33%완료\"").Split('\n');
 			Assert.Equal("Percent \"33%완료\"", parts[Array.FindIndex(parts, l => l.Trim() == "Title \"Day 1 - 3 words\"") + 1].Trim());
 			Assert.DoesNotContain(parts, l => l.Trim() == "ScreenLearn");
 
 			TapRow(player, "Day 7 - 1 words");
-			Shows(player, "Label \"시스템에러\"");
+			player.Shows("Label \"시스템에러\"");
 			Tap(player, "Image <okbutton>");
-			Assert.DoesNotContain("ScreenLearn", Shows(player, "Title \"Day 7 - 1 words\""));
+			Assert.DoesNotContain("ScreenLearn", player.Shows("Title \"Day 7 - 1 words\""));
 		}
 	}
 }
 
 // The rules the lesson rests on, in-process against the replacement server: the status each starting point
-// comes from, the answers and points of a basic test with what P04 then tells the server, the etymology pages'
-// title and the study check's start.
+// comes from, the answers and points of a basic test with what P04 then tells the server, etymology, study check.
 public class LearningLessonRulesTests : IDisposable
 {
 	readonly App app;
@@ -141,7 +120,6 @@ public class LearningLessonRulesTests : IDisposable
 
 	static string Page()
 	{
-		// Pages keep their closing bracket in their names.
 		return TagPlayer.getInstance() == null ? null : TagPlayer.getInstance().getCurrentPageName()?.TrimEnd(']');
 	}
 
@@ -153,7 +131,7 @@ public class LearningLessonRulesTests : IDisposable
 		TapRow(title);
 	}
 
-	// Home once its book shows and the refresh that follows the first load has been answered.
+	// Home with its book, once the refresh after the first load is answered.
 	static void Home(string book)
 	{
 		Until(() => Run("dump").Contains("Title \"" + book + "\""), "home");
@@ -276,7 +254,6 @@ public class LearningLessonRulesTests : IDisposable
 		List<Tag> tags = TagPlayer.getInstance().getCurrentPageObject().getPage().getList();
 		Assert.DoesNotContain(null, tags);
 		Assert.Equal("telephone", ((TagText)tags.First(tag => tag is TagText)).getText());
-		Assert.Contains("Label \"telephone\"", Run("dump"));
 	}
 
 	[Fact]

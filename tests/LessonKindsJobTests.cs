@@ -68,14 +68,14 @@ public class LessonKindsJobTests
 		using (var player = app.Home())
 		{
 			player.Send("press ScreenMain.PushButton Book1");
-			player.Shows("Title \"Day 1 - 3 words\"");
+			player.Shows("Title \"Day 1 - 2 words\"");
 			player.Send("key back");
-			player.Hides("Title \"Day 1 - 3 words\"");
+			player.Hides("Title \"Day 1 - 2 words\"");
 			OpenLessonItem(player, "Book0", "course");
-			// Fruit Market's Day 1 (status P) starts at its precheck.
+			// Colors' Day 1 (status P) starts at its precheck.
 			string precheck = player.Shows("Label \"아는 단어를 모두 선택하세요\"");
-			Assert.Contains("Label \"banana\"", precheck);
-			Assert.Contains("Label \"lemon\"", precheck);
+			Assert.Contains("Label \"red\"", precheck);
+			Assert.Contains("Label \"blue\"", precheck);
 		}
 	}
 
@@ -170,14 +170,17 @@ public class LessonKindsJobTests
 	[Fact]
 	public void LessonVideoEndsOnTheNextPageAndBackOrATapStopsIt()
 	{
-		using (var app = new App())
+		using (var app = new App("SERVER_DEVICE_LOGIN", "device01"))
 		{
 			app.Env["UNITY_VIDEO_SECONDS"] = "2";
-			using (var player = app.Home())
+			using (var player = app.Home("Fruit Market"))
 			{
-				// Fruit Market's Day 2 starts at guess and check (G1) with a word learnt from a situation video.
-				OpenRow(player, "Book1", "Day 2");
-				Assert.Contains("Label \"market\"", player.Shows("sys_images/nextbutton.png [Button]"));
+				// Fruit Market's Day 2 starts at guess and check (G1) with a word learnt from a situation video; the
+				// first lesson of the run shows its back button.
+				OpenRow(player, "Book0", "Day 2");
+				string first = player.Shows("sys_images/nextbutton.png [Button]");
+				Assert.Contains("Label \"market\"", first);
+				Assert.Contains("\n  BackButton\n", first);
 				player.Send("tap sys_images/nextbutton.png");
 				string playing = player.Shows("VideoTexture");
 				Assert.DoesNotContain("BackButton", playing);

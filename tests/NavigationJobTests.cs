@@ -5,48 +5,11 @@ using System.Net;
 using System.Threading;
 using Xunit;
 
-// Navigation, notices, settings, exit and the web view (issue 11), through the player as a user drives it. The
-// player is asked for a dump until it shows what a step waits for, so a slow machine only makes it slower.
+// Navigation, settings and exit (issue 11), through the player as a user drives it (the full-screen notice is
+// seen with the group login's refusal, the retry with the server job, web items with browsing). The player is
+// asked for a dump until it shows what a step waits for, so a slow machine only makes it slower.
 public class NavigationJobTests
 {
-
-	[Fact]
-	public void AFailedPacketShowsItsMessageFullScreenAndBackClearsIt()
-	{
-		using (var app = new App())
-		using (var player = app.Home())
-		{
-			player.Send("press ScreenMain.OnOpenProfile\npress ScreenMain.OnGroupLogin\ntype GroupID student1\ntype GroupPW wrong\n"
-				+ "press ScreenMain.OnGroupLoginput");
-			string notice = player.Shows("Trans_bg75");
-			Assert.Contains("Notice1 \"아이디 또는\"\n      Notice2 \"비밀번호가 맞지 않습니다.\"", notice);
-			// The waiting message went with the answer.
-			Assert.DoesNotContain("로그인 중...", notice);
-			player.Send("key back");
-			Assert.Contains("GroupLoginObj", player.Hides("Trans_bg75"));
-		}
-	}
-
-	[Fact]
-	public void RetryResendsTheStartRequestUntilTheServerAnswers()
-	{
-		using (var app = new App())
-		{
-			app.StopServer();
-			using (var player = app.Open())
-			{
-				player.Shows("YesButtonText \"재시도\"");
-				player.Send("tap BtnYes");
-				player.WaitFor("failed: ");
-				player.Shows("YesButtonText \"재시도\"");
-				app.StartServer();
-				player.Send("tap BtnYes");
-				player.Shows("buttonNext [Button]");
-				player.Send("tap buttonNext");
-				Assert.DoesNotContain("재시도", player.Shows("Title \"Fruit Market\""));
-			}
-		}
-	}
 
 	[Fact]
 	public void SettingsPanelOpensTogglesFullScreenAndBackClosesIt()
@@ -59,7 +22,7 @@ public class NavigationJobTests
 			player.Send("press ScreenMain.ToggleFullScreen");
 			player.WaitFor("FULL SCREEN off");
 			player.Send("key back");
-			Assert.Contains("Title \"Fruit Market\"", player.Hides("SettingObj"));
+			Assert.Contains("Title \"Animal\\nFriends\"", player.Hides("SettingObj"));
 		}
 	}
 
@@ -80,7 +43,7 @@ public class NavigationJobTests
 			player.Send("key back");
 			player.Shows("YesNoTitle \"앱 종료하기\"");
 			player.Send("tap NoObj");
-			Assert.Contains("Title \"Fruit Market\"", player.Hides("YesNoObj"));
+			Assert.Contains("Title \"Animal\\nFriends\"", player.Hides("YesNoObj"));
 		}
 	}
 
@@ -91,7 +54,7 @@ public class NavigationJobTests
 		using (var player = app.Home())
 		{
 			player.Send("press ScreenMain.PushButton Book1");
-			player.Shows("Title \"Day 1 - 3 words\"");
+			player.Shows("Title \"Day 1 - 2 words\"");
 			player.Send("press ScreenMain.PushButton home");
 			Assert.Contains("Title \"Animal\\nFriends\"", player.Hides("ListMenuItemObj"));
 			player.Send("press ScreenMain.OnSharedList");
@@ -123,24 +86,6 @@ public class NavigationJobTests
 	}
 
 	[Fact]
-	public void AWebItemOpensInTheBrowserAndBackStillReachesTheScreen()
-	{
-		using (var app = new App())
-		using (var player = app.Home())
-		{
-			player.Send("press ScreenMain.PushButton Book0");
-			player.Shows("Title \"Animal Song\"");
-			player.Send("tap ListMenuItemObj(Clone)[0]");
-			player.WaitFor("OPEN URL https://www.youtube.com/watch?v=aaaaaaaaaaa");
-			player.Send("key back");
-			player.Hides("ListMenuItemObj");
-			Assert.DoesNotContain("WEBVIEW", player.Close());
-		}
-	}
-
-	// Rules the jobs rest on.
-
-	[Fact]
 	public void BackOnTheIntroQuitsBeforeHomeLoads()
 	{
 		using (var app = new App())
@@ -167,7 +112,7 @@ public class NavigationJobTests
 			player.Send("press ScreenMain.OnSharedList");
 			player.Shows("Panel_rcm");
 			player.Send("key back");
-			Assert.Contains("Title \"Fruit Market\"", player.Hides("ScreenLoginPurchase"));
+			Assert.Contains("Title \"Animal\\nFriends\"", player.Hides("ScreenLoginPurchase"));
 		}
 	}
 

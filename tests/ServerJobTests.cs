@@ -14,7 +14,7 @@ public class ServerJobTests
 			player.Send("wait 0.6\ntap buttonNext\nwait 1.5\ndump");
 			string home = player.WaitFor("nextbutton\n");
 			Assert.Contains("Title \"Animal\\nFriends\"", home);
-			Assert.Contains("Title \"Fruit Market\"", home);
+			Assert.Contains("Title \"Colors\"", home);
 
 			app.StopServer();
 			player.Send("press ScreenMain.PushButton Book0\nwait 1.5\ndump");

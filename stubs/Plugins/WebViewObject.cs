@@ -5,17 +5,10 @@ using UnityEngine;
 
 public class WebViewObject : MonoBehaviour
 {
-	/// <summary>
-	/// The last URL loaded, or null.
-	/// </summary>
-	public string Url { get; private set; }
-
-	/// <summary>
-	/// The last HTML loaded, or null.
-	/// </summary>
-	public string Html { get; private set; }
-
-	public bool Visibility { get; private set; }
+	// The last URL or HTML loaded (or null), and whether the view is shown.
+	string url;
+	string html;
+	bool visibility;
 
 	/// <summary>
 	/// No page runs here, so the callbacks are never called.
@@ -40,20 +33,20 @@ public class WebViewObject : MonoBehaviour
 		if (string.IsNullOrEmpty(url)) {
 			return;
 		}
-		Url = url;
-		Html = null;
+		this.url = url;
+		html = null;
 		Debug.Log("WEBVIEW LOAD " + url);
 	}
 
 	public void LoadHTML(string html, string baseUrl)
 	{
-		Html = html;
-		Url = null;
+		this.html = html;
+		url = null;
 		Debug.Log("WEBVIEW LOAD HTML " + html.Length + " chars, base " + baseUrl);
 	}
 
 	public void SetVisibility(bool v)
 	{
-		Visibility = v;
+		visibility = v;
 	}
 }

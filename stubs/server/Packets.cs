@@ -129,7 +129,8 @@ public static class Packets
 		return b.ToString();
 	}
 
-	// M02: menus. "1" is the library, "3" the home list for a guest; other keys name a category,
+	// M02: menus. "1" is the library, "3" the home list for a guest (free books only: the app opens no other
+	// book for a guest); other keys name a category,
 	// a series, a book or a content; a category with no series or items yet has no menu (851). A
 	// search lists the series (scope 2), the books (scope 1) or both (scope 0) whose name holds the
 	// word.
@@ -143,7 +144,7 @@ public static class Packets
 		if (menu == "1")
 			return ok(library());
 		if (menu == "3")
-			return ok(Server.cd("title", "추천 도서") + string.Concat(db.catalog.books.Where(bk => bk.home).Select(bk => bookItem(user, bk, "partlist"))));
+			return ok(Server.cd("title", "추천 도서") + string.Concat(db.catalog.books.Where(bk => bk.home && db.isFree(bk)).Select(bk => bookItem(user, bk, "partlist"))));
 
 		Category category = db.catalog.categories.Find(c => c.key == menu);
 		if (category != null && category.type == "mainmenu" && category.series.Count == 0 && category.items.Count == 0)

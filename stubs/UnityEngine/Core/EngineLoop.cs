@@ -7,7 +7,6 @@ using System.Threading;
 
 namespace UnityEngine {
 	public static class EngineLoop {
-		static readonly Type[] boolArg = { typeof(bool) };
 
 		// Set by Application.Quit; the start ends its loop when it sees it.
 		public static bool QuitRequested { get; internal set; }
@@ -55,14 +54,6 @@ namespace UnityEngine {
 		// GetKeyDown(key) is true during the next frame.
 		public static void PressKey(KeyCode key) {
 			Input.Press(key);
-		}
-
-		public static void SendApplicationPause(bool pause) {
-			SendToAll("OnApplicationPause", boolArg, new object[] { pause });
-		}
-
-		public static void SendApplicationFocus(bool focus) {
-			SendToAll("OnApplicationFocus", boolArg, new object[] { focus });
 		}
 
 		// OnApplicationQuit, then the whole scene is destroyed (OnDisable, OnDestroy), as when the player ends.

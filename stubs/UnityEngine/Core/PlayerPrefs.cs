@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.PlayerPrefs: string, int and float values kept in the file PlayerPrefs.txt
+// Stand-in for UnityEngine.PlayerPrefs: string and int values kept in the file PlayerPrefs.txt
 // under Application.persistentDataPath, written on every change. One line a value: type, key and value,
 // separated by tabs (backslash, tab and line breaks escaped).
 using System;
@@ -31,29 +31,12 @@ namespace UnityEngine {
 			return GetInt(key, 0);
 		}
 
-		public static float GetFloat(string key, float defaultValue) {
-			object v;
-			return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
-		}
-
-		public static float GetFloat(string key) {
-			return GetFloat(key, 0);
-		}
-
 		public static void SetString(string key, string value) {
 			Set(key, value ?? "");
 		}
 
 		public static void SetInt(string key, int value) {
 			Set(key, value);
-		}
-
-		public static void SetFloat(string key, float value) {
-			Set(key, value);
-		}
-
-		public static bool HasKey(string key) {
-			return Values.ContainsKey(key);
 		}
 
 		public static void DeleteKey(string key) {
@@ -65,8 +48,8 @@ namespace UnityEngine {
 		public static void Save() {
 			StringBuilder sb = new StringBuilder();
 			foreach (KeyValuePair<string, object> pair in Values) {
-				string type = pair.Value is int ? "int" : pair.Value is float ? "float" : "string";
-				string text = pair.Value is float ? ((float)pair.Value).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
+				string type = pair.Value is int ? "int" : "string";
+				string text = Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
 				sb.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(text)).Append('\n');
 			}
 			File.WriteAllText(FilePath, sb.ToString());
@@ -90,8 +73,6 @@ namespace UnityEngine {
 							string text = Unescape(parts[2]);
 							if (parts[0] == "int") {
 								values[Unescape(parts[1])] = int.Parse(text, CultureInfo.InvariantCulture);
-							} else if (parts[0] == "float") {
-								values[Unescape(parts[1])] = float.Parse(text, CultureInfo.InvariantCulture);
 							} else {
 								values[Unescape(parts[1])] = text;
 							}

@@ -138,10 +138,6 @@ namespace UnityEngine {
 			return t;
 		}
 
-		public int GetSiblingIndex() {
-			return m_Parent == null ? Scene.roots.IndexOf(gameObject) : m_Parent.children.IndexOf(this);
-		}
-
 		public void SetSiblingIndex(int index) {
 			List<Transform> list = m_Parent == null ? null : m_Parent.children;
 			if (list == null) {

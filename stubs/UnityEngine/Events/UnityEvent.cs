@@ -24,10 +24,6 @@ namespace UnityEngine.Events {
 		protected Delegate[] Calls() {
 			return calls.ToArray();
 		}
-
-		public void RemoveAllListeners() {
-			calls.Clear();
-		}
 	}
 
 	[Serializable]

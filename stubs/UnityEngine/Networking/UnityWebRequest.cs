@@ -81,12 +81,6 @@ namespace UnityEngine.Networking {
 			return Get(uri.AbsoluteUri);
 		}
 
-		// As in the engine, the data is URL-encoded (WWWTranscoder.DataEncode) and sent as a form body.
-		public static UnityWebRequest Post(string uri, string postData) {
-			byte[] payload = string.IsNullOrEmpty(postData) ? null : Encoding.UTF8.GetBytes(DataEncode(postData));
-			return Post(uri, payload);
-		}
-
 		// The fields as key=value pairs joined by '&', each part URL-encoded, sent as a form body.
 		public static UnityWebRequest Post(string uri, Dictionary<string, string> formFields) {
 			StringBuilder form = new StringBuilder();

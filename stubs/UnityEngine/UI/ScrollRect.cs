@@ -51,9 +51,6 @@ namespace UnityEngine.UI {
 		public virtual void OnBeginDrag(PointerEventData eventData) {
 		}
 
-		public virtual void OnDrag(PointerEventData eventData) {
-		}
-
 		public virtual void OnEndDrag(PointerEventData eventData) {
 		}
 

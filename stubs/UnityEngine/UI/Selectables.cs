@@ -9,10 +9,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI {
 	public struct SpriteState {
-		public Sprite highlightedSprite { get; set; }
 		public Sprite pressedSprite { get; set; }
-		public Sprite selectedSprite { get; set; }
-		public Sprite disabledSprite { get; set; }
 	}
 
 	public class Selectable : UIBehaviour {
