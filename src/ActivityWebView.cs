@@ -196,11 +196,12 @@ public class ActivityWebview : Sdk.Activity
 
     private void close()
     {
-        // close expects a live webViewObject and a set Modal; calling it twice would fail on the
+        // close expects a live webViewObject; Modal may be unassigned. Calling it twice would fail on the
         // null object.
         Destroy(webViewObject.gameObject);
         webViewObject = null;
-        Modal.SetActive(false);
+        if (Modal != null)
+            Modal.SetActive(false);
         Screenton<ScreenMain>.Instance.Modal.SetActive(false);
         
         IsOn = State.OFF;
