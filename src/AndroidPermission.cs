@@ -13,6 +13,7 @@ public class AndroidPermission : AppSingleton<AndroidPermission>
     readonly string[] needPermissions = { Permission.Microphone, Permission.ExternalStorageWrite};
     Queue<string> permissions = new Queue<string>();
     Action permissionOK;
+    bool answered;
 
     public void CheckOrRequestPermission(Action permissionOK)
     {
@@ -43,9 +44,13 @@ public class AndroidPermission : AppSingleton<AndroidPermission>
     {
         if (permissions.Count > 0)
         {
+            answered = false;
             StartCoroutine(WaitPermission());
-            // The wait coroutine starts before the request and polls the head of the queue.
-            Permission.RequestUserPermission(permissions.Peek());
+            // The wait coroutine starts before the request and waits for the user's answer.
+            var callbacks = new PermissionCallbacks();
+            callbacks.PermissionGranted += _ => answered = true;
+            callbacks.PermissionDenied += _ => answered = true;
+            Permission.RequestUserPermission(permissions.Peek(), callbacks);
         }
         else
         {
@@ -56,9 +61,11 @@ public class AndroidPermission : AppSingleton<AndroidPermission>
 
     IEnumerator WaitPermission()
     {
-        // Waits only for a grant; if the user denies, it keeps waiting and the callback never
-        // runs.
-        yield return new WaitUntil(()=>Permission.HasUserAuthorizedPermission(permissions.Peek()));
+        // Waits until the user grants or denies; a denial ends the requests without the success
+        // callback.
+        yield return new WaitUntil(()=>answered);
+        if (!Permission.HasUserAuthorizedPermission(permissions.Peek()))
+            yield break;
         permissions.Dequeue();
         RequestPermission();
     }

@@ -1,6 +1,6 @@
-// Stand-in for the engine's Android bridge: AndroidJavaObject, AndroidJavaClass, AndroidJavaRunnable and
-// UnityEngine.Android.Permission. There is no Java VM: each call prints what was called and returns the
-// default value of its type; every permission counts as granted.
+// Stand-in for the engine's Android bridge: AndroidJavaObject, AndroidJavaClass, AndroidJavaRunnable,
+// UnityEngine.Android.Permission and its PermissionCallbacks. There is no Java VM: each call prints what was
+// called and returns the default value of its type; every permission counts as granted.
 using System;
 using System.Linq;
 
@@ -63,7 +63,18 @@ namespace UnityEngine.Android {
 			return true;
 		}
 
-		public static void RequestUserPermission(string permission) {
+		// No dialog is shown: the permission is granted at once, as HasUserAuthorizedPermission says.
+		public static void RequestUserPermission(string permission, PermissionCallbacks callbacks) {
+			callbacks.Grant(permission);
+		}
+	}
+
+	public class PermissionCallbacks {
+		public event Action<string> PermissionGranted;
+		public event Action<string> PermissionDenied;
+
+		internal void Grant(string permission) {
+			PermissionGranted?.Invoke(permission);
 		}
 	}
 }
