@@ -36,7 +36,7 @@ public class AppComm {
     private const string URL_RECOMMEND_LIST_TEST        = "https://www.lorvofen.example/flashxml/appxml/testing/recommend_list.php";
     private const string URL_RECOMMEND_LIST_TESTWO      = "https://www.lorvofen.example/flashxml/appxml/recommend_list1.php";
 
-    private const string URL_PARTLIST                   = "http://www.lorvofen.example/mbiXML/partList.dorlebex";
+    private const string URL_PARTLIST                   = "https://www.lorvofen.example/mbiXML/partList.dorlebex";
     private const string URL_PARTLIST_TEST              = "https://www.lorvofen.example/flashxml/appxml/testing/partList1.xml";
 
     private const string URL_PARTLIST_CMS               = "https://www.lorvofen.example/flashxml/appxml/part_list4.jsp";
@@ -732,8 +732,8 @@ public class AppComm {
                 string x_bookname = header.GetStringValue(header.BookInfo, "bookname");
                 string x_seriesname = header.GetStringValue(header.BookInfo, "seriesname");
                 int? x_seriesidx = header.GetIntegerValue(header.BookInfo, "seriesidx");
-                int x_partcnt = (int)header.GetIntegerValue(header.BookInfo, "partcnt");
-                int x_wordcnt = (int)header.GetIntegerValue(header.BookInfo, "wordcnt");
+                int x_partcnt = header.GetIntegerValue(header.BookInfo, "partcnt") ?? 0;
+                int x_wordcnt = header.GetIntegerValue(header.BookInfo, "wordcnt") ?? 0;
                 float? x_arlevel = header.GetFloatValue(header.BookInfo, "arlevel");
                 string x_lexile = header.GetStringValue(header.BookInfo, "lexile");
 
