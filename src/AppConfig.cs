@@ -211,8 +211,8 @@ public class AppConfig : Singleton<AppConfig> {
 		
 		case "Single":
 			try {
-				// Single.Parse follows the current culture's number format.
-				obj = Single.Parse (val);			
+				// Single.Parse uses the invariant culture's number format.
+				obj = Single.Parse (val, System.Globalization.CultureInfo.InvariantCulture);			
 			} catch (FormatException) {
 				throw new IOException ("Not a Float property \"" + name + "\"");
 			}				

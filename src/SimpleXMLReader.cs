@@ -144,7 +144,7 @@ public class SimpleXMLReader {
 			return 0;
 		}
 		try {
-			return float.Parse(str.Trim());
+			return float.Parse(str.Trim(), System.Globalization.CultureInfo.InvariantCulture);
 		} catch ( FormatException ) {
 			return default( float? );
 		}

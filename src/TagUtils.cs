@@ -135,7 +135,7 @@ public class TagUtils {
 			}
 
 			try {
-				return float.Parse(value);
+				return float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 			} catch (FormatException) {
 				return defvalue;
 			}
@@ -168,7 +168,7 @@ public class TagUtils {
 			return defvalue;
 		}
 		try {
-			return float.Parse(value);
+			return float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 		} catch (FormatException) {
 			throw new TagParseException("[" + value + "] is not a float between [" + openString + "], [" + closeString + "].");
 		}
