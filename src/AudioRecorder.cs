@@ -20,6 +20,7 @@ public class AudioRecorder : MonoBehaviour
 
     private object lockObject = new object();
     private float recordTime = 0.0f;
+    private Coroutine playTimer;
 
     public const string FILE_NAME_HEADER = "_last_recording";
 
@@ -540,7 +541,7 @@ public class AudioRecorder : MonoBehaviour
                     if (MplayerRecord.isPlaying)
                         MplayerRecord.Stop();
                     // The timer starts just before Play so both begin on the same frame.
-                    StartCoroutine(CompletionListener(btnRecordPlay));
+                    playTimer = StartCoroutine(CompletionListener(btnRecordPlay));
                     MplayerRecord.Play();
                 }
                 Singleton<EffectManager>.Instance.AddEffect<FrameLoopEffect2>(btnRecordPlay.Image.gameObject).Init(EFFECT1, FRAME_PROCESSING, FRAME_PROCESSING2, 0.1f);
@@ -568,7 +569,12 @@ public class AudioRecorder : MonoBehaviour
             if (mode != Mode.PLAYING)
                 return;
             mode = Mode.NONE;
-            JEffect effect = Singleton<EffectManager>.Instance.FindEffect(btnRecordPlay.gameObject, EFFECT1);
+            if (playTimer != null)
+            {
+                StopCoroutine(playTimer);
+                playTimer = null;
+            }
+            JEffect effect = Singleton<EffectManager>.Instance.FindEffect(btnRecordPlay.Image.gameObject, EFFECT1);
             if (effect != null) 
                 effect.stop();
             try
