@@ -76,8 +76,7 @@ public class BasicTestQuizGenerator : DataGenerator {
 		int quizIdx = 0;
 		// Capped at 3 because wrongXY holds exactly WRONG_CNT entries.
 		int wrongCnt = System.Math.Min( word.getWrongCnt(isKorean), 3);
-		// With no wrong choices answerXY stays unset and the page builders would fail on
-		// answerXY.getLabel().
+		// With no wrong choices the answer is placed after the loop in the first slot.
 		if(wrongCnt>0){
 			for(int r=0; r<wrongCnt && r< WRONG_CNT; r++){
 				if(!answerInit && answeridx == r) {
@@ -91,6 +90,10 @@ public class BasicTestQuizGenerator : DataGenerator {
 					answerInit = true;
 				}
 			}
+		}
+		if(!answerInit){
+			answerXY = getQuizItem(quizIdx++, isKorean?word.getShortmeaning():entry);
+			answerInit = true;
 		}
 	}
 
@@ -171,8 +174,9 @@ public class BasicTestQuizGenerator : DataGenerator {
 		nextPage.add(aImg);
 
 		// Loops over all WRONG_CNT slots, so a word with fewer than three wrong choices leaves
-		// null entries here.
+		// null entries here, which are skipped.
 		for(int i=0; i<wrongXY.Length; i++){
+			if(wrongXY[i] == null) continue;
 			TagImage wImg;
 			wImg = new TagImage("sys_images/quiz_item.png");
 			wImg.addImagePath("sys_images/quiz_incorrect.png");
@@ -236,6 +240,7 @@ public class BasicTestQuizGenerator : DataGenerator {
 	List<TagPage> getIncorrectGenList(){
 		List<TagPage> nextPages = new List<TagPage>();
 		for(int i=0; i<wrongXY.Length; i++){
+			if(wrongXY[i] == null) continue;
 			TagPage nextPage = new TagPage(getPageidIncorrect(i));
 			nextPage.setAutoPile(true);		
 			nextPage.addAutoNextPage (getPageidIncorrect2(i), (int)(500 * options.getShortRate()));
