@@ -501,7 +501,7 @@ public class BasicWord
 
     /// <summary>
     /// For snt1 and onecut, assumes sentences[0] and its SNT_sounds exist and throws otherwise. For
-    /// eng2eng, it checks eng2eng.sounds but reads eng2eng.sentence.SNT_sounds.
+    /// eng2eng, a missing sentence or sentence sound list gives an empty list.
     /// </summary>
     public List<string> getSentenceSoundList_forService ()
     {
@@ -515,7 +515,7 @@ public class BasicWord
         }
         else if (isBasicEng2eng())
         {
-            if (eng2eng != null && eng2eng.sounds != null)
+            if (eng2eng != null && eng2eng.sentence != null && eng2eng.sentence.SNT_sounds != null)
             {
                 for (int i = 0; i < eng2eng.sentence.SNT_sounds.Count; i++)
                 {
