@@ -576,7 +576,7 @@ public class BasicXml
             word.eng2eng.image.IMG_url = reader.getString(nodeEng2eng, "IMG_url");
 
             var listSntSound = reader.getSubNodeList(nodeEng2eng, "sounds", "SNT_sound");
-            for(int i = 0; i < listSntSound.Count; i++)
+            for(int i = 0; listSntSound != null && i < listSntSound.Count; i++)
             {
                 // Each sound is stored as the text of the node's first child, which is the URL
                 // itself and not an indexed entry.
