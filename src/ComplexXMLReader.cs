@@ -155,6 +155,12 @@ public class ComplexXMLReader
                         reader.MoveToElement();
                     }
 
+                    // A self-closing element has no end tag, so step back up at once.
+                    if (reader.IsEmptyElement)
+                    {
+                        parent = subelement.Parent;
+                    }
+
                     break;
                 case XmlNodeType.EndElement:
                     // Falling back to root keeps parent non-null for a stray end tag.
@@ -263,9 +269,9 @@ public class ComplexXMLReader
             Dictionary<string, object> map = node.ElementsOrValue as Dictionary<string, object>;
             if (map.ContainsKey(tagname))
             {
-                // A repeated tag here makes n null and the next line throws.
+                // A repeated tag here makes n null, which gives null.
                 Element n = map[tagname] as Element;
-                if (!(n.ElementsOrValue is string))
+                if (n == null || !(n.ElementsOrValue is string))
                 {
                     return null;
                 }
@@ -285,7 +291,7 @@ public class ComplexXMLReader
                         {
                             Element childN = childMap[tagname] as Element;
 
-                            return childN.ElementsOrValue is string ? childN.ElementsOrValue as string : null;
+                            return childN != null && childN.ElementsOrValue is string ? childN.ElementsOrValue as string : null;
                         }
                     }
                 }
