@@ -32,7 +32,7 @@ public class DataGeneratorLinker : List<DataGenerator> {
             dg = base[i];
             if (dg != null) {
                 if (last_dg != null) {
-                    strb.Append(last_dg.symbol2real(dg.getFirstPageid(), dg.getSkiptoPageid()));
+                    strb.Append(last_dg.symbol2real(dg.getFirstPageid(), last_dg.getSkiptoPageid()));
                     strb.Append(DataGenerator.lineSeparator);
                 }
                 last_dg = dg;
