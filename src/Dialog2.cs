@@ -95,8 +95,8 @@ public class Dialog2 : Scenegleton<Dialog2> {
 
     /// <summary>
     /// Shows a single-button notice with centered text and hides the check row and reject button.
-    /// Only the plain yes callback is stored, so a check callback left over from an earlier prompt
-    /// would still fire on accept.
+    /// Only the plain yes callback is stored, so a check callback of a prompt still open when this
+    /// is called would still fire on accept.
     /// </summary>
     public void OK(string title, string content, string okButtonText, Action ok = null)
     {
@@ -179,38 +179,51 @@ public class Dialog2 : Scenegleton<Dialog2> {
 
     /// <summary>
     /// Hides the panel before running the callback, so a callback that opens another dialog is not
-    /// hidden again. Each callback is cleared after one use.
+    /// hidden again. All callbacks are cleared before the chosen one runs, so one that opens another
+    /// dialog keeps that dialog's callbacks.
     /// </summary>
     public void OnAccept()
     {
         NormalObj.SetActive(false);
-        if (yes != null)
+        Action onYes = yes;
+        Action<bool> onYesWithCheck = yesWithCheck;
+        bool checkValue = this.check;
+        ClearNormalCallbacks();
+        if (onYes != null)
         {
-            yes();
-            yes = null;
+            onYes();
         }
-        if (yesWithCheck != null)
+        if (onYesWithCheck != null)
         {
-            yesWithCheck(this.check);
-            yesWithCheck = null;
+            onYesWithCheck(checkValue);
         }
     }
 
+    private void ClearNormalCallbacks()
+    {
+        yes = null;
+        yesWithCheck = null;
+        no = null;
+        noWithCheck = null;
+    }
+
     /// <summary>
-    /// Mirror of OnAccept for the reject button; yes-side callbacks are left in place.
+    /// Mirror of OnAccept for the reject button; yes-side callbacks are cleared as well.
     /// </summary>
     public void OnReject()
     {
         NormalObj.SetActive(false);
-        if (no != null)
+        Action onNo = no;
+        Action<bool> onNoWithCheck = noWithCheck;
+        bool checkValue = this.check;
+        ClearNormalCallbacks();
+        if (onNo != null)
         {
-            no();
-            no = null;
+            onNo();
         }
-        if (noWithCheck != null)
+        if (onNoWithCheck != null)
         {
-            noWithCheck(this.check);
-            noWithCheck = null;
+            onNoWithCheck(checkValue);
         }
     }
 
@@ -273,6 +286,7 @@ public class Dialog2 : Scenegleton<Dialog2> {
     public void PopupAddLearner(User.TYPE usertype = User.TYPE.NONE, Action callback = null)
     {
         addLearnerCallback = callback;
+        LearnerConfirm = null;
 
         if (usertype == User.TYPE.NONE)
         {
@@ -457,6 +471,7 @@ public class Dialog2 : Scenegleton<Dialog2> {
         if (NormalObj.activeSelf)
         {
             NormalObj.SetActive(false);
+            ClearNormalCallbacks();
             return false;
         }
         else if (AddLearnerObj.activeSelf)
