@@ -99,7 +99,7 @@ public class Eng2engContentsGenerator : DataGenerator {
     page2.add(new TagImage(new string[]{"images/learning_bg.png"}));
     page2.addAll(Conf1.getLogoAndBar("English 2 English.."));
 
-    if(word.eng2eng.sentence.hasImage()) {
+    if(word.eng2eng.sentence != null && word.eng2eng.sentence.hasImage()) {
       TagImage sentenceImage = new TagImage(new string[]{word.eng2eng.sentence.getFirstImageUrl_forService()}).addEffect(EffectType.FLOATING).withPosition(new Position(500, 411, 586, 694));
       page2.add(sentenceImage);
     }
@@ -143,7 +143,7 @@ public class Eng2engContentsGenerator : DataGenerator {
 
     // The sound tag is added even when it holds no url.
     TagSound sound2 = new TagSound();
-    if(word.eng2eng.sentence.getSoundSize() > 0) {
+    if(word.eng2eng.sentence != null && word.eng2eng.sentence.getSoundSize() > 0) {
         sound2.addUrl(word.eng2eng.sentence.SNT_sounds[0].getUrlForService());
     }
     page2.add(sound2);
