@@ -135,7 +135,7 @@ public class ExtendScrollRect : ScrollRect
             // interval leaves the existing spacing untouched.
             if (gridLayoutGroup.cellSize.x <= 0 && interval >= ContentItem.sizeDelta.x)
             {
-                gridLayoutGroup.cellSize = new Vector2(ContentItem.sizeDelta.x, 0);
+                gridLayoutGroup.cellSize = new Vector2(ContentItem.sizeDelta.x, ContentItem.sizeDelta.y);
                 gridLayoutGroup.spacing = new Vector2(interval - ContentItem.sizeDelta.x, 0);
             }
             contentSize = gridLayoutGroup.cellSize.x;
@@ -203,9 +203,10 @@ public class ExtendScrollRect : ScrollRect
             // When there are fewer entries than views, the extra views are hidden.
             contentItems[index].gameObject.SetActive(index < itemCount);
         }
-        // Total length of the entries without trailing spacing. For example, 10 entries of 100
-        // with spacing 20 give 1180. Zero entries give -spacing.
-        float allContentSize = (contentSize + spacing) * itemCount - spacing;
+        // Total length of the entries plus padding, without trailing spacing. For example, 10
+        // entries of 100 with spacing 20 and no padding give 1180. Zero entries give padding - spacing.
+        float allContentSize = (contentSize + spacing) * itemCount - spacing
+            + (isHorizontal ? gridOffset.left + gridOffset.right : gridOffset.top + gridOffset.bottom);
         // 设置Content尺寸 这里的赋值操作影响Bounds.size 因此需要在计算Bounds.size前执行
         content.sizeDelta = isHorizontal
             ? new Vector2(allContentSize - (content.rect.width - content.sizeDelta.x), content.sizeDelta.y)
@@ -230,7 +231,7 @@ public class ExtendScrollRect : ScrollRect
         Bounds contentBounds = RectTransformUtility.CalculateRelativeRectTransformBounds(viewport, content);
         // Only the x axis is used here, so this page logic fits the horizontal layout. The +0.5
         // absorbs float error before the floor.
-        int startIndex = Mathf.FloorToInt((contentBounds.min.x - gridOffset.left + 0.5f) / -(contentSize + spacing));
+        int startIndex = Mathf.FloorToInt((contentBounds.min.x + gridOffset.left + 0.5f) / -(contentSize + spacing));
         if (startIndex < 0)
         {
             startIndex = 0;
@@ -283,7 +284,7 @@ public class ExtendScrollRect : ScrollRect
     {
         var bounds = RectTransformUtility.CalculateRelativeRectTransformBounds(content, rectTrans);
         // Vertical positions run downward as negative y, hence the negated divisor.
-        return Mathf.CeilToInt((bounds.max.y - gridOffset.top + 0.5f) / -(contentSize + spacing));
+        return Mathf.CeilToInt((bounds.max.y + gridOffset.top + 0.5f) / -(contentSize + spacing));
     }
 
     /// <summary>
@@ -307,6 +308,7 @@ public class ExtendScrollRect : ScrollRect
 
     protected override void OnEnable()
     {
+        base.OnEnable();
         // The listener is tied to enable and disable so that disabled lists do no recycling.
         onValueChanged.AddListener(OnValueChanged);
     }
@@ -314,6 +316,7 @@ public class ExtendScrollRect : ScrollRect
     protected override void OnDisable()
     {
         onValueChanged.RemoveListener(OnValueChanged);
+        base.OnDisable();
     }
 
     private Bounds firstBounds
@@ -430,7 +433,7 @@ public class ExtendScrollRect : ScrollRect
         // would go before the content start.
         if (lastBounds.min.x > viewport.rect.width)
         {
-            return GetNextBounds(firstContent, -(contentSize + spacing)).max.x >= 0;
+            return GetNextBounds(firstContent, -(contentSize + spacing)).min.x >= 0;
         }
         return false;
     }
@@ -483,8 +486,8 @@ public class ExtendScrollRect : ScrollRect
         {
             return;
         }
-        // The drag direction comes from the ScrollRect velocity. At most one view is recycled per
-        // call, so fast scrolls catch up over later value changes.
+        // The drag direction comes from the ScrollRect velocity. Views are recycled until the
+        // viewport is covered again, so fast scrolls leave no gaps.
         CheckBounds(velocity);
     }
 
@@ -503,11 +506,11 @@ public class ExtendScrollRect : ScrollRect
     private void CheckBoundsH(Vector2 velocity)
     {
         // A negative x velocity means content moving left, which exposes entries on the right.
-        if (velocity.x < 0 && needFirstToLast)
+        while (velocity.x < 0 && needFirstToLast)
         {
             FirstToLast();
         }
-        else if (velocity.x > 0 && needLastToFirst)
+        while (velocity.x > 0 && needLastToFirst)
         {
             LastToFirst();
         }
@@ -515,11 +518,11 @@ public class ExtendScrollRect : ScrollRect
 
     private void CheckBoundsV(Vector2 velocity)
     {
-        if (velocity.y > 0 && needFirstToLast)
+        while (velocity.y > 0 && needFirstToLast)
         {
             FirstToLast();
         }
-        else if (velocity.y < 0 && needLastToFirst)
+        while (velocity.y < 0 && needLastToFirst)
         {
             LastToFirst();
         }
