@@ -73,6 +73,8 @@ public class Effect {
 
 	public Effect clone() {
 		// The param array is passed by reference, so the clone shares it with the original.
-		return new Effect(effectType, param);
+		Effect copy = new Effect(effectType);
+		copy.setParams(param);
+		return copy;
 	}
 }

@@ -74,6 +74,8 @@ public class Extension {
 
 	public Extension clone() {
 		// The param array is shared by reference with the original.
-		return new Extension(extensionType, param);
+		Extension copy = new Extension(extensionType);
+		copy.setParams(param);
+		return copy;
 	}
 }
