@@ -53,21 +53,29 @@ public class FlashXmlFunc
     }
 
     /// <summary>
-    /// Repeats until nothing changes, so a repl that contains the searched text never ends.
+    /// Replaces each match once, left to right; inserted text is not searched again.
     /// </summary>
     public static string replaceAll(string src, string regex, string repl)
     {
+        if (regex.Length == 0)
+        {
+            return src;
+        }
+
         string date = src;
+        string done = "";
         while (true)
         {
             string temp = replaceFirst(date, regex, repl);
 
             if (temp.Equals(date))
             {
-                return temp;
+                return done + temp;
             }
 
-            date = temp;
+            int cut = date.IndexOf(regex) + repl.Length;
+            done += temp.Substring(0, cut);
+            date = temp.Substring(cut);
         }
     }
 
@@ -358,7 +366,7 @@ public class FlashXmlFunc
     }
 
     /// <summary>
-    /// True only if the string contains the control character U+0005.
+    /// True if the string contains a letter of the Unicode category OtherLetter (Hangul, kana, CJK).
     /// </summary>
     public static bool isNotEnglish(string str)
     {
@@ -369,9 +377,9 @@ public class FlashXmlFunc
 
         for (int i = 0; i < str.Length; i++)
         {
-            switch (str[i])
+            switch (char.GetUnicodeCategory(str[i]))
             {
-                case '\u0005':
+                case System.Globalization.UnicodeCategory.OtherLetter:
                     return true;
             }
         }
