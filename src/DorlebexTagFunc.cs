@@ -20,6 +20,10 @@ class DorlebexTagFunc
         {
             return null;
         }
+        catch(OverflowException)
+        {
+            return null;
+        }
 	}
 
 	/// <summary>

@@ -81,6 +81,12 @@ public class Font
         catch (FormatException)
         {
         }
+        catch (OverflowException)
+        {
+        }
+        catch (ArgumentNullException)
+        {
+        }
         return def;
     }
 
