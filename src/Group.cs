@@ -56,7 +56,7 @@ public class Group
         public override String ToString()
         {
             return "Group [name=" + name +
-               ", params=" + param.ToString() + "]";
+               ", params=" + param + "]";
         }
 
         public bool isValid()
