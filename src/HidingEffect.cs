@@ -14,7 +14,7 @@ public class HidingEffect : JEffect{
 	
 	protected override bool onRunning(){
 		// Delay and duration are in milliseconds from start, and both are made non-negative.
-		if(gameObject.activeSelf && DateTime.Now > startTime.AddMilliseconds(hidingStartDelay)){
+		if(gameObject.activeSelf && DateTime.Now > startTime.AddMilliseconds(hidingStartDelay + hidingDuration)){
 			gameObject.SetActive(false);
 			return true;
 		}
