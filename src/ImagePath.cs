@@ -72,13 +72,13 @@ using System;
         }
 
         /// <summary>
-        /// Motion and frame are only written when above zero, so "a.png,0,3" is written back as
-        /// "a.png,3" and reads back as motion 3.
+        /// Motion is written when it or the frame is above zero, and frame only when above zero,
+        /// so "a.png,0,3" is written back as "a.png,0,3" and reads back as frame 3.
         /// </summary>
         public String toGen()
         {
             return path
-                + ((motion > 0) ? "," + motion : "")
+                + ((motion > 0 || frame > 0) ? "," + motion : "")
                 + ((frame > 0) ? "," + frame : "");
         }
 
