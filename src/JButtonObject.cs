@@ -34,7 +34,8 @@ public class JButtonObject : JVisualObject
     void Awake()
     {
         //componentが見つからなかったらつける
-        if (GetComponent<ButtonObject>() == null)
+        buttonObject = GetComponent<ButtonObject>();
+        if (buttonObject == null)
         {
             // The component added here becomes buttonObject, which every transform getter and
             // setter below dereferences.
@@ -166,7 +167,7 @@ public class JButtonObject : JVisualObject
 	----------------------------------------*/
     public override float getAngle()
     {
-        return buttonObject.transform.localRotation.z;
+        return buttonObject.transform.localEulerAngles.z;
     }
 
     /*--------------------------------------
@@ -175,9 +176,11 @@ public class JButtonObject : JVisualObject
 	----------------------------------------*/
     public override void setAngle(float angle)
     {
-        // Rotate adds to the current rotation, so calling setAngle(10) twice leaves the button
-        // turned by 20 degrees.
-        buttonObject.transform.Rotate(new Vector3(0, 0, angle));
+        // Replaces the current z rotation, so calling setAngle(10) twice leaves the button
+        // turned by 10 degrees.
+        var euler = buttonObject.transform.localEulerAngles;
+        euler.z = angle;
+        buttonObject.transform.localEulerAngles = euler;
     }
 
     /*--------------------------------------
