@@ -46,7 +46,7 @@ public class JButtonObjectNW : JButtonObject
             var error = "url is invalid";
             return JSpriteResult.makeError(error);
         }
-        return null;
+        return JSpriteResult.makeEmpty();
     }
     protected bool isTargetImage = true;
     /*--------------------------------------
