@@ -63,7 +63,7 @@ namespace Libs {
 		public SignedFloat(Sign sign, float value)
 		{
 			this.sign = sign;
-			if (value < 0f) this.sign = other(sign);
+			if (value < 0f && Sign.NO_SIGN != sign) { this.sign = other(sign); value = -value; }
 			this.value = value;
 		}
 
