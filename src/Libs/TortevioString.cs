@@ -393,7 +393,8 @@ namespace Libs {
 						x += addedWidth;
 					}
 
-					// The next line starts empty. The current token is then counted into it below.
+					// The next line starts empty. The current token is then counted into it below,
+					// unless it was written alone above.
 					addedWidth = 0;
 					// 書き終わったので単語リストをクリア
 					strList.Clear();
@@ -403,7 +404,7 @@ namespace Libs {
 					strList.Add(strToken);
 				}
 				// write to box
-				addedWidth += strToken.getWidthNext();
+				if (!isAdded) addedWidth += strToken.getWidthNext();
 			}
 			if ((strList.Count > 0))
 			{
