@@ -168,9 +168,9 @@ namespace Libs2
             this.str = str;
             this.newLine = newLine;
 
-            // A fresh list is built each call, but fontArea is not cleared, so repeated calls keep
-            // adding entries to the existing rows.
+            // A fresh list and font area are built each call.
             this.fontList = new List<TortevioFont>();
+            this.fontArea = new TortevioFontArea();
 
             if (this.newLine != null && this.newLine.Equals("|"))
             {
