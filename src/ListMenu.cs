@@ -96,14 +96,14 @@ public class ListMenu : MonoBehaviour, Pagable {
 		if (idx >= getMenuSize () || idx < 0)
 			return null;
 
-		return ListViewButtons[idx*2+1] as ListMenuItemObject;
+		return ListViewButtons[idx] as ListMenuItemObject;
 	}
 
 	public MonoBehaviour getScroll(int idx){
 		if (idx >= getMenuSize () || idx < 0)
 			return null;
 		
-		return ListViewButtons[idx*2];
+		return ListViewButtons[idx];
 	}
 
 	/// <summary>
