@@ -101,7 +101,14 @@ public class Listening1Generator : DataGenerator
                 last_line_pos_index--;
             }
 
-            page_sentence.add(new TagSound(menu.getAudio()).withStopNextPage(page_translation.getName(), 700).withDelay(100));
+            if (isValid(menu.getAudio()))
+            {
+                page_sentence.add(new TagSound(menu.getAudio()).withStopNextPage(page_translation.getName(), 700).withDelay(100));
+            }
+            else
+            {
+                page_sentence.add(new TagAutoNextPage(page_translation.getName(), 2000));
+            }
 
             page_translation.setAutoPile(true);
 
@@ -115,7 +122,14 @@ public class Listening1Generator : DataGenerator
                 page_translation.add(new TagText(text_line).withPosition(70, y_position).withDelay(100).withFont(new Font(50, "sliver")).withAlign(Halign.LEFT));
                 last_line_pos_index--;
             }
-            page_translation.add(new TagSound(menu.getAudio()).withStopNextPage(page_button.getName()));
+            if (isValid(menu.getAudio()))
+            {
+                page_translation.add(new TagSound(menu.getAudio()).withStopNextPage(page_button.getName()));
+            }
+            else
+            {
+                page_translation.add(new TagAutoNextPage(page_button.getName(), 2000));
+            }
 
             page_button.setAutoPile(true);
 

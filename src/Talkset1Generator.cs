@@ -194,7 +194,7 @@ public class Talkset1Generator : DataGenerator
 		pageTitleBar.add(img);
 		
 		string pageid2 = getPageid(SUBID_SENTENCE,chapteridx, 1);					
-		if(menuItem.getAudio()!=null && !options.isNoSound()) {
+		if(menuItem.hasAudio() && !options.isNoSound()) {
 			pageTitleBar.add( new TagSound(menuItem.getAudio() ).withStopNextPage( pageid2 ));
 		}else {
 			// Without sound, the title stays for 2200 ms scaled by the short rate.
