@@ -436,7 +436,7 @@ public class MainMenu : MonoBehaviour, Pagable, JEffectListener {
 					} else if(menuItemObj.getMenuItem().getMenuType() == MenuType.WORDGROUP) {
 						// The index passed is the position in MenuList of the item with the same
 						// menu key, or -1 if none matches.
-						Screenton<ScreenMain>.Instance.selectMenu(MenuList.FindIndex(menuItem => menuItem.getMenuKey().getValue()
+						Screenton<ScreenMain>.Instance.selectMenu(MenuList.FindIndex(menuItem => menuItem.getMenuKey() != null && menuItem.getMenuKey().getValue()
 						                                                              .Equals(list[i][j].getMenuItem().getMenuKey().getValue())),
 						                                          MenuType.WORDGROUP, menuItemObj);
 						Scenegleton<ResManager>.Instance.PlaySound(Constant.SCROLL);
@@ -459,7 +459,7 @@ public class MainMenu : MonoBehaviour, Pagable, JEffectListener {
 						}
 					} else if(menuItemObj.getMenuItem().getMenuType() == MenuType.CURRI ||
 							  menuItemObj.getMenuItem().getMenuType() == MenuType.WORDGROUPS) {
-						// Items without a menu key are skipped in the search here, unlike the
+						// Items without a menu key are skipped in the search here, as in the
 						// WORDGROUP branch above.
 						Screenton<ScreenMain>.Instance.selectMenu(MenuList.FindIndex(menuItem => menuItem.getMenuKey() != null
 						                                                              && menuItem.getMenuKey().getValue()
