@@ -112,8 +112,7 @@ public class MenuTagWriterOptions
     public static readonly MenuTagWriterOptions DEFAULT = SHADOWING1;
 
     /// <summary>
-    /// Lookup by get() only sees entries in this list, so TALKSET2 is not found by its value and
-    /// getOrDefault maps "talkset2" to SHADOWING1.
+    /// Lookup by get() only sees entries in this list.
     /// </summary>
     public static List<MenuTagWriterOptions> LIST = new List<MenuTagWriterOptions>
     {
@@ -124,6 +123,7 @@ public class MenuTagWriterOptions
         SHADOWING2,
         SHADOWING3,
         TALKSET1,
+        TALKSET2,
     };
 
     private string value;
