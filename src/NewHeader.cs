@@ -29,7 +29,7 @@ public abstract class NewHeader
     {
         this.uid = GameData.getMember();
         this.ssid = GameData.getSSID();
-        this.datetime = System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
+        this.datetime = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
     }
     
     protected virtual string hashStr
