@@ -76,9 +76,9 @@ public class GuessingQuizGenerator : DataGenerator
 		bool isAnswer = false;
 		int wrongIndex = 0;
 
-		// Uses at most WRONG_CNT wrong meanings; with none available, answerXY and wrongXY stay
-		// null and later use fails.
+		// Uses at most WRONG_CNT wrong meanings; with none available, the answer stands alone.
 		int wrongCnt = Mathf.Min(word.getWrongCnt(true), WRONG_CNT);
+		wrongXY = new QuizItem[wrongCnt];
 		if (wrongCnt > 0)
 		{
 			for (int i = 0; i < wrongCnt; i++)
@@ -105,6 +105,10 @@ public class GuessingQuizGenerator : DataGenerator
 					}
 				}
 			}
+		}
+		if (!isAnswer)
+		{
+			answerXY = getQuizItem(wrongIndex++, word.getShortmeaning());
 		}
 	}
 

@@ -11,7 +11,7 @@ public class PrecheckQuizGenerator : DataGenerator {
 	private int? entryidx;
     
     /// <summary>
-    /// answerXY stays null when the word has no wrong meanings, and the page builders read it
+    /// answerXY is set by initQuizItems, and the page builders read it
     /// without a check.
     /// </summary>
     private QuizItem answerXY = null;
@@ -55,6 +55,7 @@ public class PrecheckQuizGenerator : DataGenerator {
 		
 		bool setted = false;
         int wrongCnt = word.getWrongCnt(true);
+        wrongXY = new QuizItem[Math.Min(wrongCnt, WRONG_CNT)];
         if(wrongCnt > 0){
             for(int i = 0 ; i < wrongCnt && i < WRONG_CNT ; i++){
             	if(!setted){
@@ -69,10 +70,13 @@ public class PrecheckQuizGenerator : DataGenerator {
 						setted = true;
             	    }               
             	}
-                // Up to three wrong meanings are used. Entries of wrongXY beyond wrongCnt stay
-                // null and are read unchecked by the page builders.
+                // Up to three wrong meanings are used. wrongXY is sized to the number used, so
+                // the page builders only read filled entries.
                 wrongXY[i] = getQuizItem(nextPositionIdx++, word.getWrong(i, true));//위치는 정해진 순서대로 한다.
             }
+        }
+        if(!setted){
+            answerXY = getQuizItem(nextPositionIdx++, word.getShortmeaning());
         }
     }
 	
