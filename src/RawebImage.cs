@@ -94,6 +94,9 @@ public class RawebImage : SizingRawImage
                 else
                 {
                     Debug.Log(www.error);
+                    if (System.IO.File.Exists(trueFilePath)) System.IO.File.Delete(trueFilePath);
+                    path = null;
+                    Loading(false);
                     coroutine = null;
                 }
             }
@@ -109,6 +112,7 @@ public class RawebImage : SizingRawImage
             if (local.result != UnityWebRequest.Result.Success)
             {
                 Debug.Log(local.error);
+                this.path = null;
             }
             else if (!IsDestroyed())
             {
