@@ -169,6 +169,10 @@ public class ResManager : AppSingleton<ResManager>
             if (www.isHttpError || www.isNetworkError)
             {
                 Debug.Log(www.error);
+                if (System.IO.File.Exists(paths.Value.Replace("file:///", "")))
+                {
+                    System.IO.File.Delete(paths.Value.Replace("file:///", ""));
+                }
                 callback.Invoke(null);
             } 
             else 
@@ -240,6 +244,10 @@ public class ResManager : AppSingleton<ResManager>
             if (www.result != UnityWebRequest.Result.Success)
             {
                 Debug.Log(www.error);
+                if (System.IO.File.Exists(paths.Value.Replace("file:///", "")))
+                {
+                    System.IO.File.Delete(paths.Value.Replace("file:///", ""));
+                }
                 callback.Invoke(null);
             }
             else
@@ -343,6 +351,10 @@ public class ResManager : AppSingleton<ResManager>
             if (www.isHttpError || www.isNetworkError)
             {
                 Debug.Log(www.error);
+                if (System.IO.File.Exists(paths.Value.Replace("file:///", "")))
+                {
+                    System.IO.File.Delete(paths.Value.Replace("file:///", ""));
+                }
                 callback.Invoke(null);
             }
             else
