@@ -13,6 +13,8 @@ public class ScreenIntro : Screenton<ScreenIntro>, NetworkReconnector, JEffectLi
     private System.DateTime timeAppear;
 
     private int gsec = 0;
+
+    private bool fadingOut = false;
     protected override void LoadScreenDataInternal()
     {
         // Overrides the configured value before it is read. CrossFadeAlpha takes its duration in
@@ -20,7 +22,8 @@ public class ScreenIntro : Screenton<ScreenIntro>, NetworkReconnector, JEffectLi
         AppConfig.SHOW_INTRO_FADEIN_TIME = 5;
         if (AppConfig.SHOW_INTRO_FADEIN_TIME > 0)
         {
-            intro.color = new Color(1, 1, 1, 0);
+            intro.color = new Color(1, 1, 1, 1);
+            intro.canvasRenderer.SetAlpha(0.0F);
             intro.CrossFadeAlpha(1.0F, AppConfig.SHOW_INTRO_FADEIN_TIME, false);
         }
 
@@ -103,6 +106,7 @@ public class ScreenIntro : Screenton<ScreenIntro>, NetworkReconnector, JEffectLi
     {
         // Reset on every appearance; DoGame measures elapsed time from here.
         timeAppear = DateTime.Now;
+        fadingOut = false;
 
         loginFromSaved(true, true, (result) =>
         {
@@ -151,7 +155,16 @@ public class ScreenIntro : Screenton<ScreenIntro>, NetworkReconnector, JEffectLi
                     gotoNextScreen();
                     return;
                 }
-                intro.CrossFadeAlpha(0F, AppConfig.SHOW_INTRO_FADEOUT_TIME, false);
+                if (!fadingOut)
+                {
+                    fadingOut = true;
+                    intro.CrossFadeAlpha(0F, AppConfig.SHOW_INTRO_FADEOUT_TIME, false);
+                }
+                else if ((DateTime.Now - timeAppear).TotalMilliseconds > AppConfig.SHOW_INTRO_TIME + AppConfig.SHOW_INTRO_FADEOUT_TIME * 1000.0)
+                {
+                    gotoNextScreen();
+                    return;
+                }
             }
         }
         else if ((DateTime.Now - timeAppear).TotalMilliseconds > SHOW_START_TIME)

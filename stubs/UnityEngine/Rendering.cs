@@ -8,6 +8,11 @@ namespace UnityEngine {
 	}
 
 	public class CanvasRenderer : Component {
+		internal Color color = Color.white;
+
+		public void SetAlpha(float alpha) {
+			color.a = alpha;
+		}
 	}
 
 	public class Renderer : Component {

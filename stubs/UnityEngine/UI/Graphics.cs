@@ -7,7 +7,6 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.UI {
 	public abstract class Graphic : UIBehaviour {
 		Color m_Color = Color.white;
-		Color canvasColor = Color.white;
 
 		public virtual Color color {
 			get { return m_Color; }
@@ -16,17 +15,19 @@ namespace UnityEngine.UI {
 
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
 
+		public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>(); } }
+
 		public Vector4 raycastPadding { get; set; }
 
 		public virtual void SetNativeSize() {
 		}
 
 		public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) {
-			canvasColor = new Color(targetColor.r, targetColor.g, targetColor.b, useAlpha ? targetColor.a : canvasColor.a);
+			canvasRenderer.color = new Color(targetColor.r, targetColor.g, targetColor.b, useAlpha ? targetColor.a : canvasRenderer.color.a);
 		}
 
 		public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) {
-			canvasColor.a = alpha;
+			canvasRenderer.SetAlpha(alpha);
 		}
 	}
 
