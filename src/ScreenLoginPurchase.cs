@@ -106,6 +106,7 @@ public class ScreenLoginPurchase : Screenton<ScreenLoginPurchase> {
 	private const int login_x1 = 655;
 	private bool rcmlist_data_ready = false;
 	private SlideMenu slideMenu;
+	private Coroutine waitRcmListRoutine;
 
 	public enum SubMenu { DEFAULT, RCM_LIST, PURCHASE, REFUND, LOGIN_NOTICE }
 
@@ -413,7 +414,9 @@ public class ScreenLoginPurchase : Screenton<ScreenLoginPurchase> {
 		BSprite.gameObject.SetActive(show);
 		if (show) {
 			Util.PutObject(Panel_rcm.rectTransform, 78, 128);
-			StartCoroutine(WaitRcmList());
+			if (waitRcmListRoutine != null)
+				StopCoroutine(waitRcmListRoutine);
+			waitRcmListRoutine = StartCoroutine(WaitRcmList());
 
 			if (!rcmlist_data_ready && Screenton<ScreenMain>.Instance != null) {
 				makeRcmListFromServer((Menu result) => {
@@ -432,11 +435,17 @@ public class ScreenLoginPurchase : Screenton<ScreenLoginPurchase> {
 
 	/// <summary>
 	/// Restores the shared slide menu to the styling WaitRcmList removed (background, viewport
-	/// insets, raycast padding, back button) before hiding it, so ScreenMain sees it unchanged. It
-	/// needs slideMenu already assigned.
+	/// insets, raycast padding, back button) before hiding it, so ScreenMain sees it unchanged. Before
+	/// the first list has arrived slideMenu is unset and only the wait is stopped.
 	/// </summary>
 	void OffRcmList() {
 		Spr_no_rcm_list.gameObject.SetActive(false);
+		if (waitRcmListRoutine != null) {
+			StopCoroutine(waitRcmListRoutine);
+			waitRcmListRoutine = null;
+		}
+		if (slideMenu == null)
+			return;
 		slideMenu.GetComponent<RawImage>().enabled = true;
 
 		RectTransform rt = slideMenu.pageCtrl.viewport.GetComponent<RectTransform>();
