@@ -325,6 +325,7 @@ public class ScreenManage : Screenton<ScreenManage>
 
         commonDoGame = DoGameCommon;
 
+        states.Clear();
         ChangeState(State.First);
 
         if (StartState != State.First) {
@@ -433,13 +434,13 @@ public class ScreenManage : Screenton<ScreenManage>
                                 if (h.GoalSummaryNode != null) {
                                     SummaryFormat(h.GetStringValue(h.GoalSummaryNode, "summary_title"));
 
-                                    // totalCount can be zero when there are no goals; float
-                                    // division then gives NaN and RoundToInt does not yield a
-                                    // meaningful percent. Example: 3 done of 8 gives 3*100/8 =
+                                    // totalCount can be zero when there are no goals; the
+                                    // divisor is then kept at one so every ratio shows 0%.
+                                    // Example: 3 done of 8 gives 3*100/8 =
                                     // 37.5, shown as 38%.
-                                    MyUnfinRatio.text = Mathf.RoundToInt((float)beforeCount * 100 / totalCount) + "%";
-                                    MyFinishRatio.text = Mathf.RoundToInt((float)doneCount * 100 / totalCount) + "%";
-                                    MyLateRatio.text = Mathf.RoundToInt((float)ingCount * 100 / totalCount) + "%";
+                                    MyUnfinRatio.text = Mathf.RoundToInt((float)beforeCount * 100 / Mathf.Max(1, totalCount)) + "%";
+                                    MyFinishRatio.text = Mathf.RoundToInt((float)doneCount * 100 / Mathf.Max(1, totalCount)) + "%";
+                                    MyLateRatio.text = Mathf.RoundToInt((float)ingCount * 100 / Mathf.Max(1, totalCount)) + "%";
                                 }
                             }
                             // The push happens only after both requests answer, so the target
@@ -544,9 +545,9 @@ public class ScreenManage : Screenton<ScreenManage>
                                     if (h.GoalSummaryNode != null) {
                                         SummaryFormat(h.GetStringValue(h.GoalSummaryNode, "summary_title"));
 
-                                        UnfinRatio.text = Mathf.RoundToInt((float)beforeCount * 100 / totalCount) + "%";
-                                        FinishRatio.text = Mathf.RoundToInt((float)doneCount * 100 / totalCount) + "%";
-                                        LateRatio.text = Mathf.RoundToInt((float)ingCount * 100 / totalCount) + "%";
+                                        UnfinRatio.text = Mathf.RoundToInt((float)beforeCount * 100 / Mathf.Max(1, totalCount)) + "%";
+                                        FinishRatio.text = Mathf.RoundToInt((float)doneCount * 100 / Mathf.Max(1, totalCount)) + "%";
+                                        LateRatio.text = Mathf.RoundToInt((float)ingCount * 100 / Mathf.Max(1, totalCount)) + "%";
                                     }
                                 }
                                 PushState(StartState);
@@ -878,14 +879,14 @@ public class ScreenManage : Screenton<ScreenManage>
                 childObj.name = user.idx.ToString();
                 childObj.GetComponent<UnityEngine.UI.Image>().sprite = Scenegleton<ProfileDialog>.Instance.GetEducatorIconWithIndex(user.idx);
                 if (user.waitmode == User.WAITMODE.DONE) {
-                    // Only linked educators get their nick trimmed to 9 characters; for waiting
-                    // ones the text is left as it was on the reused item.
+                    // Linked and waiting educators both get their nick trimmed to 9 characters.
                     text.text = StringUtils.Strimit(user.nick, 9, "...");
                     childObj.Find("Wait").gameObject.SetActive(false);
                     text.color = doneNickColor;
                     text.transform.Find("Modify").gameObject.SetActive(true);
                     text.transform.Find("Delete").gameObject.SetActive(false);
                 } else {
+                    text.text = StringUtils.Strimit(user.nick, 9, "...");
                     childObj.Find("Wait").gameObject.SetActive(true);
                     text.color = waitNickColor;
                     text.transform.Find("Modify").gameObject.SetActive(false);
@@ -1017,7 +1018,7 @@ public class ScreenManage : Screenton<ScreenManage>
     private int ingCount;
     private int doneCount;
     private int totalCount;
-    private string summaryStr;
+    private string summaryStr = "";
 
     public void OnMyRecordByGoalByFinish(bool on) {
         if (on) {
@@ -1045,8 +1046,7 @@ public class ScreenManage : Screenton<ScreenManage>
                     break;
             }
 
-            // summaryStr must be set by SummaryFormat before this runs; if it is still null,
-            // string.Format throws.
+            // summaryStr stays empty until SummaryFormat sets it, and the text is then empty.
             MyRecordInfo.text = string.Format(summaryStr, showGoals.Count, "완료하였습니다.");
 
             SetRecordListByGoal(MyRecordListByGoal);
@@ -1083,9 +1083,8 @@ public class ScreenManage : Screenton<ScreenManage>
         if (on) {
             showGoals = goals.FindAll(goal => goal.rate == 0);
 
-            // This passes three values to a two-placeholder template, so the shown count is the
-            // total of goals, not of unstarted ones, and the ending is not "학습전".
-            MyRecordInfo.text = string.Format(summaryStr, goals.Count, showGoals.Count, "학습전");
+            // The template gets the count of unstarted goals and the ending "학습전".
+            MyRecordInfo.text = string.Format(summaryStr, showGoals.Count, "학습전");
 
             MyRecordListByGoal.Init(Mathf.CeilToInt((float)showGoals.Count / 6));
             MyRecordListByGoal.Refresh();
@@ -2217,9 +2216,8 @@ public class ScreenManage : Screenton<ScreenManage>
     public void OnEducatorRecordByGoalByUnfinish(bool on) {
         if (on) {
             showGoals = filterIdx == 0 ? goals.FindAll(goal => goal.rate == 0) : goals.FindAll(goal => goal.stuidx == filterIdx && goal.rate == 0);
-            // The unstarted summary uses the totals computed at load, not the filtered list, so a
-            // learner filter does not change this text.
-            EducatorRecordInfo.text = string.Format(summaryStr, totalCount, beforeCount, "학습전");
+            // The unstarted summary uses the filtered list, so a learner filter changes this text.
+            EducatorRecordInfo.text = string.Format(summaryStr, showGoals.Count, "학습전");
             EducatorRecordListByGoal.Init(Mathf.CeilToInt((float)showGoals.Count / 6));
             EducatorRecordListByGoal.Refresh();
         }
