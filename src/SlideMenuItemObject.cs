@@ -154,9 +154,8 @@ public class SlideMenuItemObject : MonoBehaviour
 
     public bool hasSameImage(SlideMenuItemObject obj)
     {
-        // Returns false when either side has no menu item or this item has no image; the other
-        // object's item must be set.
-        return (obj != null && menuItem != null && menuItem.getImage() != null && menuItem.getImage().Equals(obj.menuItem.getImage()));
+        // Returns false when either side has no menu item or this item has no image.
+        return (obj != null && menuItem != null && obj.menuItem != null && menuItem.getImage() != null && menuItem.getImage().Equals(obj.menuItem.getImage()));
     }
 
     public string getTitle()
