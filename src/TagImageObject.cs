@@ -892,7 +892,7 @@ public class TagImageObject : TagObject, JEffectListener
             string pathx;
             if (check)
             {
-                pathx = tagImage.getImagePath(1).getPath();
+                pathx = tagImage.getImagePath(1) != null ? tagImage.getImagePath(1).getPath() : null;
                 for (int i = 0; i < Toggled.transform.childCount; i++)
                 {
                     Toggled.transform.GetChild(i).gameObject.SetActive(true);
