@@ -171,6 +171,7 @@ public class TagImageObject : TagObject, JEffectListener
         Scenegleton<ResManager>.Instance.getJSpriteFromDynamic(imgpath.getPath(), true, pageName, pageStartTime.AddMilliseconds(this.tagImage.getDelay_Start()), false,
             delegate (Sprite sprite)
             {
+                if (tagImage == null) return;
                 // When a paired sound exists, the image is held back until that sound has loaded
                 // too, so both appear together. This object's Loaded is raised first, presumably
                 // for the sound's side of the handshake.
@@ -1328,6 +1329,7 @@ public class TagImageObject : TagObject, JEffectListener
                 Scenegleton<ResManager>.Instance.getMediaPlayerFromDynamic(tagImage.getClickMedia(mediaIdx), true, pageName, System.DateTime.Now,
                    delegate (AudioClip mplayer)
                    {
+                       if (tagImage == null) return;
                        if (mplayer != null)
                        {
                            // The AudioSource is created lazily on the first loaded clip and reused

@@ -55,6 +55,7 @@ internal class TagSoundObject : TagObject, JEffectListener
         // The start time is the page start plus the tag's delay, so all sounds on a page are timed
         // from the same moment.
         Scenegleton<ResManager>.Instance.getMediaPlayerFromDynamic(url, true, pageName, pageStartTime.AddMilliseconds(tagSound.getDelayStart()), delegate (AudioClip result) {
+            if (mplayer == null) return;
             // With a pair image, playback waits until that image has loaded so the sound and its
             // picture start together.
             if (tagSound.PairImage != null)
