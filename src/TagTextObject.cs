@@ -50,7 +50,7 @@ internal class TagTextObject : TagObject, JEffectListener
         string text = makeText(this.tagText.getText());
         // Labels for record buttons are recognised by their text and always centred at a fixed
         // spot, overriding any given position.
-        bool isRecButtonLabel = text.Contains("아는 단어") || text.StartsWith("Set ") || text.StartsWith("나만의 스크랩에");
+        bool isRecButtonLabel = text != null && (text.Contains("아는 단어") || text.StartsWith("Set ") || text.StartsWith("나만의 스크랩에"));
         // 문장 한 줄 설정.
         if (tagText != null && tagText.getFont() != null) 
             setLabelFont(jcolor, fontSize>0?fontSize:getRealFontSize(tagText.getFont().getSize()), text, isRecButtonLabel ? Halign.CENTER : tagText.getAlign_Halign());
