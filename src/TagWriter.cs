@@ -182,6 +182,7 @@ public class TagWriter {
         }
         if ( tagImage.getAngle() != null ) {
             buf.Append( "\t" ).Append( SUBTAG_ANGLE );
+            buf.Append( DEL ).Append( tagImage.getAngle() );
             buf.Append( NEWLINE );
         }
         if ( tagImage.getBorder() > 0 ) {
