@@ -293,7 +293,7 @@ public class Talkset1Generator : DataGenerator
 		pageSound.setAutoPile(true);
 		
 		
-		if(isSpeaking) {
+		if(isSpeaking && talkBoxResult!=null) {
 			// forAdd is non-empty here only if a bubble was placed. For an empty SPEAKING line,
 			// talkBoxResult is null.
 			addSentences(pageSound, menuItem, forAdd, talkBoxResult);

@@ -468,7 +468,7 @@ public class Talkset2Generator : DataGenerator
 
         // In speaking mode the bubble appears only on the middle page, after the cue, rather than
         // on the start page.
-        if (isSpeaking)
+        if (isSpeaking && talkBoxResult != null)
         {
             var taglist_sentences = addSentences(seq, menuItem, sentences, talkBoxResult);
             //태그 추가
