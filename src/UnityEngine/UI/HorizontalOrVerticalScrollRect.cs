@@ -106,10 +106,11 @@ namespace UnityEngine.UI
             // Views needed to cover the viewport, plus one or two spares for partly visible items.
             // With height 500, size 100 and spacing 10: ceil(400/110)=4, 100+110*4=540 < 600, so
             // 4+2 = 6 views.
-            int itemCount2 = Mathf.CeilToInt((viewRect.rect.height - defaultItemSize) / (Spacing + defaultItemSize));
+            float viewSize = this is HorizontalScrollRect ? viewRect.rect.width : viewRect.rect.height;
+            int itemCount2 = Mathf.CeilToInt((viewSize - defaultItemSize) / (Spacing + defaultItemSize));
 
             float headSizeAddedTotalitemSize = defaultItemSize + (Spacing + defaultItemSize) * itemCount2;
-            itemCount2 += headSizeAddedTotalitemSize >= viewRect.rect.height + defaultItemSize ? 1 : 2;
+            itemCount2 += headSizeAddedTotalitemSize >= viewSize + defaultItemSize ? 1 : 2;
             
             // Existing children count toward the pool. Only the shortfall is instantiated.
             for (int i = content.childCount; i < itemCount2; ++i)
