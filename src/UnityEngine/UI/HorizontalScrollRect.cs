@@ -65,6 +65,10 @@ namespace UnityEngine.UI
             {
                 int idx = i % content.childCount;
                 RectTransform trans = content.GetChild(idx).GetComponent<RectTransform>();
+                if (i < itemCount)
+                {
+                    CheckItemSize(trans, i, idx);
+                }
                 Vector2 pos = trans.localPosition;
                 // x = left padding + i steps + extra width of resized items before i + the pivot
                 // share of its own width. With padding 0, size 100, spacing 10, i=3 and pivot 0.5,

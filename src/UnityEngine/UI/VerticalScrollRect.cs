@@ -71,6 +71,10 @@ namespace UnityEngine.UI
 				// moves.
 				int n = i % content.childCount;
 				RectTransform trans = content.GetChild(n).GetComponent<RectTransform>();
+				if (i < itemCount)
+				{
+					CheckItemSize(trans, i, n);
+				}
 				Vector2 vec = trans.localPosition;
 				// Row offset is its index times row plus spacing, shifted by the extra height of
 				// resized rows above it, then moved by the pivot using this row's own height.
