@@ -312,7 +312,7 @@ public class MainMenuItemObject : MonoBehaviour
     /// </summary>
     public void setScale(float scale)
     {
-        transform.localScale = new Vector2(AppConfig.COURSE_POPUP_SCALE, AppConfig.COURSE_POPUP_SCALE);
+        transform.localScale = new Vector3(AppConfig.COURSE_POPUP_SCALE, AppConfig.COURSE_POPUP_SCALE, transform.localScale.z);
     }
 
     /// <summary>

@@ -57,19 +57,19 @@ public static class Util
 	
 	public static void SetScaleX(Transform transform, float x)
 	{
-		Vector2 scale = transform.localScale;
+		Vector3 scale = transform.localScale;
 		scale.x = x;
 		transform.localScale = scale;
 	}
 	public static void SetScaleY(Transform transform, float y)
 	{
-		Vector2 scale = transform.localScale;
+		Vector3 scale = transform.localScale;
 		scale.y = y;
 		transform.localScale = scale;
 	}
 	public static void SetScaleXY(Transform transform, float x, float y)
 	{
-		transform.localScale = new Vector2(x, y);
+		transform.localScale = new Vector3(x, y, transform.localScale.z);
 	}
 
 	/// <summary>
