@@ -147,18 +147,18 @@ public class WhatamiContentsGenerator : DataGenerator
                 {
                     sound1.addUrl(snt.SNT_sounds[j].getUrlForService());
                     sound2.addUrl(snt.SNT_sounds[j].getUrlForService());
-                    // With one sound, both pages play it; with several, even sentences get them on
-                    // the play page and odd ones on the history page.
-                    if (snt.SNT_sounds.Count == 1)
-                    {
-                        page1.add(sound1);
-                        page2.add(sound2);
-                    }
-                    else
-                    {
-                        if (i % 2 == 0) page1.add(sound1);
-                        else page2.add(sound2);
-                    }
+                }
+                // With one sound, both pages play it; with several, even sentences get them on
+                // the play page and odd ones on the history page.
+                if (snt.SNT_sounds.Count == 1)
+                {
+                    page1.add(sound1);
+                    page2.add(sound2);
+                }
+                else
+                {
+                    if (i % 2 == 0) page1.add(sound1);
+                    else page2.add(sound2);
                 }
                 // Only non-last play pages chain to the next sentence; the last one waits for its
                 // buttons.
@@ -169,8 +169,11 @@ public class WhatamiContentsGenerator : DataGenerator
             }
             else
             {
-                // Without sound the page advances after 4000 scaled by the short rate.
-                page1.add(new TagAutoNextPage(getPageid(word, i + 1, sntsize), (int)(4000f * options.getShortRate())));
+                // Without sound a page other than the last advances after 4000 scaled by the short rate.
+                if (i < sntsize)
+                {
+                    page1.add(new TagAutoNextPage(getPageid(word, i + 1, sntsize), (int)(4000f * options.getShortRate())));
+                }
             }
 
             // A single sentence gets only an answer button on its play page.
