@@ -134,7 +134,18 @@ public class LessonKindsJobTests
 			player.Send("tap TagImageObject(Clone)[" + Nth(recorded, "TagImageObject(Clone)", "recording4_2_") + "]");
 			player.Until(d => d.Contains("<recording4_2_1>") || d.Contains("<recording4_2_2>"), "playing back");
 			// The playback lasts as long as the recording, then play is open again.
-			player.Shows("<recording4_2_0>");
+			string open = player.Shows("<recording4_2_0>");
+			// A playback stopped early leaves no timer behind to reopen play during the next recording.
+			player.Send("tap TagImageObject(Clone)[" + Nth(open, "TagImageObject(Clone)", "recording4_1_") + "]\nwait 2");
+			string second = player.Until(d => d.Contains("<recording4_1_1>") || d.Contains("<recording4_1_2>"), "recording again");
+			player.Send("tap TagImageObject(Clone)[" + Nth(second, "TagImageObject(Clone)", "recording4_1_") + "]");
+			string take = player.Shows("<recording4_2_0>");
+			player.Send("tap TagImageObject(Clone)[" + Nth(take, "TagImageObject(Clone)", "recording4_2_") + "]");
+			string replay = player.Until(d => d.Contains("<recording4_2_1>") || d.Contains("<recording4_2_2>"), "playing back again");
+			player.Send("tap TagImageObject(Clone)[" + Nth(replay, "TagImageObject(Clone)", "recording4_2_") + "]");
+			string stopped = player.Shows("<recording4_1_0>");
+			player.Send("tap TagImageObject(Clone)[" + Nth(stopped, "TagImageObject(Clone)", "recording4_1_") + "]\nwait 2.5");
+			Assert.Contains("<recording4_2_3>", player.Until(d => d.Contains("<recording4_1_1>") || d.Contains("<recording4_1_2>"), "still recording"));
 		}
 	}
 

@@ -58,6 +58,19 @@ public class ManageJobTests
 	}
 
 	[Fact]
+	public void MyStudyWithoutGoalsShowsEachRatioAsNoneOfThem()
+	{
+		using (var app = new App())
+		using (var player = app.LogIn("student2", "pass5678", "서연"))
+		{
+			player.Send("press ScreenMain.OnManageStudy");
+			string study = player.Shows("MyRecordInfo");
+			Assert.Contains("MyUnfinRatio \"0%\"", study);
+			Assert.Contains("MyFinishRatio \"0%\"", study);
+		}
+	}
+
+	[Fact]
 	public void AlarmsAreAnsweredWhenTheProfileOpens()
 	{
 		using (var app = new App())
@@ -111,6 +124,8 @@ public class ManageJobTests
 		{
 			player.Send("press ScreenMain.OnEducatorManage");
 			Assert.Contains("WaitingCount \"1\"", player.Shows("Nick \"민수\""));
+			// A rename closed unconfirmed leaves nothing behind for the add.
+			player.Send("tap 1001/Nick/Modify\npress Dialog2.OnModifyNick\nkey back");
 
 			// Add a learner: the ID is looked up (A03), then the nick sent (A04 NEW); the learner waits.
 			player.Send("press ScreenManage.OnPopupAddLearner\ntype InputLearnerID device01\nkey enter");
