@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityPlugin;
 using Xunit;
 
-// The sign-in and account jobs (issue 7) against the replacement server, through the player as a user drives
+// The sign-in and account jobs against the replacement server, through the player as a user drives
 // it: the forced upgrade, the device login, a saved login restored, Google, Naver and group sign-in, logout
 // and account deletion, my account with coupons, the account ID copy, the profile, the account screen,
 // purchase, and the in-app billing reconciliation. Each test gets a fresh server.

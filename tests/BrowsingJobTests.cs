@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Xunit;
 
-// The browsing and my-books jobs (issue 8) against the replacement server, through the player as a user drives
+// The browsing and my-books jobs against the replacement server, through the player as a user drives
 // it: home and its pages, a book's part list, the library, search, adding a book past the price gate,
 // removing it, the recommend list, sharing, the million screen, slides, and the video and web items. The
 // player is asked for a dump until it shows what a step waits for. Then the rules those jobs rest on.

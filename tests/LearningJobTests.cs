@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The word-part lesson (issue 9, item 1), through the player as a user drives it: the part's status picks where
+// The word-part lesson, through the player as a user drives it: the part's status picks where
 // the lesson starts, the precheck's results go out as P02 and the lesson is made again without the known
 // words, back leaves it, and the part list then shows the server's progress; an unknown status gives the error
 // page, whose OK goes back to the parts.

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Xunit;
 
-// The kinds of lesson besides the word part (issue 9, items 2-8), through the player as a user drives it: a
+// The kinds of lesson besides the word part, through the player as a user drives it: a
 // test course's script, the library's course, INI and demo items, shadowing with recording, the talk set and
 // a lesson's video. The player is asked for a dump until it shows what a step waits for.
 public class LessonKindsJobTests

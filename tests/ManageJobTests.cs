@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-// The study-management jobs (issue 10) against the replacement server, logged in with the group login form:
+// The study-management jobs against the replacement server, logged in with the group login form:
 // my study with its goals, the alarms on opening the profile, my records, the educator's learners, goals and
 // records, and my parents/teachers. Each test gets a fresh server, so the data starts as people.json has it.
 public class ManageJobTests

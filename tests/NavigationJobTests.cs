@@ -5,7 +5,7 @@ using System.Net;
 using System.Threading;
 using Xunit;
 
-// Navigation, settings and exit (issue 11), through the player as a user drives it (the full-screen notice is
+// Navigation, settings and exit, through the player as a user drives it (the full-screen notice is
 // seen with the group login's refusal, the retry with the server job, web items with browsing). The player is
 // asked for a dump until it shows what a step waits for, so a slow machine only makes it slower.
 public class NavigationJobTests

@@ -1,6 +1,6 @@
 using Xunit;
 
-// The app against the replacement server (issue 6): M01 at the start, the logged-out home lists the data's
+// The app against the replacement server: M01 at the start, the logged-out home lists the data's
 // books (M02 menu=3), a book shows its parts (L05); with the server gone a request offers reconnect, and
 // retry works once the server is back.
 public class ServerJobTests

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The start (issue 5), in-process through the player's own scene building and loop: the intro, its next
+// The start, in-process through the player's own scene building and loop: the intro, its next
 // button, the home screen, and the quit question on back. No server runs: the failed request at start-up
 // must offer the reconnect dialog instead of crashing.
 public class StartTests : IDisposable
