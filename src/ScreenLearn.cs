@@ -175,9 +175,7 @@ public class ScreenLearn : Screenton<ScreenLearn>
 		Log.d ("main", "============= Main PrintDebugInformation START ==================");
 
 		Log.d ("main", "------- Current Page ----------");
-		// The object cast compares against null by reference, bypassing any overloaded equality on
-		// the player type.
-		if ((object)appTagPlayer != null) {
+		if (appTagPlayer != null) {
 			appTagPlayer.printDebugInformation ();
 		}
 

@@ -353,9 +353,8 @@ public class TagText : Tag
         }
         foreach (Effect effect in effectList)
         {
-            // Both sides are cast to object, so this is a reference comparison of the boxed values
-            // rather than an equality check.
-            if ((object)effect.getEffectType() == (object)effectType)
+            // EffectType has one instance per type, so the same instance is looked for.
+            if (effect.getEffectType() == effectType)
             {
                 return true;
             }
