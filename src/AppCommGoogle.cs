@@ -108,7 +108,7 @@ public class AppCommGoogle {
 
 		return new ResultSaveLogin(code, msg, userIdx, userName, customName, icon, 
 			tktName, endDate, 
-			!leftDay.HasValue ? (int?) -1 : leftDay,
+			!leftDay.HasValue ? -1 : leftDay,
 			login.GetStringValue(login.UserNode, "ssid"));
 	}
 

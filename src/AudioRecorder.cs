@@ -66,7 +66,7 @@ public class AudioRecorder : MonoBehaviour
 
         protected override void onStart()
         {
-            Singleton<SpriteManager>.Instance.SetFrame(image, (int)start_frame, true);
+            Singleton<SpriteManager>.Instance.SetFrame(image, start_frame, true);
         }
     }
 

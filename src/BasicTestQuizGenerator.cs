@@ -21,7 +21,7 @@ public class BasicTestQuizGenerator : DataGenerator {
 		this.word = word;
 		this.roundnum = roundnum;
 		this.entry = word == null ? null : word.getEntry();
-		this.entryidx = word == null ? (int?)null : word.getEntryidx();
+		this.entryidx = word == null ? null : word.getEntryidx();
 	}
 	string getPageid(){
 		return "basictest.R" + roundnum + "." + Conf1.entry2line(entry);

@@ -30,8 +30,8 @@ public class BulgingEffect : JEffect{
 	/// </summary>
 	public BulgingEffect Init(string name, float scale_max_expand, float scale_min_expand, float scale_speed, int effect_max_time){
 		Init(name);
-		this.scale_width_expand = (float)Math.Max(Math.Abs(scale_max_expand), 1);
-		this.scale_height_expand = (float)Math.Min(Math.Abs(scale_min_expand), 1);
+		this.scale_width_expand = Math.Max(Math.Abs(scale_max_expand), 1);
+		this.scale_height_expand = Math.Min(Math.Abs(scale_min_expand), 1);
 		this.effect_max_time = effect_max_time;
 		this.scale_speed = scale_speed;
 		

@@ -120,7 +120,7 @@ public class Conf1 {
         image.setClickPage(new NextPage(pageid, 0, targetGroup));
         image.setLayer(9);
         image.addEffect(EffectType.BUTTON_LEFT);
-        value.Add((Tag)image);
+        value.Add(image);
         return value;
     }
     public static List<Tag> getRightButton(string pageid, int delay) {
@@ -135,7 +135,7 @@ public class Conf1 {
         image.setClickPage(new NextPage(pageid, 0, targetGroup));
         image.setLayer(9);
         image.addEffect(EffectType.BUTTON_RIGHT);
-        value.Add((Tag)image);
+        value.Add(image);
         return value;
     }
     /// <summary>
@@ -149,9 +149,9 @@ public class Conf1 {
             vimage.setPosition(new Position(X_BUTTON, Y_BUTTON));
             vimage.setDelay(delay);
             vimage.setLayer(10);
-            vlist.Add((Tag)vimage);
+            vlist.Add(vimage);
             // E.g. delay 3000 and short rate 0.5 give an auto-advance at 3500 ms.
-            vlist.Add((Tag)new TagAutoNextPage(pageid, (int)(delay + 1000f * options.getShortRate())));
+            vlist.Add(new TagAutoNextPage(pageid, (int)(delay + 1000f * options.getShortRate())));
             return vlist;
         }
         return getNextButton(options, pageid, delay, null, null);
@@ -172,7 +172,7 @@ public class Conf1 {
         image.addClickMedia("sys_audios/effect_click.mp3");
         image.setClickPage(new NextPage(pageid));
         image.setLayer(10);
-        value.Add((Tag)image);
+        value.Add(image);
         return value;
     }
     /// <summary>
@@ -181,7 +181,7 @@ public class Conf1 {
     public static List<Tag> getLogoAndBar(string subtitle) {
         List<Tag> value = new List<Tag>();
         TagImage image = new TagImage(new string[]{"sys_images/leedovoca_small_logo.png"}).withPosition(new Position(110, 970)).withLayer(10);
-        value.Add((Tag)image);
+        value.Add(image);
         return value;
     }
     public static List<Tag> getStartButton(string pageid, int delay, Condition condition, string error) {
@@ -198,7 +198,7 @@ public class Conf1 {
         image.addClickMedia("sys_audios/effect_click.mp3");
         image.setClickPage(new NextPage(pageid));
         image.setLayer(10);
-        value.Add((Tag)image);
+        value.Add(image);
         return value;
     }
     public static List<Tag> getAnswerButton(string pageid, int delay) {
@@ -209,7 +209,7 @@ public class Conf1 {
         image.addClickMedia("sys_audios/effect_click.mp3");
         image.setClickPage(new NextPage(pageid));
         image.setLayer(10);
-        value.Add((Tag)image);
+        value.Add(image);
         return value;
     }
     public static List<Tag> getCloseButton(string pageid, int delay) {
@@ -220,7 +220,7 @@ public class Conf1 {
         image.addClickMedia("sys_audios/effect_click.mp3");
         image.setClickPage(new NextPage(pageid));
         image.setLayer(10);
-        value.Add((Tag)image);
+        value.Add(image);
         return value;
     }
     /// <summary>
@@ -238,7 +238,7 @@ public class Conf1 {
         if (delay > 0) {
             image.setDelay(delay);
         }
-        value.Add((Tag)image);
+        value.Add(image);
         return value;
     }
     /// <summary>
@@ -267,7 +267,7 @@ public class Conf1 {
         List<Tag> value = new List<Tag>();
         TagImage image = new TagImage(new string[]{"sys_images/top_bar.png"});
         image.setPosition(new Position(x, 25));
-        value.Add((Tag)image);
+        value.Add(image);
         // Text is right-aligned by hand: measured width at size 40 divided by 1.28, then the left
         // edge is set 10 units inside x=1000.
         float fx = Scenegleton<Libs.StringWidthProviderObject>.Instance.getStringWidth(toptitle, 40) / 1.28f;
@@ -275,7 +275,7 @@ public class Conf1 {
         text.setPosition(1000 - ((int)fx + 10), 29);
         text.setFont(40, "#EEEEEE");
         text.setAlign(new Libs.Align(Libs.Halign.LEFT));
-        value.Add((Tag)text);
+        value.Add(text);
         return value;
     }
     /// <summary>

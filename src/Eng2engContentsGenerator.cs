@@ -49,12 +49,12 @@ public class Eng2engContentsGenerator : DataGenerator {
 
     // Backing box height is 70 per definition line plus 3 rows, or 3.5 with synonyms; e.g. 2 lines
     // and synonyms give 70*5.5 = 385.
-    int deco_height = (int)Mathf.RoundToInt(70 * ((has_synoyms ? 3.5f : 3f) + defi_contents.Count));
+    int deco_height = Mathf.RoundToInt(70 * ((has_synoyms ? 3.5f : 3f) + defi_contents.Count));
     page.add(new TagImage(new string[]{"sys_images/bg_black_50.png"}).withPosition(new Position(500, 500, 1000, deco_height, true)));
 
     // Entry text sits 56 below the top of the box centred at y 500; with height 385 that is
     // 500-193+56 = 363.
-    int temp_y = (int)(500 - Mathf.RoundToInt(deco_height * 0.5f) + Mathf.RoundToInt(56f));
+    int temp_y = 500 - Mathf.RoundToInt(deco_height * 0.5f) + Mathf.RoundToInt(56f);
     page.add(new TagText(word.getEntry()).withFont(80,"#FFFF00").addEffect(EffectType.FLOATING).withPosition(97,temp_y).withAlign(Libs.Halign.LEFT));
 
     if (has_synoyms) {
@@ -65,10 +65,10 @@ public class Eng2engContentsGenerator : DataGenerator {
     if(defi_contents.Count > 0) {
         // Definition lines are packed toward the bottom of the box: with 385 and 2 lines,
         // 500+round(192.5-161.7) = 531.
-        temp_y = (int)(500 + Mathf.RoundToInt(deco_height * 0.5f - (defi_contents.Count + 0.31f) * 70));
+        temp_y = 500 + Mathf.RoundToInt(deco_height * 0.5f - (defi_contents.Count + 0.31f) * 70);
         for(int idx = 0; idx < defi_contents.Count; idx ++) {
-            TortevioFont bf = defi_contents[(int)idx];
-            TagText defi_text = new TagText(bf.getStringTrim()).addEffect(EffectType.FLOATING).withPosition(128,temp_y + (int)idx * 70).withAlign(Libs.Halign.LEFT).withFont(50,  ColorUtility.ToHtmlStringRGB(bf.getJColor()));
+            TortevioFont bf = defi_contents[idx];
+            TagText defi_text = new TagText(bf.getStringTrim()).addEffect(EffectType.FLOATING).withPosition(128,temp_y + idx * 70).withAlign(Libs.Halign.LEFT).withFont(50,  ColorUtility.ToHtmlStringRGB(bf.getJColor()));
             page.add(defi_text);
         }
 
@@ -87,7 +87,7 @@ public class Eng2engContentsGenerator : DataGenerator {
     if(word.eng2eng.hasSounds()) {
       TagSound sounds = new TagSound();
       for(int sndidx = 0; sndidx < word.eng2eng.sounds.Count; sndidx ++) {
-        sounds.addUrl(word.eng2eng.getSound_forService((int)sndidx)).withDelay(2000);
+        sounds.addUrl(word.eng2eng.getSound_forService(sndidx)).withDelay(2000);
       }
       page.add(sounds);
     }
@@ -119,7 +119,7 @@ public class Eng2engContentsGenerator : DataGenerator {
         }
         List<TortevioFont> input_sentence =  bstr.setString(StringUtils.replaceAll(word.eng2eng.sentence.SNT_text, "^", ""));
         // Sentence lines are stacked upward from y 905, 70 per line.
-        int sentence_y = 905 - ((int)input_sentence.Count * 70);
+        int sentence_y = 905 - (input_sentence.Count * 70);
         for(int idx = 0; idx < input_sentence.Count; idx ++) {
             TortevioFont bf = input_sentence[idx];
  

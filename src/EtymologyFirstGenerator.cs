@@ -27,7 +27,7 @@ public class EtymologyFirstGenerator : DataGenerator {
     page.add(new TagText(word.getEntry()).withPosition(500, 350).withFont(100, Conf1.COLOR_ENTRY));
     for(int i = 0; i < entry_parts.Count; i++) {
       // Parts are placed 300 apart from x 350, so only a few fit across the screen.
-      page.add(new TagText(entry_parts[(int)i]).withPosition(350 + i * 300, 620));
+      page.add(new TagText(entry_parts[i]).withPosition(350 + i * 300, 620));
     }
 
     // 발음

@@ -29,7 +29,7 @@ public class EtymologyLastGenerator : DataGenerator {
 
     // Reads entry_parts at indices 0 and 1, so the list must hold at least two items.
     for(int i = 0; i <= 1; i ++) {
-      page.add(new TagText(entry_parts[(int)i]).withPosition(EtymologyPartGenerator.getTabTitlex(i), EtymologyPartGenerator.getTabTitley()).withFont(80, "white", "#FFFF00"));
+      page.add(new TagText(entry_parts[i]).withPosition(EtymologyPartGenerator.getTabTitlex(i), EtymologyPartGenerator.getTabTitley()).withFont(80, "white", "#FFFF00"));
       page.add(new TagText(word.getEtyMorMeaning(i)).withPosition(EtymologyPartGenerator.getTabTitlex(i), EtymologyPartGenerator.getTabSubTitley()).withAlign(Halign.CENTER).withFont(50, "white", "#FFFF00"));
     }
 

@@ -20,7 +20,7 @@ public class FrameLoopEffect : JEffect{
 		Init(name);
 		visualObject = gameObject.GetComponent<UnityEngine.UI.Image> ();
 
-		this.frame_speed = (float)System.Math.Abs(frame_speed);
+		this.frame_speed = System.Math.Abs(frame_speed);
 		this.loop_cnt = loop_cnt;
 		this.animation_wait = animation_wait;
 		return this;

@@ -166,7 +166,7 @@ public class MainMenu : MonoBehaviour, Pagable, JEffectListener {
 							if(menuItemObj.Progress !=  null) { menuItemObj.Progress.transform.parent.gameObject.SetActive(false); }
 						} else if(menuItemObj.Progress != null) {
 							menuItemObj.Progress.transform.parent.gameObject.SetActive(true);
-							menuItemObj.Progress.value = (float)goal.rate/100f;
+							menuItemObj.Progress.value = goal.rate/100f;
 						}
 					} else {
 						// Tiles past the end of the data are deactivated so a partly filled last

@@ -13,7 +13,7 @@ public class Position
         private bool isFull;
 
         public Position(int vx, int vy) :
-            this(vx, vy, (MinMaxInt)null, (MinMaxInt)null, false)
+            this(vx, vy, null, null, false)
         {
         }
 
@@ -52,14 +52,14 @@ public class Position
             int y = Mathf.RoundToInt(pos.vy * scale);
             MinMaxInt w;
             {
-                int? min = (pos.width.getMin()!=null) ? Mathf.RoundToInt(pos.width.getMin().Value*scale) : (int?) null;
-                int? max = (pos.width.getMax()!=null) ? Mathf.RoundToInt(pos.width.getMax().Value*scale) : (int?) null;
+                int? min = (pos.width.getMin()!=null) ? Mathf.RoundToInt(pos.width.getMin().Value*scale) : null;
+                int? max = (pos.width.getMax()!=null) ? Mathf.RoundToInt(pos.width.getMax().Value*scale) : null;
                 w = new MinMaxInt(min, max);
             }
             MinMaxInt h;
             {
-                int? min = (pos.height.getMin()!=null) ? Mathf.RoundToInt(pos.height.getMin().Value*scale) : (int?) null;
-                int? max = (pos.height.getMax()!=null) ? Mathf.RoundToInt(pos.height.getMax().Value*scale) : (int?) null;
+                int? min = (pos.height.getMin()!=null) ? Mathf.RoundToInt(pos.height.getMin().Value*scale) : null;
+                int? max = (pos.height.getMax()!=null) ? Mathf.RoundToInt(pos.height.getMax().Value*scale) : null;
                 h = new MinMaxInt(min, max);
             }
             return new Position(x, y, w, h, pos.isFull);

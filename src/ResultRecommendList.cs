@@ -123,7 +123,7 @@ public class ResultRecommendList {
 
 		if (list != null) {
 			for (int i=0; i < list.Count; i += pageLen) {
-				var item = new MenuItem (MenuType.NOACTION, (MenuKey)null);
+				var item = new MenuItem (MenuType.NOACTION, null);
 				item.setName ("rcm" + i);
 				// Random version in 0..99999, since Unity's integer Range excludes the upper
 				// bound.

@@ -8,9 +8,6 @@ public abstract class Scenegleton<T> : MonoBehaviour where T : MonoBehaviour {
 			// in the scene.
 			if( instance == null) {
 				instance = FindObjectOfType<T>();
-				if( instance != null) {
-					instance = instance as T;
-				}
 				if(instance == null) {
 					instance = new GameObject(typeof(T).Name).AddComponent<T>();
 				}

@@ -911,7 +911,7 @@ public class ScreenMain : Screenton<ScreenMain>
         }
         // This null callback runs after every call, not only on network failure, so the caller can
         // get null as well as the parsed menu.
-        callback((Menu)null);
+        callback(null);
     }
 
     private void refreshMainMenu(MainMenu batangMainMenu, MainMenu popupMainMenu)
@@ -967,7 +967,7 @@ public class ScreenMain : Screenton<ScreenMain>
                 int curPage = mainMenu.pageCtrl.curPage;
                 // Pages are counted from the goal list when present, otherwise from the menu
                 // items; for example 7 items with 3 slots per page give ceil(7/3) = 3 pages.
-                int pageCnt = Mathf.CeilToInt((float)(mainMenu.goals != null ? mainMenu.goals.Count : menuItems.Count) / ((float)mainMenu.pageCtrl.ContentItem.childCount));
+                int pageCnt = Mathf.CeilToInt((mainMenu.goals != null ? mainMenu.goals.Count : menuItems.Count) / ((float)mainMenu.pageCtrl.ContentItem.childCount));
                 mainMenu.pageCtrl.Init(pageCnt);
                 mainMenu.add();
 

@@ -7,9 +7,6 @@ public abstract class Screenton<T> : Screen where T : Screen {
 		get {
 			if( instance == null) {
 				instance = FindObjectOfType<T>();
-				if( instance != null) {
-					instance = instance as T;
-				}
 				if(instance == null) {
 					instance = new GameObject(typeof(T).Name).AddComponent<T>();
 				}

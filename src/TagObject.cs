@@ -66,7 +66,7 @@ public abstract class TagObject : MonoBehaviour
 			char[] charArr = label.ToCharArray();
 			// Example: 11 characters gives middle 5; spaces at 3 and 8 give distances 2 and 3, so
 			// the break goes at 3.
-			int middle = (int)(charArr.Length / 2);
+			int middle = charArr.Length / 2;
 
 			// Searches backward from middle, inclusive, for the nearest space on the left.
 			int nearestOddSpace = Array.FindLastIndex( charArr, middle, (char l)=>{ return l == ' '; });

@@ -709,7 +709,7 @@ public abstract class TagReader
         }
         catch (FormatException)
         {
-            result = new float?((float) defvalue.getValue());
+            result = new float?(defvalue.getValue());
         }
         return result;
     }
@@ -726,7 +726,7 @@ public abstract class TagReader
         catch (FormatException)
         {
         }
-        return (float) defvalue.getValue();
+        return defvalue.getValue();
     }
 
     public List<string> getValueList(string subtagName)

@@ -127,7 +127,7 @@ internal class TagSoundObject : TagObject, JEffectListener
             Log.d(TAG, "processStopNextPage()");
             if (tagSound != null && tagSound.getStopNextPage() != null)
             {
-                Singleton<EffectManager>.Instance.AddEffect<TimerEffect>(gameObject).Init((double)tagSound.getStopNextPage().getDelay()).withListener(this);
+                Singleton<EffectManager>.Instance.AddEffect<TimerEffect>(gameObject).Init(tagSound.getStopNextPage().getDelay()).withListener(this);
             }
         }
     }

@@ -226,7 +226,7 @@ public static class Util
 	/// </summary>
 	public static T CopyComponent<T>(T original) where T : Component
 	{
-		T target = UnityEngine.Object.Instantiate(original) as T;
+		T target = UnityEngine.Object.Instantiate(original);
 		System.Type typeOriginal = original.GetType();
 
 		foreach (var f in typeOriginal.GetFields(System.Reflection.BindingFlags.DeclaredOnly | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static))
@@ -278,7 +278,7 @@ public static class Util
 	/// </summary>
 	public static T MakeGameObject<T>(T gameObject, Transform parent = null) where T : MonoBehaviour
 	{
-		T component = UnityEngine.MonoBehaviour.Instantiate(gameObject) as T;
+		T component = UnityEngine.MonoBehaviour.Instantiate(gameObject);
 
 		if (parent != null)
 		{

@@ -42,7 +42,7 @@ public class ZoomMoveEffect : JEffect{
 		curTime++;
 		
 		// Progress is frames done over maxTimes. With maxTimes 20, frame 5 gives 0.25 of the way.
-		progress = Mathf.Min(1f, (float)curTime / maxTimes);
+		progress = Mathf.Min(1f, curTime / maxTimes);
 		print("progress=" + progress);
 		
 		Util.SetX(transform, startX + (targetX - startX) * progress );

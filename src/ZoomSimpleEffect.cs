@@ -22,8 +22,8 @@ public class ZoomSimpleEffect : JEffect{
 		Init(name);
 		this.target_scalex = target_scalex;
 		this.target_scaley = target_scaley;
-		this.zoom_speedx = (float)Math.Abs(zoom_speedx);
-		this.zoom_speedy = (float)Math.Abs(zoom_speedy);
+		this.zoom_speedx = Math.Abs(zoom_speedx);
+		this.zoom_speedy = Math.Abs(zoom_speedy);
 		return this;
 	}
 	

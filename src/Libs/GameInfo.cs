@@ -21,8 +21,8 @@ namespace Libs {
 
         public void SetInfo(int x, int y)
 		{
-			ScreenX = (float)x;
-			ScreenY = (float)y;
+			ScreenX = x;
+			ScreenY = y;
 		}
 
 		/// <summary>

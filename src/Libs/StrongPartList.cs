@@ -68,7 +68,7 @@ namespace Libs
 		{
 			for (var it = list.GetEnumerator(); it.MoveNext();)
 			{
-				StrongPart cur = (StrongPart) it.Current;
+				StrongPart cur = it.Current;
 				if (cur.IsInStrong())
 				{
 					StrongPart before = cur.getBeforeNotString();
@@ -103,7 +103,7 @@ namespace Libs
 			StringBuilder sb = new StringBuilder();
 			for (var it = list.GetEnumerator(); it.MoveNext();)
 			{
-				StrongPart cur = (StrongPart) it.Current;
+				StrongPart cur = it.Current;
 				if (cur.isValid())
 				{
 					if (cur.IsInStrong())
