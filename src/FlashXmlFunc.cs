@@ -62,20 +62,20 @@ public class FlashXmlFunc
             return src;
         }
 
-        string date = src;
+        string rest = src;
         string done = "";
         while (true)
         {
-            string temp = replaceFirst(date, regex, repl);
+            string temp = replaceFirst(rest, regex, repl);
 
-            if (temp.Equals(date))
+            if (temp.Equals(rest))
             {
                 return done + temp;
             }
 
-            int cut = date.IndexOf(regex) + repl.Length;
+            int cut = rest.IndexOf(regex) + repl.Length;
             done += temp.Substring(0, cut);
-            date = temp.Substring(cut);
+            rest = temp.Substring(cut);
         }
     }
 
