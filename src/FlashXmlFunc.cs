@@ -61,22 +61,7 @@ public class FlashXmlFunc
         {
             return src;
         }
-
-        string rest = src;
-        string done = "";
-        while (true)
-        {
-            string temp = replaceFirst(rest, regex, repl);
-
-            if (temp.Equals(rest))
-            {
-                return done + temp;
-            }
-
-            int cut = rest.IndexOf(regex) + repl.Length;
-            done += temp.Substring(0, cut);
-            rest = temp.Substring(cut);
-        }
+        return src.Replace(regex, repl);
     }
 
     /// <summary>

@@ -11,7 +11,7 @@ public class GuessingQuizGenerator : DataGenerator
 	private BasicWord word;
 	
 	/// <summary>
-	/// Its value of 1 sets the size of wrongXY and the number of incorrect page pairs.
+	/// Its value of 1 caps the size of wrongXY and the number of incorrect page pairs.
 	/// </summary>
 	private const int WRONG_CNT = 1;
 

@@ -878,15 +878,14 @@ public class ScreenManage : Screenton<ScreenManage>
                 // a separate map.
                 childObj.name = user.idx.ToString();
                 childObj.GetComponent<UnityEngine.UI.Image>().sprite = Scenegleton<ProfileDialog>.Instance.GetEducatorIconWithIndex(user.idx);
+                // Linked and waiting educators both get their nick trimmed to 9 characters.
+                text.text = StringUtils.Strimit(user.nick, 9, "...");
                 if (user.waitmode == User.WAITMODE.DONE) {
-                    // Linked and waiting educators both get their nick trimmed to 9 characters.
-                    text.text = StringUtils.Strimit(user.nick, 9, "...");
                     childObj.Find("Wait").gameObject.SetActive(false);
                     text.color = doneNickColor;
                     text.transform.Find("Modify").gameObject.SetActive(true);
                     text.transform.Find("Delete").gameObject.SetActive(false);
                 } else {
-                    text.text = StringUtils.Strimit(user.nick, 9, "...");
                     childObj.Find("Wait").gameObject.SetActive(true);
                     text.color = waitNickColor;
                     text.transform.Find("Modify").gameObject.SetActive(false);
