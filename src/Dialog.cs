@@ -110,27 +110,27 @@ public class Dialog : Scenegleton<Dialog>
 	
 	public void OnYes()
 	{
-		// The callback runs before the dialog is hidden, so a callback that opens another dialog
-		// with the same objects has it closed right after.
+		// The dialog is hidden before the callback runs, so a callback that opens another dialog
+		// with the same objects keeps it shown.
+		Modal.SetActive(false);
+		YesNoObj.SetActive(false);
+		
 		if(yes != null)
 		{
 			yes();
 		}
-		
-		Modal.SetActive(false);
-		YesNoObj.SetActive(false);
 	}
 	
 	
 	public void OnNo()
 	{
+		Modal.SetActive(false);
+		YesNoObj.SetActive(false);
+		
 		if(no != null)
 		{
 			no();
 		}
-		
-		Modal.SetActive(false);
-		YesNoObj.SetActive(false);
 	}
 
 	/// <summary>

@@ -5,7 +5,7 @@ using Xunit;
 
 // The start, in-process through the player's own scene building and loop: the intro, its next
 // button, the home screen, and the quit question on back. No server runs: the failed request at start-up
-// must offer the reconnect dialog instead of crashing.
+// must offer the reconnect dialog instead of crashing. Then a dialog that an answer opens.
 public class StartTests : IDisposable
 {
 	readonly string data = Path.Combine(Path.GetTempPath(), "start-test-" + Guid.NewGuid().ToString("N"));
@@ -55,5 +55,17 @@ public class StartTests : IDisposable
 		Assert.Contains("앱을 종료하시겠습니까?", asked);
 		Run("tap BtnYes", "wait 0.1");
 		Assert.True(EngineLoop.QuitRequested);
+	}
+
+	[Fact]
+	public void ADialogThatAnAnswerOpensStaysShown()
+	{
+		PlayerScene.Build();
+		Assert.Contains("YesButtonText \"재시도\"", Run("wait 1", "dump"));
+		Dialog dialog = Scenegleton<Dialog>.Instance;
+		dialog.YesNo("first", "one", "yes", "no", () => dialog.Accept("after yes", "OK", null));
+		Assert.Contains("YesNoContent \"after yes\"", Run("tap BtnYes", "wait 0.1", "dump"));
+		dialog.YesNo("first", "one", "yes", "no", null, () => dialog.YesNo("second", "after no", "yes", "no"));
+		Assert.Contains("YesNoContent \"after no\"", Run("tap NoObj", "wait 0.1", "dump"));
 	}
 }
