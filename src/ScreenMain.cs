@@ -1012,10 +1012,12 @@ public class ScreenMain : Screenton<ScreenMain>
                     {
                         List<MenuItem> menuItems = resultMenu.getMenuitems();
                         long delay = 0;
+                        int childIdx = 0;
                         if (menuItems != null)
                         {
                             foreach (MenuItem menuItem in menuItems)
                             {
+                                menuItem.Parsing();
                                 // Personal notice items need a user index; without one they are
                                 // skipped, and otherwise $useridx and $username are filled in.
                                 if ((menuItem.getName() != null && menuItem.getName().Equals("personal_notice"))
@@ -1034,6 +1036,20 @@ public class ScreenMain : Screenton<ScreenMain>
                                     }
                                     menuItem.setTitle(StringUtils.replaceAll(menuItem.getTitle(), "$username", username));
                                 }
+                                // Each item gets a row, reused by position as on the part list.
+                                ListMenuItemObject obj = childIdx < ListMenu.list.childCount ? ListMenu.list.GetChild(childIdx).GetComponent<ListMenuItemObject>() : null;
+                                if (obj == null)
+                                {
+                                    obj = Instantiate(ListMenuItemObj, ListMenu.list);
+                                    obj.GetComponent<Button>().onClick.AddListener(() => PushButton(obj.gameObject));
+                                }
+                                childIdx++;
+                                obj.gameObject.SetActive(true);
+                                obj.transform.localScale = Vector3.one;
+                                obj.image.sprite = Array.Find(MenuSprites, ms => ms.name == "btn_" + menuItem.getMenuType().getValue());
+                                obj.image.SetNativeSize();
+                                obj.setMenu(menuItem, true);
+                                ListMenu.addNext(obj);
                                 delay += 50;
                             }
                             // A folder holding only one URL item logs that item and goes back
@@ -1043,6 +1059,10 @@ public class ScreenMain : Screenton<ScreenMain>
                                 EasyTrackerUtils.send("_main", (menuItems[0]).getTitle(), null);
                                 goBack();
                             }
+                        }
+                        for (int i1 = childIdx; i1 < ListMenu.list.childCount; i1++)
+                        {
+                            ListMenu.list.GetChild(i1).gameObject.SetActive(false);
                         }
                         Log.d("main", GetType().Name + ".refreshListMenu() : menu.size()=" + ListMenu.getMenuSize());
                     }
@@ -1374,6 +1394,7 @@ public class ScreenMain : Screenton<ScreenMain>
                                     SlidePart partPpt = new SlidePart(part.getName());
                                     List<string> lines = new StringLines(40, ", ").add(part.getWordlist()).getLines();
                                     partPpt.add(lines);
+                                    slide1.add(partPpt);
                                     menuItem.setObject(slide1);
                                     // Each slide waits a further 300 ms by index before loading,
                                     // so images load one after another.

@@ -4,7 +4,7 @@ using Xunit;
 
 // The browsing and my-books jobs against the replacement server, through the player as a user drives
 // it: home and its pages, a book's part list, the library, search, adding a book past the price gate,
-// removing it, the recommend list, sharing, the million screen, slides, and the video and web items. The
+// removing it, the recommend list, sharing, the million screen, slides, a folder, and the video and web items. The
 // player is asked for a dump until it shows what a step waits for. Then the rules those jobs rest on.
 public class BrowsingJobTests
 {
@@ -264,6 +264,23 @@ public class BrowsingJobTests
 			Assert.DoesNotContain("SlideMenu", player.Shows("Title \"Word Tips\""));
 			OpenRow(player, "Book0", "Word Tips");
 			InOrder(player.Shows("BG <8002_1>"), "SlideMenu", "show \"Tip\"", "Text \"Say each word out loud three times.\"");
+		}
+	}
+
+	[Fact]
+	public void AFolderListsItsItemsAndARowOpensThem()
+	{
+		using (var app = new App())
+		using (var player = app.Home())
+		{
+			player.Send("press ScreenMain.PushButton Btn_menu");
+			player.Shows("602170 <lessons>");
+			player.Send("press ScreenMain.OnDynamicMenu 602170");
+			player.Shows("CoverImageObject <folder>");
+			player.Send("press ScreenMain.PushButton " + PopupBook + "3");
+			InOrder(player.Shows("Title \"Shadowing: Animals\""), "ListMenu", "image <btn_slideset>", "Title \"Book Guide\"", "image <btn_sntset>");
+			player.Send("press ScreenMain.PushButton ListMenuItemObj(Clone)[0]");
+			player.Shows("BG <8001_2>");
 		}
 	}
 

@@ -29,8 +29,8 @@ public class Category
 	public List<CategoryItem> items = new List<CategoryItem>();
 }
 
-// A lesson item of a category: type course, ini (key: the script's address) or demo (key: the lesson
-// file in the app's Resources).
+// A lesson item of a category: type course, ini (key: the script's address), demo (key: the lesson
+// file in the app's Resources) or folder (key: a category of type folder, whose items are its rows).
 public class CategoryItem
 {
 	public string type, key, title, image;
