@@ -159,8 +159,10 @@ public class DorlebexReader
     {
         string line;
         Step step = Step.BEFORE_HEADER;
-        // Reset so a second load on the same reader does not attach lines to a page from the
-        // previous run.
+        // Reset so a second load on the same reader starts a new script and error list and does
+        // not attach lines to a page from the previous run.
+        tagDorlebex = new TagDorlebex("noname");
+        errlines = new List<string>();
         lastTagReader = null;
         lastTagPage = null;
         while ((line = input.ReadLine()) != null)

@@ -415,6 +415,8 @@ public class ScreenLearn : Screenton<ScreenLearn>
 	public override void onDisappear()
 	{
 		if(appTagPlayer != null) appTagPlayer.clear();
+		// The cleared player is let go, so the next lesson draws the background until its own is made.
+		appTagPlayer = null;
 		// Children are destroyed from the last index down so removing one does not shift those not
 		// yet visited.
 		for (int i = LearnObjects.childCount - 1; i >= 0; i --)

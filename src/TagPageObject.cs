@@ -167,7 +167,7 @@ public class TagPageObject : JEffectListener
             }
 
             // pageType 확인...
-            List<Tag> tagCollection = page.getList();
+            List<Tag> tagCollection = new List<Tag>(page.getList());
             string pageName = page.getName();
             PAGE_TYPE pageType = PAGE_TYPE.NORMAL;
             if (pageName == "basic]" || pageName == "basictest.end]")
@@ -183,13 +183,12 @@ public class TagPageObject : JEffectListener
                 else
                 {
                     // On every etymology page except the first, the title text saved from the
-                    // first page goes in front of the first text. Until an ETY_FIRST page has been
-                    // laid out, etyTitle is null, and null is what gets inserted.
+                    // first page goes in front of the first text, once an ETY_FIRST page has been
+                    // laid out. It goes into a copy of the page's list, so a page loaded again
+                    // gets it once.
                     int idxText = tagCollection.FindIndex(tag => { return tag is TagText; });
-                    if (idxText != -1)
+                    if (idxText != -1 && etyTitle != null)
                     {
-                        // Because this inserts into the page's own list, loading the same page
-                        // again adds another copy.
                         tagCollection.Insert(idxText, etyTitle);
                     }
 
@@ -1022,7 +1021,7 @@ public class TagPageObject : JEffectListener
 
             if (audioRecorder != null)
             {
-                UnityEngine.Object.Destroy(audioRecorder);
+                UnityEngine.Object.Destroy(audioRecorder.gameObject);
                 audioRecorder = null;
             }
         }

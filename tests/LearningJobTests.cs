@@ -73,6 +73,12 @@ public class LearningJobTests
 			player.Shows("Label \"시스템에러\"");
 			Tap(player, "Image <okbutton>");
 			Assert.DoesNotContain("ScreenLearn", player.Shows("Title \"Day 7 - 1 words\""));
+
+			// A lesson opened while the server is away shows its background, not the lesson left before.
+			app.StopServer();
+			TapRow(player, "Day 1 - 3 words");
+			string away = player.Shows("YesButtonText \"재시도\"");
+			Assert.Contains(away.Split('\n'), line => line == "    bg");
 		}
 	}
 }
@@ -244,16 +250,19 @@ public class LearningLessonRulesTests : IDisposable
 		Run("press ScreenMain.PushButton PopupMainMenu/pageCtrl/Viewport/Content/ContentItem/Book0");
 		TapRow("Day 1 - 6 words");
 		Until(() => Page() == "basic", "the lesson");
-		foreach (string name in new[] { "first", "meaning.0", "image.0" })
+		foreach (string name in new[] { "first", "meaning.0", "image.0", "meaning.0" })
 		{
 			string page = "etymology.(telephone)." + name;
 			TagPlayer.getInstance().moveTo(new NextPageInfo(page, true));
 			Until(() => Page() == page, page);
 		}
-		// The title laid out on the first page stands before the first text of each later one.
-		List<Tag> tags = TagPlayer.getInstance().getCurrentPageObject().getPage().getList();
-		Assert.DoesNotContain(null, tags);
+		// The title laid out on the first page stands before the first text of each later one, once also on a
+		// page shown again.
+		TagPageObject shown = TagPlayer.getInstance().getCurrentPageObject();
+		Assert.DoesNotContain(null, shown.getPage().getList());
+		List<Tag> tags = shown.getList().Select(o => o.getTag()).ToList();
 		Assert.Equal("telephone", ((TagText)tags.First(tag => tag is TagText)).getText());
+		Assert.Single(tags, tag => tag is TagText && ((TagText)tag).getText() == "telephone");
 	}
 
 	[Fact]
@@ -308,6 +317,11 @@ public class LearningScriptTests : IDisposable
 		TagImage button = (TagImage)script.getPage("first").getList()[1];
 		Assert.NotNull(script.getPage(button.getClickPage().getPageid()));
 		Assert.Same(script.getPage("third"), script.getPage("third]"));
+
+		// A reader used again gives only the new script's pages.
+		DorlebexReader reader = new DorlebexReader();
+		reader.load(Header + "[first]\nTEXT=one\n");
+		Assert.Equal(new[] { "again]" }, reader.load(Header + "[again]\nTEXT=two\n").getPageList().Select(p => p.getName()));
 
 		Assert.Throws<IOException>(() => new DorlebexReader().load("[first]\nTEXT=one\n"));
 		Assert.Throws<IOException>(() => new DorlebexReader().load(Header + "[first]\n" + Header));

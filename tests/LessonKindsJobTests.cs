@@ -146,6 +146,11 @@ public class LessonKindsJobTests
 			string stopped = player.Shows("<recording4_1_0>");
 			player.Send("tap TagImageObject(Clone)[" + Nth(stopped, "TagImageObject(Clone)", "recording4_1_") + "]\nwait 2.5");
 			Assert.Contains("<recording4_2_3>", player.Until(d => d.Contains("<recording4_1_1>") || d.Contains("<recording4_1_2>"), "still recording"));
+
+			// Moving on lets the page's recorder go: one stands on the next sentence.
+			player.Send("tap tongtrans/nextbutton.png");
+			string next = player.Until(d => d.Contains("Label \"The dog runs in the park.\"") && d.Contains("AudioRecorder(Clone)"), "the next recorder");
+			Assert.Single(next.Split('\n'), line => line.Trim() == "AudioRecorder(Clone)");
 		}
 	}
 
