@@ -211,6 +211,11 @@ public class ExtendScrollRect : ScrollRect
         content.sizeDelta = isHorizontal
             ? new Vector2(allContentSize - (content.rect.width - content.sizeDelta.x), content.sizeDelta.y)
             : new Vector2(content.sizeDelta.x, allContentSize - (content.rect.height - content.sizeDelta.y));
+        // A later count change moves no view, so first and last stay where scrolling left them.
+        if (initialized)
+        {
+            return;
+        }
         firstContentIndex = 0;
         // This assumes the pool is exactly the children of content and that they are in child
         // order.

@@ -402,9 +402,8 @@ public class JButtonObject : JVisualObject
 	----------------------------------------*/
     public override float getX()
     {
-        // Reads buttonObject's own local position, while setX, setY and setXYAll move the pattern,
-        // so this value does not reflect those calls.
-        return buttonObject.transform.localPosition.x;
+        // Once the button has its pattern, reads the pattern, which setX, setY and setXYAll move.
+        return buttonObject.pattern != null ? buttonObject.pattern.rectTransform.position.x : buttonObject.transform.localPosition.x;
     }
 
     /*--------------------------------------
@@ -413,7 +412,7 @@ public class JButtonObject : JVisualObject
 	----------------------------------------*/
     public override float getY()
     {
-        return buttonObject.transform.localPosition.y;
+        return buttonObject.pattern != null ? Util.CalcY(buttonObject.pattern.rectTransform, buttonObject.pattern.rectTransform.position.y) : buttonObject.transform.localPosition.y;
     }
 
     /*--------------------------------------
